@@ -1,0 +1,515 @@
+using UnityEngine;
+using System.Collections.Generic;
+public class bdx_GameMsg:MonoBehaviour
+{
+		
+		private static bdx_GameMsg self=null;
+	
+		public static bdx_GameMsg Self {
+				get {
+						return self;
+				}
+		}
+	
+		// Use this for initialization
+		void Start ()
+		{
+				// Only the first instance becomes Self, yet every instance subscribes below.
+				if(self==null){
+						self=this;
+				}
+				MessageLogic.event_MessageArrivaled += new Event_MessageArrivaled (DealGameMsg);
+				MessageLogic.event_ClearGame += new Event_Function (MessageLogic_event_ClearGame);
+		}
+
+		/// <summary>
+		/// Unsubscribes with new delegates built from the same methods; delegate equality matches
+		/// on target and method, so these removes cancel the subscriptions made in Start.
+		/// </summary>
+		void MessageLogic_event_ClearGame ()
+		{
+				MessageLogic.event_MessageArrivaled -= new Event_MessageArrivaled (DealGameMsg);
+				MessageLogic.event_ClearGame -= new Event_Function (MessageLogic_event_ClearGame);
+		}
+	
+		private void DealGameMsg (MessageDate msg)
+		{
+				// Messages are ignored on any instance that did not become the shared Self, so a
+				// second copy never handles them.
+				if(self==null){
+						return;
+				}
+				// Only main command 4 is handled here; unknown sub commands, including 60, are
+				// dropped without reading the body.
+				if (msg.MessageCmd == 4) {
+						switch (msg.MessageSCmd) {
+								case 1:
+										{
+												DealMsg_4_1 (msg);
+										}
+										break;
+								case 2:
+										{
+												DealMsg_4_2 (msg);
+										}
+										break;
+								case 3:
+										{
+												DealMsg_4_3 (msg);
+										}
+										break;
+								case 4:
+										{
+												DealMsg_4_4 (msg);
+										}
+										break;
+								case 5:
+										{
+												DealMsg_4_5 (msg);
+										}
+										break;
+								case 11:
+										{
+												DealMsg_4_11 (msg);
+										}
+										break;
+								case 12:
+										{
+												DealMsg_4_12 (msg);
+										}
+										break;
+								case 13:
+										{
+												DealMsg_4_13(msg);
+										}
+										break;
+								case 22:
+										{
+												DealMsg_4_22(msg);
+										}
+										break;
+								case 23:
+										{
+												DealMsg_4_23(msg);
+										}
+										break;
+								case 30:
+										{
+												DealMsg_4_30(msg);
+										}
+										break;
+								case 31:
+										{
+												DealMsg_4_31(msg);
+										}
+										break;
+								case 32:
+										{
+												DealMsg_4_32(msg);
+										}
+										break;
+								case 33:
+										{
+												DealMsg_4_33(msg);
+										}
+										break;
+								
+								case 50:
+										{
+												DealMsg_4_50 (msg);
+										}
+										break;
+								case 60:
+										break;
+								default:
+										break;	
+						}
+				}
+		}
+	
+		//准备发送
+		public void SendMsg_4_1 (bool isReady)
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 1);
+			// Wire values for the ready state: 10 for not ready, 20 for ready.
+			byte state=10;
+				if (isReady) {
+					state=20;
+				}
+				msg.WriteDate (state);
+				MessageManage.SendMessage (msg);
+		}
+	
+		public void SendMsg_4_2 ()
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 2);
+				// The request carries only a single placeholder byte of 1; the same applies to the
+				// other bodiless requests below.
+				byte b = 1;
+				msg.WriteDate (b);
+				MessageManage.SendMessage (msg);
+		}
+		public void SendMsg_4_3 ()
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 3);
+				byte b = 1;
+				msg.WriteDate (b);
+				MessageManage.SendMessage (msg);
+		}
+		public void SendMsg_4_4(byte type,long coin)
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 4);
+				msg.WriteDate (type);
+				msg.WriteDate (coin);
+				MessageManage.SendMessage (msg);
+		}
+	
+		/// <summary>
+		/// Field order pot, val, coinunit must match what the server expects for a bet.
+		/// </summary>
+		public void SendMsg_4_13(byte pot,int val,byte coinunit)
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 13);
+				msg.WriteDate (pot);
+				msg.WriteDate (val);
+				msg.WriteDate (coinunit);
+				MessageManage.SendMessage (msg);
+		}
+		public void SendMsg_4_22 ()
+		{
+				MessageDate msg = new MessageDate ();
+				MessageManage.InitMessageHead (msg, 4, 22);
+				byte b = 1;
+				msg.WriteDate (b);
+				MessageManage.SendMessage (msg);
+		}
+
+		//聊天
+		public void SendMsg_4_30(byte type)
+		{
+				
+				MessageDate msg=new MessageDate();
+				MessageManage.InitMessageHead(msg,4,30);
+				msg.WriteDate(type);
+				MessageManage.SendMessage(msg);
+		}
+		
+		//道具列表
+		public void SendMsg_4_32()
+		{
+				MessageDate msg=new MessageDate();
+				MessageManage.InitMessageHead(msg,4,32);
+				byte b = 1;
+				msg.WriteDate(b);				
+				MessageManage.SendMessage(msg);
+		}
+		
+		//使用道具
+		public void SendMsg_4_33()
+		{
+				MessageDate msg=new MessageDate();
+				MessageManage.InitMessageHead(msg,4,33);
+				byte b = 1;
+				msg.WriteDate(b);				
+				MessageManage.SendMessage(msg);
+		}
+	
+		// 上下庄
+		public void SendMsg_4_5(byte type)
+		{
+				MessageDate msg =new MessageDate();
+				MessageManage.InitMessageHead(msg,4,5);
+				msg.WriteDate(type);
+				
+				MessageManage.SendMessage(msg);
+		}
+	
+		private void DealMsg_4_1 (MessageDate msg)
+		{
+				byte siteId = msg.ReadByte ();
+				//类型
+				byte readyMark = msg.ReadByte ();
+				// Every field must still be read in order even when unused, since the body is
+				// consumed sequentially.
+				byte playerIndex = Desk.GetPlayerIndexBySiteId (siteId);
+		}
+	
+		//入桌应答
+		private void DealMsg_4_2 (MessageDate msg)
+		{
+				// Fields are read in the exact order and widths the server writes them; changing
+				// any read shifts every later field.
+				long roomLev = msg.ReadInt64 ();
+				byte leftCard = msg.ReadByte ();
+				int jackpot = msg.ReadInt32 ();
+				byte gameState = msg.ReadByte ();
+				byte playerNum = msg.ReadByte ();
+				List<byte>[] TouzPlayers = new List<byte>[playerNum];
+
+				for (int i = 0; i < playerNum; i++) {
+						byte siteid = msg.ReadByte ();
+						byte first = msg.ReadByte ();
+						byte second = msg.ReadByte ();
+						// A site id outside the array is skipped, but its three bytes are already
+						// read, so the stream stays aligned for the fields after the loop. Slots
+						// for ids not sent stay null.
+						if (siteid >= TouzPlayers.Length) {
+								continue;
+						}
+						TouzPlayers [siteid] = new List<byte> ();
+						TouzPlayers [siteid].Add (siteid);
+						TouzPlayers [siteid].Add (first);
+						TouzPlayers [siteid].Add (second);
+				}
+
+				//下注设置   根据不同的情况设置界面
+				byte times = msg.ReadByte ();//倍数
+				byte zhuangtype = msg.ReadByte ();//1竞庄	0 上庄
+				long banklev = msg.ReadInt64 ();//上庄等级 竞庄底价
+				long bankcoin = msg.ReadInt64 ();//上庄金额 竞庄最低竞价	
+				byte seatnum = msg.ReadByte ();//队列人数
+				// Each queue entry is two consecutive Int64 values, stored in that order.
+				List<long>[] seatlist = new List<long>[seatnum];
+				for (int i = 0; i < seatnum; i++) {
+						seatlist [i] = new List<long> ();
+						seatlist [i].Add (msg.ReadInt64 ());
+						seatlist [i].Add (msg.ReadInt64 ());
+				}
+				bdx_GameRun.Self.G_indesk (roomLev, leftCard, jackpot, gameState, TouzPlayers, times, zhuangtype, banklev, bankcoin, seatlist);
+		}
+	
+		private void DealMsg_4_3 (MessageDate msg)
+		{
+				byte siteId = msg.ReadByte ();
+				Player zhuangPlayer = new Player ();
+				zhuangPlayer.m_Uid = msg.ReadInt32 ();
+				zhuangPlayer.Nick = msg.ReadUTf8String (32);
+				zhuangPlayer.TouX = msg.ReadInt32 ();
+				zhuangPlayer.Usex = msg.ReadByte ();
+				zhuangPlayer.Title = msg.ReadInt32 ();
+				zhuangPlayer.chatLevel = msg.ReadInt32 ();
+				zhuangPlayer.playerType = msg.ReadInt32 ();
+				zhuangPlayer.m_Coin0 = msg.ReadInt64 ();
+				zhuangPlayer.m_Coin5 = msg.ReadInt64 ();
+				zhuangPlayer.m_Coin3 = msg.ReadInt64 ();
+				zhuangPlayer.m_Coin6 = msg.ReadInt64 ();
+				zhuangPlayer.GameWinNum = msg.ReadInt32 ();
+				zhuangPlayer.GameLoseNum = msg.ReadInt32 ();
+				zhuangPlayer.m_Coin7 = msg.ReadInt64 ();
+				zhuangPlayer.Ip = msg.ReadInt32 ();
+				byte index = 0;
+				// A uid of 0 or less means no banker, and nothing is updated. If the banker is the
+				// local player, slot 0 is kept and index stays 0; otherwise the banker takes slot
+				// 1.
+				if (zhuangPlayer.m_Uid > 0) {
+						if (Desk.Players [0].Uid != zhuangPlayer.Uid) {
+								Desk.Players [1] = zhuangPlayer;
+								bdx_UIUserInfo.Self.ShowZjInfo ();
+								index = 1;
+						}
+						bdx_GameRun.Self.G_ShangZhuang (index, siteId);
+				}
+
+		}
+	
+		private void DealMsg_4_4 (MessageDate msg)
+		{
+				byte zhuangBianHao = msg.ReadByte ();//庄家编号
+				byte baiBianHao = msg.ReadByte ();
+				byte zhuangType = msg.ReadByte ();
+				byte eleNum = msg.ReadByte ();//数量
+		
+				bool IsHave=false;
+				List<bdx_Zjmember> list = new List<bdx_Zjmember> ();
+				for (int i = 0; i < eleNum; i++) {
+						bdx_Zjmember zjm =new bdx_Zjmember();
+						zjm.bianhao = i + 1;
+						zjm.name = msg.ReadUTf8String (32);
+						zjm.uid=msg.ReadInt32();
+						if (zjm.uid == Desk.Players [0].Uid) {
+								IsHave=true;
+						}
+						zjm.coin = msg.ReadInt64 ();
+						list.Add (zjm);
+				}
+				// When the local player is absent from the queue, they are appended only if both
+				// numbers are 1; any other pair is treated as already present.
+				if (!IsHave) {
+						if(zhuangBianHao==1&&baiBianHao==1){
+							IsHave=false;
+						}else{
+							IsHave=true;
+						}
+				}
+				if (!IsHave) {
+						bdx_Zjmember zjm  = new bdx_Zjmember ();
+
+						// The appended entry reuses eleNum as its number, which equals the last
+						// server entry's number rather than the next one (for 3 entries, numbers
+						// 1,2,3 then 3 again).
+						zjm.bianhao = eleNum;
+						zjm.name = Desk.Players[0].Nick;
+						zjm.uid=Desk.Players[0].Uid;
+						zjm.coin=Desk.Players[0].m_Coin0;
+						list.Add (zjm);
+				}
+				bdx_GameRun.Self.G_xinliebiao (zhuangBianHao, baiBianHao, zhuangType, list);
+		}
+	
+		private void DealMsg_4_11 (MessageDate msg)
+		{
+				byte state = msg.ReadByte ();
+				long nextTime = msg.ReadInt64 ();
+				byte leftCard = msg.ReadByte ();
+				List<byte> playerIndex = new List<byte> ();
+				// The count byte doubles as the number of following player bytes, so a count of 0
+				// yields an empty list.
+				for (int i = 0; i < leftCard; i++) {
+						playerIndex.Add (msg.ReadByte ());
+				}
+				bdx_GameRun.Self.G_Gamego (state, nextTime, playerIndex);
+		}
+	
+		//通知庄家，通知dll模块下注
+		private void DealMsg_4_12 (MessageDate msg)
+		{
+				byte pos = msg.ReadByte ();
+				byte playerIndex = msg.ReadByte ();//庄家siteId
+				bdx_GameRun.Self.G_xiazu (playerIndex);
+		}
+	
+		//通知闲家，通知下注
+		private void DealMsg_4_13 (MessageDate msg)
+		{
+				byte pos = msg.ReadByte ();
+				byte playerIndex = msg.ReadByte ();
+				int jackpot = msg.ReadInt32 ();
+				byte coinunit = msg.ReadByte ();
+				long curcoin=msg.ReadInt64();
+				long totalvalue=msg.ReadInt64();
+				bdx_GameRun.Self.G_playerxiazu (pos, playerIndex, jackpot, coinunit,curcoin,totalvalue);
+		}
+	
+		//coinlist 所有不同的coinunit集合
+		private void DealMsg_4_22 (MessageDate msg)
+		{
+				byte pos = msg.ReadByte ();
+				byte _coinLength = msg.ReadByte ();
+				List<long> coinlist = new List<long> ();
+				for (int i = 0; i < _coinLength; i++) {
+						coinlist.Add (msg.ReadInt64 ());
+				}
+				long curcoin = msg.ReadInt64 ();
+				bdx_GameRun.Self.G_xaizuupdate (pos,curcoin,coinlist);
+		}
+	
+		private void DealMsg_4_23 (MessageDate msg)
+		{
+				byte cardNum = msg.ReadByte ();
+				List<byte>[] cardlist = new List<byte>[cardNum];
+				for (int i = 0; i < cardNum; i++) {
+						byte tempvalue=msg.ReadByte ();
+						byte first = msg.ReadByte ();
+						byte second = msg.ReadByte ();
+						// Both card bytes are read before the range check so a skipped entry still
+						// consumes its three bytes; cardlist slots for unsent ids stay null.
+						if (tempvalue >= cardlist.Length) {
+								continue;
+						}
+						cardlist[tempvalue] = new List<byte> ();
+						cardlist[tempvalue].Add (first);
+						cardlist[tempvalue].Add (second);
+				}
+				bdx_GameRun.Self.G_fanpai (cardlist);
+		}
+	
+		//jidan  默认1
+		private void DealMsg_4_30 (MessageDate msg)
+		{
+				byte pos = msg.ReadByte ();
+				byte playerIndex = msg.ReadByte ();
+				int propIndex = msg.ReadInt32 ();
+				bdx_GameRun.Self.G_jidan (pos, propIndex);
+		}
+	
+		private void DealMsg_4_31 (MessageDate msg)
+		{
+				// A byte cannot hold -1, so that marker arrives as 255.
+				byte playerIndex = msg.ReadByte ();//玩家位置 -1表示没有玩家用到道具
+				string useresName = msg.ReadUTf8String (32);
+				bdx_Prop.Solf.showprop (playerIndex, useresName);
+		}
+	
+		private void DealMsg_4_32 (MessageDate msg)
+		{
+				byte propNum = msg.ReadByte ();//道具数量
+				int[] proplist = new int[propNum];
+				for (int i = 0; i < propNum; i++) {
+						byte pos=msg.ReadByte();
+						int propId = msg.ReadInt32 ();//道具id
+						// Entries whose pos falls outside the array are dropped after reading,
+						// keeping the stream aligned; unfilled slots stay 0.
+						if (pos < proplist.Length) {
+								proplist [pos] = propId;
+						}
+				}
+				bdx_Prop.Solf.Xuanwendanji (proplist);
+		}
+	
+		//道具配置信息
+		private void DealMsg_4_33 (MessageDate msg)
+		{
+				byte num = msg.ReadByte ();
+				List<int>[] proplist = new List<int>[num];
+				for (int i = 0; i < num; i++) {
+						proplist [i] = new List<int> ();
+						proplist [i].Add (msg.ReadInt32 ());
+						proplist [i].Add (msg.ReadInt32 ());
+						// Each entry holds five ints in wire order: two Int32 values then three
+						// bytes widened to int.
+						proplist [i].Add ((int)msg.ReadByte ());//priceType
+						proplist [i].Add ((int)msg.ReadByte ());//isin
+						proplist [i].Add ((int)msg.ReadByte ());
+				}
+				// Read to keep the stream position consistent; the value is not passed on.
+				long _silvery = msg.ReadInt64 ();//银子
+				bdx_UIbuttHelper.solf.Getcmpeizhi (proplist);
+
+		}
+	
+		//通知结算分数
+		private void DealMsg_4_50 (MessageDate msg)
+		{
+				byte Num = msg.ReadByte ();
+				List<long>[] list = new List<long>[Num];
+				for (int i = 0; i < Num; i++) {
+						list [i] = new List<long> ();
+						// Each row is the position byte widened to long followed by two Int64
+						// values; zjlist below uses the same layout with its own count byte.
+						list [i].Add ((long)msg.ReadByte ());
+						list [i].Add (msg.ReadInt64 ());
+						list [i].Add (msg.ReadInt64 ());
+				}
+				byte result = msg.ReadByte ();
+				List<long>[] zjlist = new List<long>[result];
+				for (int i = 0; i < result; i++) {
+					zjlist [i] = new List<long> ();
+					zjlist [i].Add ((long)msg.ReadByte ());
+					zjlist [i].Add (msg.ReadInt64 ());
+					zjlist [i].Add (msg.ReadInt64 ());
+				}
+				bdx_GameRun.Self.G_suangfen (Num, list, zjlist);
+		}
+	
+		//处理主动下庄、取消
+		private	void DealMsg_4_5 (MessageDate msg)
+		{
+				byte pos = msg.ReadByte ();
+				bdx_GameRun.Self.G_ZJxzhuang (pos);
+		}
+}
