@@ -94,7 +94,7 @@ public class UIDaojishi : MonoBehaviour
 				zi.text=leftTime.ToString();
 				zi.gameObject.SetActive(true);
 				zi.gameObject.animation.Play();
-				SoundHelper.Self.PlaySound("second",SoundType.uiSound);
+				bdx_SoundHelper.Self.PlaySound("second",bdx_SoundType.uiSound);
 				lastTime = leftTime;
 			}
 			// Yielding a plain value resumes next frame; the number itself has no effect on the

@@ -165,10 +165,9 @@ public class UIFrmRoom : UIWindows
             String Desc2 = Msg.ReadUTf8String(128);
             String Desc3 = Msg.ReadUTf8String(128);
 
-            // i1 indexes Room.RoomList. The same index is then used for btnRoom and roomList,
-            // which assumes the lists line up and no room before it was skipped for a negative
-            // RoomState.
+            // i1 indexes Room.RoomList; the room's slot counts only the shown rooms before it.
             int i1 = Room.GetIndesByRoomIndex(RoomIndex);
+            int slot = Room.GetSlotByIndex(Room.RoomList, i1);
             if (i1 >= 0)
             {
                 Room.RoomList[i1].roomDesc1 = Desc1;
@@ -176,9 +175,9 @@ public class UIFrmRoom : UIWindows
                 Room.RoomList[i1].roomDesc3 = Desc3;
                 Room.RoomList[i1].max_Dijing = maxDiJing;
 
-                if (btnRoom != null && i1 < btnRoom.Length && EnterPlayer != null)
+                if (btnRoom != null && slot >= 0 && slot < btnRoom.Length && EnterPlayer != null)
                 {
-                    btnRoom[i1].RoomTip = Room.GetRoomTip(EnterPlayer, roomList[i1]);
+                    btnRoom[slot].RoomTip = Room.GetRoomTip(EnterPlayer, Room.RoomList[i1]);
                 }
             }
 
@@ -550,12 +549,12 @@ public class UIFrmRoom : UIWindows
             if (obj == btnRoom[i].roomImgBtn.gameObject)
             {
 
-                // Index i of the slot is used directly on roomList, so this relies on no room
-                // before it having a negative RoomState.
-                if (Room.checkCanEnterRoom(EnterPlayer, roomList[i]))
+                // Slot i shows the i-th room with a non-negative RoomState.
+                int k = Room.GetIndexBySlot(roomList, i);
+                if (k >= 0 && Room.checkCanEnterRoom(EnterPlayer, roomList[k]))
                 {
                     btnRoom[i].roomImgBtn.target.spriteName = btnRoom[i].roomImgBtn.normalSprite;
-                    ApplyEnterRoom(1, roomList[i].RoomIndex, roomList[i].RoomId);
+                    ApplyEnterRoom(1, roomList[k].RoomIndex, roomList[k].RoomId);
                 }
                 break;
             }

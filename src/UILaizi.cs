@@ -75,7 +75,7 @@ public class UILaizi : MonoBehaviour
 	/// </summary>
 	IEnumerator showBeilv ()
 	{
-		SoundHelper.Self.PlaySound ("btnChi", SoundType.uiSound);
+		bdx_SoundHelper.Self.PlaySound ("btnChi", bdx_SoundType.uiSound);
 		imgAni.gameObject.SetActive (true);
 		lbbei.gameObject.SetActive(true);
 		yield return new WaitForSeconds(0.5f);

@@ -255,7 +255,7 @@ public class UIOperHelper : MonoBehaviour
         bool[] arr = new bool[9];
         if (ret.Count > 0)
         {
-            SoundHelper.Self.PlaySound("btnChi", SoundType.uiSound);
+            bdx_SoundHelper.Self.PlaySound("btnChi", bdx_SoundType.uiSound);
             arr[4] = true;
             foreach (OPERRet opr in ret)//出现可执行的操作按钮
             {
@@ -283,7 +283,7 @@ public class UIOperHelper : MonoBehaviour
                     case PaiOper.OPER_JIABEI:
                         break;
                     case PaiOper.OPER_HU:
-                        SoundHelper.Self.PlaySound("btnHu", SoundType.uiSound);
+                        bdx_SoundHelper.Self.PlaySound("btnHu", bdx_SoundType.uiSound);
                         arr[3] = true;
                         break;
                     case PaiOper.OPER_LIANGDAO:

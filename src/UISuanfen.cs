@@ -558,7 +558,7 @@ public class UISuanfen : PaiArr
     	}
 
 		yield return new WaitForSeconds(0.5f);
-		SoundHelper.Self.PlaySound("numAdd", SoundType.effectSound);
+		bdx_SoundHelper.Self.PlaySound("numAdd", bdx_SoundType.effectSound);
 
 		for (int i = 0; i < 3; i ++)
 		{
@@ -572,7 +572,7 @@ public class UISuanfen : PaiArr
 			}
 			else
 			{
-				StartCoroutine (numberAni(defen[i],0,(long)Mathf.Abs((float)sf.defen[i]),"-",2.2f));
+				StartCoroutine (numberAni(defen[i],0,Math.Abs(sf.defen[i]),"-",2.2f));
 				defen[i].bColor = blosedefen;
 				defen[i].eColor = elosedefen;
 			}
@@ -609,7 +609,7 @@ public class UISuanfen : PaiArr
 		GameRun.Self.G_Init();
 		MessageLogic.OnSuanFenOver();
 		
-		SoundHelper.Self.SetSmoothSound(SoundType.backSound,1.0f,100);
+		bdx_SoundHelper.Self.SetSmoothSound(bdx_SoundType.backSound,1.0f,100);
     }
 
 	private IEnumerator numberAni(UILabel lable, long num1, long num2, string Bstr, float time)

@@ -294,12 +294,12 @@ public class bdx_CMhelper : MonoBehaviour {
 			int num=0; 
 			num=(int)(smoothval*leng);
 			for(int i=0;i<num;i++){
-				index++;
 				if(index<leng&&potcm[index]!=null){
 					Transform formtran=potcm[index].transform;
 					potcm[index].MoveTo(formtran,Totran,0.3f);
 					yield return 2;
 				}
+				index++;
 			}
 			yield return 10;
 		}

@@ -349,10 +349,8 @@ public class bdx_GameMsg:MonoBehaviour
 				if (!IsHave) {
 						bdx_Zjmember zjm  = new bdx_Zjmember ();
 
-						// The appended entry reuses eleNum as its number, which equals the last
-						// server entry's number rather than the next one (for 3 entries, numbers
-						// 1,2,3 then 3 again).
-						zjm.bianhao = eleNum;
+						// The appended entry takes the number after the server's last entry.
+						zjm.bianhao = eleNum + 1;
 						zjm.name = Desk.Players[0].Nick;
 						zjm.uid=Desk.Players[0].Uid;
 						zjm.coin=Desk.Players[0].m_Coin0;

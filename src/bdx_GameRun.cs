@@ -482,6 +482,8 @@ public class bdx_GameRun : MonoBehaviour
                 //计算合计下注金钱
                 bdx_ShowXiazu.solf.Allcoin((byte)(i + 1), pool[i][0]);
                 bdx_ShowXiazu.solf.Leftcoin((byte)(i + 1), pool[i][1]);
+                playpotcoin[i] = pool[i][1];
+                haveXiazhu |= pool[i][1] > 0;
                 
                 //显示下注区域各个下注筹码
                 bdx_CMhelper.solf.showcm((byte)(i + 1), pool[i][0], pool[i][1], false);
@@ -610,7 +612,6 @@ public class bdx_GameRun : MonoBehaviour
         }
 
         
-        currGameState = bdx_GameState.G_XIAZU;
 
 
         Zbureau = gamenum;
@@ -623,6 +624,7 @@ public class bdx_GameRun : MonoBehaviour
 
             StartCoroutine(Szhuanganim(Zhuang));
         }
+        currGameState = bdx_GameState.G_XIAZU;
 
         byte saizi = szi[0];
         List<byte> fapaiindex = new List<byte>();

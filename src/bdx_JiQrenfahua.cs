@@ -160,7 +160,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
         // Only a banker whose uid is above 2000000000 gets an expression here.
         if (zhuangjiaindex == 1 && Desk.Players[1].m_Uid>2000000000)
         {
-            byte bbb = (byte)(Random.Range(0, 100) % 3);
+            byte bbb = (byte)(Random.Range(0, 100) % 4 + 1);
 
             string j = bbb.ToString();
 

@@ -275,9 +275,7 @@ public class bdx_UISuanfen : MonoBehaviour
             }
             else
             {
-                // Mathf.Abs works in float, so totals beyond about 16 million can lose precision
-                // before the cast back to long.
-                Showaddcoin(0, (long)Mathf.Abs(zallpot), false);
+                Showaddcoin(0, System.Math.Abs(zallpot), false);
             }
         }
         else
@@ -310,7 +308,7 @@ public class bdx_UISuanfen : MonoBehaviour
             }
             else
             {
-                Showaddcoin(0, (long)Mathf.Abs(zallpot), false);
+                Showaddcoin(0, System.Math.Abs(zallpot), false);
             }
             if (myallpot > 0)
             {
@@ -318,7 +316,7 @@ public class bdx_UISuanfen : MonoBehaviour
             }
             else
             {
-                Showaddcoin(1, (long)Mathf.Abs(myallpot), false);
+                Showaddcoin(1, System.Math.Abs(myallpot), false);
             }
 
         }

@@ -36,7 +36,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
     /// <summary>
     /// 筹码配置.
     /// </summary>
-    List<int>[] cmpeizhi = new List<int>[7];
+    List<int>[] cmpeizhi = new List<int>[8];
 	private List<bdx_UIcmbutt> Cmbutton = new List<bdx_UIcmbutt>();
     
     /// <summary>
@@ -87,6 +87,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
         cmpeizhi[5].Add(9);
         cmpeizhi[5].Add(11);
         cmpeizhi[5].Add(12);
+        cmpeizhi[7] = cmpeizhi[5];
         
         cmpeizhi[5] = new List<int>();
         cmpeizhi[5].Add(2000000);

@@ -1,0 +1,7 @@
+/// <summary>
+/// One chat phrase.
+/// </summary>
+public class DuanYuItem
+{
+    public string duanyu;
+}

@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The game's entry point (in the hall scene): connects to the server named by GameConfig and
+/// hands each queued message to MessageLogic on the main thread.
+/// </summary>
+public class GameStart : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+        try
+        {
+            MessageManage.Connect(GameConfig.ServerHost, GameConfig.ServerPort);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("no server at " + GameConfig.ServerHost + ":" + GameConfig.ServerPort + ": " + e.Message);
+        }
+    }
+
+    void Update()
+    {
+        // a game scene loaded by the last message gets one frame to Start before the next message
+        MessageLogic.HoldMessages = false;
+        MessageDate msg;
+        while (!MessageLogic.HoldMessages && MessageManage.TryGetMessage(out msg))
+        {
+            MessageLogic.getInstance().OnMessage(msg);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The create-a-desk window of the room list (shown by UIFrmRoom's desk buttons).
+/// </summary>
+public class UIFrmCreateDesk : UIWindows
+{
+    public static UIFrmCreateDesk self;
+
+    public override void OnAwake()
+    {
+        self = this;
+        base.OnAwake();
+        UIEventListener.Get(transform.FindChild("btnClose").gameObject).onClick = btnClose_OnClick;
+    }
+
+    private void btnClose_OnClick(GameObject obj)
+    {
+        SetVisible(false, false);
+    }
+}

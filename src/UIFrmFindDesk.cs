@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The find-a-desk window of the room list (shown by UIFrmRoom's desk buttons).
+/// </summary>
+public class UIFrmFindDesk : UIWindows
+{
+    public static UIFrmFindDesk self;
+
+    public override void OnAwake()
+    {
+        self = this;
+        base.OnAwake();
+        UIEventListener.Get(transform.FindChild("btnClose").gameObject).onClick = btnClose_OnClick;
+    }
+
+    private void btnClose_OnClick(GameObject obj)
+    {
+        SetVisible(false, false);
+    }
+}

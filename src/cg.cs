@@ -1,0 +1,11 @@
+/// <summary>
+/// Login-state constants compared with MessageLogic.m_LoginState (the login message carries the value).
+/// </summary>
+public static class cg
+{
+    public static class loginState
+    {
+        /// <summary>Logged in and able to play; UIFrmAward's literal 3 means the same.</summary>
+        public const int PLAYING = 3;
+    }
+}
