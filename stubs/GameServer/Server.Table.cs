@@ -53,7 +53,9 @@ public partial class StandInServer
         {
             JsonElement e;
             Table = Data.TryGetProperty("table", out e) ? e.Deserialize<TableData>(JsonOptions) : new TableData();
-            Queue.AddRange(Table.Bots.GetRange(1, Math.Max(0, Table.Bots.Count - 1)));
+            // a bot holds the bank from the start; the others wait in its queue
+            Banker = Table.Bots[0];
+            Queue.AddRange(Table.Bots.GetRange(1, Table.Bots.Count - 1));
         }
         if (m.MessageCmd == 3)
         {

@@ -8,6 +8,29 @@ using Xunit;
 // rooms by balance, shortcut buttons, the safe box's refusals, award pages by type, slip 5.
 public class HallTests
 {
+    // TestKit with the game's static desk state cleared before and after (an earlier test may have
+    // left the player at a table or in a game)
+    class Kit : TestKit, IDisposable
+    {
+        public Kit(Func<string, string> edit = null) : base(1, Clear(edit))
+        {
+        }
+
+        static Func<string, string> Clear(Func<string, string> edit)
+        {
+            Desk.InDesk = false;
+            MessageLogic.IsInGameing = false;
+            Room.currRoomInfo = new CurrRoomInfo();
+            return edit;
+        }
+
+        public new void Dispose()
+        {
+            base.Dispose();
+            Clear(null);
+        }
+    }
+
     static string Text(TestKit k, string path)
     {
         return k.Find(path).GetComponent<UILabel>().text;
@@ -64,7 +87,7 @@ public class HallTests
     [Fact]
     public void H1_RoomListFillsSlotsOpensClosesAndTips()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnRooms");
             Assert.True(On(k, "hall/roomList") && On(k, "hall/Background"));
@@ -90,7 +113,7 @@ public class HallTests
     [Fact]
     public void H2_EnteringARoomOpensTheTableOrShowsTheRefusal()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             List<string> sent = Sent();
             k.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
@@ -103,7 +126,7 @@ public class HallTests
             Assert.NotNull(k.Find("bdx"));
             Assert.Contains("4_2", sent);
         }
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             lock (k.Server.Lock)
             {
@@ -120,7 +143,7 @@ public class HallTests
     [Fact]
     public void H3_ReliefShortcutGivesCoinsAndOpensTheRooms()
     {
-        using (TestKit k = new TestKit(1, Player("coin0", "500", "coin2", "0")))
+        using (Kit k = new Kit(Player("coin0", "500", "coin2", "0")))
         {
             k.Run("click hall/Camera/btnRooms");
             Assert.Equal("01", Shortcuts(k));
@@ -139,7 +162,7 @@ public class HallTests
     [Fact]
     public void ShortcutsByAccountAndSafeBox()
     {
-        using (TestKit k = new TestKit(1, Player("coin0", "500", "coin2", "0", "trial", "true")))
+        using (Kit k = new Kit(Player("coin0", "500", "coin2", "0", "trial", "true")))
         {
             k.Run("click hall/Camera/btnRooms");
             Assert.Equal("2", Shortcuts(k));
@@ -148,7 +171,7 @@ public class HallTests
             k.Run("click hall/roomList/btn_2");
             Assert.True(On(k, "hall/Regeist"));
         }
-        using (TestKit k = new TestKit(1, Player("coin0", "500", "coin2", "200000")))
+        using (Kit k = new Kit(Player("coin0", "500", "coin2", "200000")))
         {
             k.Run("click hall/Camera/btnRooms");
             Assert.Equal("13", Shortcuts(k));
@@ -158,7 +181,7 @@ public class HallTests
             k.Run("click hall/roomList/btn_1");
             Assert.True(On(k, "hall/InputMoney"));
         }
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnRooms");
             Assert.Equal("", Shortcuts(k));
@@ -201,7 +224,7 @@ public class HallTests
     [Fact]
     public void Slip5_SlotAfterAHiddenRoomEntersAndTipsItsOwnRoom()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             // list: Novice, Closed (hidden), Middle, Rich; the slots: Novice, Middle, Rich
             k.Run("click hall/Camera/btnRooms\nhover hall/roomList/btnRoom2 on");
@@ -222,7 +245,7 @@ public class HallTests
     [Fact]
     public void H4_SafeBoxPasswordDepositWithdrawChange()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnSafeBox");
             Assert.True(On(k, "hall/SafeBox/PanelInputPwd"));
@@ -252,7 +275,7 @@ public class HallTests
     [Fact]
     public void SafeBoxRefusesWrongPasswordAndAmountOverBalance()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnSafeBox");
             Pwd(k, "123");
@@ -282,7 +305,7 @@ public class HallTests
     [Fact]
     public void H5_AwardPagesAndDetails()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnAward");
             Assert.Equal("1/2", Text(k, "hall/Award/LabelPage"));
@@ -301,7 +324,7 @@ public class HallTests
     [Fact]
     public void AwardPagingByType()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnAward\nclick hall/Award/btnPageDown");
             Assert.Equal("2/2", Text(k, "hall/Award/LabelPage"));
@@ -324,7 +347,7 @@ public class HallTests
     public void H6_AchievementsFourAPage()
     {
         typeof(UIFrmAchieve).GetField("IsInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnAchieve");
             Assert.Equal("1/2", Text(k, "hall/Achieve/LabelPage"));
@@ -346,7 +369,7 @@ public class HallTests
     [Fact]
     public void H7_GameCountPrizeClaimed()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             Assert.True(On(k, "hall/TimePrize"));
             Assert.Equal("0/5 局，打满领奖励", Text(k, "hall/TimePrize/Label"));
@@ -363,7 +386,7 @@ public class HallTests
             Assert.Equal("0/5", Text(k, "hall/TimePrize/Label"));
             Assert.Equal(63000, Desk.Players[0].m_Coin0);
         }
-        using (TestKit k = new TestKit(1, Player("timePrize", "false")))
+        using (Kit k = new Kit(Player("timePrize", "false")))
         {
             Assert.False(On(k, "hall/TimePrize"));
         }
@@ -372,7 +395,7 @@ public class HallTests
     [Fact]
     public void H8_MessageBoxCallbacks()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             string called = "";
             HallMsgBox.ShowMsxBox("离开房间？", () => called += "ok", () => called += "cancel");
@@ -392,7 +415,7 @@ public class HallTests
     [Fact]
     public void H9_MatchRowAndCountdown()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             List<string> sent = Sent();
             Assert.Equal("午夜积分赛", Text(k, "hall/MatchList/MatchWidget/lableMatchName"));
@@ -411,7 +434,7 @@ public class HallTests
     [Fact]
     public void H10_ClockAdAnimationCheckboxHover()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             Assert.Matches("^\\d\\d:\\d\\d$", Text(k, "hall/SysTime"));
             // no network: the ad's download fails and the object goes
@@ -432,7 +455,7 @@ public class HallTests
     [Fact]
     public void H11_TableTipAndPiaoFromTheMahjongTable()
     {
-        using (TestKit k = new TestKit())
+        using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnRooms\nsend hall/roomList sm_EnterGame2\nsent");
             Assert.NotNull(k.Find("mj"));

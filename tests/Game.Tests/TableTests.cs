@@ -17,6 +17,7 @@ public class TableTests : IDisposable
     {
         StandInServer.TableTimeScale = 1000;
         kit = new TestKit();
+        MessageLogic.IsInGameing = false;
         Action<StandInServer.Session, MessageDate> counted = kit.Server.Received;
         kit.Server.Received = (s, m) =>
         {
@@ -39,8 +40,18 @@ public class TableTests : IDisposable
     {
         string o = kit.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
         Assert.True(kit.Find("bdx") != null, o + kit.Run("show hall/roomList") + string.Join("\n", EngineLoop.Errors));
-        // the bots' chatter (random props and emotes) would mix into what a test looks at
-        bdx_JiQrenfahua.solf.QiDong = !quiet && bdx_JiQrenfahua.solf.QiDong;
+        if (quiet)
+        {
+            Quiet();
+        }
+    }
+
+    // stops the bots' chatter (random props and emotes), which would mix into what a test looks at
+    void Quiet()
+    {
+        bdx_JiQrenfahua.solf.QiDong = false;
+        F("JiQrenfahua").SetActive(false);
+        F("JiQrenfahua").SetActive(true);
     }
 
     bool Sent(string what)
@@ -122,7 +133,7 @@ public class TableTests : IDisposable
 
     void Banker(int uid, string nick)
     {
-        kit.Feed(4, 3, W((byte)1, uid, nick, 3, (byte)1, 0, 0, 0, 3000000L, 0L, 0L, 50000L, 0, 0, 0L, 0));
+        kit.Feed(4, 3, W((byte)1, uid, nick, 3, (byte)1, 0, 0, 0, 3000000L, 0L, 0L, 300L, 0, 0, 0L, 0));
     }
 
     void Round(byte round)
@@ -132,7 +143,7 @@ public class TableTests : IDisposable
 
     void NoErrors()
     {
-        Assert.Empty(EngineLoop.Errors);
+        Assert.True(EngineLoop.Errors.Count == 0, string.Join("\n", EngineLoop.Errors));
     }
 
     [Fact]
@@ -140,7 +151,10 @@ public class TableTests : IDisposable
     {
         Enter();
         Assert.True(Sent("4_2") && Sent("4_33") && Sent("4_32") && Sent("4_4 0"));
-        Assert.True(On("CMhelper/pots") && On("Zjliebiao/Showtran") && On("UIdeskbutt/btnLeaveDesk"));
+        Assert.True(On("CMhelper/pots") && On("Zjliebiao/Showtran") && On("UIUserInfo/ZJ") && On("Prop/btnFlower"));
+        // a desk with no banker offers the leave buttons
+        kit.Feed(4, 2, W(50000L, (byte)0, 0, (byte)0, (byte)0, (byte)10, (byte)0, 0L, 0L, (byte)0));
+        Assert.True(On("UIdeskbutt/btnLeaveDesk"));
         // reconnect in round 1 while betting runs: 6 s left, own stake 200 of 500 on pot 1
         kit.Feed(4, 2, W(50000L, (byte)bdx_GameState.SEND_TARGET_CARD, Bot, (byte)1, (byte)4, (byte)0, (byte)0, (byte)0,
             (byte)1, (byte)0, (byte)0, (byte)2, (byte)0, (byte)0, (byte)3, (byte)0, (byte)0, (byte)10, (byte)6,
@@ -203,7 +217,6 @@ public class TableTests : IDisposable
     public void T04_RoundStartsWithDiceDealAndBanner()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         Round(0);
         // slip 1: the first round of a wall keeps the round state that pays chips out
         Assert.Equal(bdx_GameState.G_XIAZU, bdx_GameRun.Self.CurrGameState);
@@ -222,18 +235,20 @@ public class TableTests : IDisposable
     public void T05_BettingWindowShowsTotalsAndClosesOnTheServersWord()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
+        // the server takes bets with 370 on pot 1; the client polls its totals (4_22) each second
+        kit.Server.Run(() =>
+        {
+            kit.Server.TableState = bdx_GameState.SEND_TARGET_CARD;
+            kit.Server.PotTotal[0] = 370;
+        });
         kit.Feed(4, 12, W((byte)0, (byte)10));
         Assert.True(On("Daojishi"));
-        kit.Feed(4, 22, W((byte)1, (byte)3, 370L, 0L, 0L, 2999630L));
-        Assert.Equal("370", Text("ShowXiazu/pot3/allcoin"));
+        Assert.True(kit.Until(() => Text("ShowXiazu/pot3/allcoin") == "370"));
         Assert.Equal("2999630", Text("ShowXiazu/pot2/playcoin"));
         kit.Step(1.5f);
-        Assert.Equal(4, F("CMhelper/chips1").transform.GetChildCount());
-        // the client polls 4_22; the idle server answers that betting is closed
-        kit.Sync();
-        Assert.True(Sent("4_22"));
-        Assert.False(On("Daojishi"));
+        Assert.Equal(new[] { "2", "3", "4", "5" }, Chips(1));
+        kit.Server.Run(() => kit.Server.TableState = bdx_GameState.SEND_CARD_BACK);
+        Assert.True(kit.Until(() => !On("Daojishi")));
         NoErrors();
     }
 
@@ -289,7 +304,6 @@ public class TableTests : IDisposable
     public void T08_RevealShowsPointsByThePointRule()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         Round(0);
         kit.Step(7);
         // banker a pair, pot 1 a 2 with an 8, pot 2 3+9, pot 3 the white tile with a 4; a row with
@@ -312,7 +326,6 @@ public class TableTests : IDisposable
     public void T09_SettlementPaysChipsShowsPlusMinusAndHistory()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         Round(0);
         for (int i = 0; i < 3; i++)
         {
@@ -344,7 +357,6 @@ public class TableTests : IDisposable
     public void T10_PropsShowPriceFlyAndCost()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         // a price row for a place past the three props is read and skipped
         kit.Feed(4, 32, W((byte)4, (byte)9, 7, (byte)0, 500, (byte)1, 1000, (byte)2, 2000));
         kit.Run("send bdx/Prop eggmouseIn");
@@ -362,7 +374,6 @@ public class TableTests : IDisposable
     public void T11_EmotesAndBankerBubbles()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         kit.Run("send bdx/UIplayBQ playBQ_2click");
         Assert.True(On("UIplayBQ/ShowBq"));
         Assert.StartsWith("BQ_2_", Sprite("UIplayBQ/ShowBq"));
@@ -382,9 +393,8 @@ public class TableTests : IDisposable
     public void T12_BotsThrowPropsAndABotBankerShowsEveryEmote()
     {
         Enter(false);
-        Banker(Bot, "Lucky Wang");
         Assert.True(bdx_JiQrenfahua.solf.QiDong);
-        bdx_JiQrenfahua.solf.QiDong = false;
+        Quiet();
         F("JiQrenfahua").SendMessage("Readdaoj");
         Assert.True(F("Prop/flying").transform.GetChildCount() > 0);
         // slip 8: every emote a bot banker picks is one that plays
@@ -445,7 +455,6 @@ public class TableTests : IDisposable
     public void T15_LeavingResetsTheTable()
     {
         Enter();
-        Banker(Bot, "Lucky Wang");
         bdx_UIbuttHelper.solf.playcm(60000, 1);
         kit.Run("send bdx/GameRun LeaveRoom");
         Assert.True(Sent("2_11 2"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -30,6 +31,9 @@ public class TestKit : IDisposable
         MessageLogic.ResetScenes();
         MessageLogic.event_MessageArrivaled += m => arrived++;
         Desk.Players = Desk.NewPlayers();
+        Desk.InDesk = false;
+        MessageLogic.IsInGameing = false;
+        Room.currRoomInfo = new CurrRoomInfo();
         dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         string data = Path.Combine(dir, "data.json");
@@ -99,15 +103,14 @@ public class TestKit : IDisposable
     }
 
     // Waits until the server has handled every request sent and its replies (and what they caused)
-    // have been handed to the game: frames step until no message arrives for a few milliseconds.
+    // have been handed to the game: frames step until the server is idle, the client has read every
+    // byte and queued message, and two frames pass with nothing arriving.
     public void Sync()
     {
         DateTime end = DateTime.Now.AddSeconds(5);
-        int quiet = 0;
-        while (quiet < 3 && DateTime.Now < end)
+        for (int quiet = 0; quiet < 2 && DateTime.Now < end;)
         {
-            int before = arrived;
-            if (Volatile.Read(ref handled) < Volatile.Read(ref sent))
+            if (Volatile.Read(ref handled) < Volatile.Read(ref sent) || Unread())
             {
                 quiet = 0;
                 Thread.Sleep(1);
@@ -116,10 +119,39 @@ public class TestKit : IDisposable
             lock (Server.Lock)
             {
             }
-            Thread.Sleep(2);
+            if (Unread())
+            {
+                continue;
+            }
+            int before = arrived;
+            bool queued = Queued();
             EngineLoop.Step();
-            quiet = arrived == before && Volatile.Read(ref handled) >= Volatile.Read(ref sent) ? quiet + 1 : 0;
+            quiet = arrived == before && !queued ? quiet + 1 : 0;
         }
+    }
+
+    static readonly FieldInfo clientField = typeof(MessageManage).GetField("client", BindingFlags.NonPublic | BindingFlags.Static);
+    static readonly FieldInfo queueField = typeof(MessageManage).GetField("queue", BindingFlags.NonPublic | BindingFlags.Static);
+
+    // Bytes the client's reader has not read yet (MessageManage's private connection; false without it).
+    static bool Unread()
+    {
+        try
+        {
+            TcpClient c = clientField == null ? null : (TcpClient)clientField.GetValue(null);
+            return c != null && c.Client != null && c.Available > 0;
+        }
+        catch (ObjectDisposedException)
+        {
+            return false;
+        }
+    }
+
+    // Messages queued for the game but not taken yet (a scene load holds them a frame).
+    static bool Queued()
+    {
+        System.Collections.ICollection q = queueField == null ? null : queueField.GetValue(null) as System.Collections.ICollection;
+        return q != null && q.Count > 0;
     }
 
     public GameObject Find(string path)
