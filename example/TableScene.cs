@@ -77,11 +77,6 @@ public static partial class Scenes
         return N(tablePrefabs, name, types);
     }
 
-    static Transform Plain(string name)
-    {
-        return N(tablePrefabs, name);
-    }
-
     static Renderer Render(Transform parent, string name)
     {
         Renderer rd = SceneKit.Node<Renderer>(parent, name);
@@ -99,7 +94,8 @@ public static partial class Scenes
     static void TableSound(Transform r)
     {
         Transform s = N(r, "SoundHelper");
-        string[] channels = { "back", "desk", "player", "effect", "chat", "voice", "ui" };
+        // one AudioSource a channel, named after bdx_SoundType; channel 5 also plays the voice lines
+        string[] channels = Enum.GetNames(typeof(bdx_SoundType));
         AudioSource[] targets = new AudioSource[channels.Length];
         for (int i = 0; i < channels.Length; i++)
         {
@@ -263,7 +259,7 @@ public static partial class Scenes
     {
         Transform q = N(r, "Zjliebiao");
         Transform panel = N(q, "Showtran");
-        Transform row = Plain("queueRow");
+        Transform row = Prefab("queueRow");
         SceneKit.Label(row, "biaohao");
         SceneKit.Label(row, "name");
         SceneKit.Label(row, "coin");
@@ -291,7 +287,7 @@ public static partial class Scenes
         Transform p = N(r, "Prop");
         Transform eggprof = Prefab("flyingProp", typeof(UISlicedSprite));
         bdx_Prop prop = C<bdx_Prop>(p);
-        prop.propefit = new GameObject[] { Plain("flowerEffect").gameObject, Plain("eggEffect").gameObject, Plain("tomatoEffect").gameObject };
+        prop.propefit = new GameObject[] { Prefab("flowerEffect").gameObject, Prefab("eggEffect").gameObject, Prefab("tomatoEffect").gameObject };
         prop.eggprof = eggprof.gameObject;
         prop.Danjia = SceneKit.Label(p, "Danjia");
         prop.Tishianim = N(p, "Tishianim");
@@ -301,7 +297,7 @@ public static partial class Scenes
         {
             SceneKit.Button(p, "btnFlower").transform, SceneKit.Button(p, "btnEgg").transform, SceneKit.Button(p, "btnTomato").transform
         };
-        Transform notice = Plain("propNotice");
+        Transform notice = Prefab("propNotice");
         SceneKit.Label(notice, "label");
         C<bdx_PlayerLiaoT>(N(r, "PlayerLiaoT")).playliaot = notice.gameObject;
     }
@@ -340,7 +336,7 @@ public static partial class Scenes
             SceneKit.Label(N(N(s, "play" + i), "labelanim"), "Label");
         }
         Transform zhanji = N(s, "Zhanji");
-        Transform row = Plain("historyRow");
+        Transform row = Prefab("historyRow");
         foreach (string n in new string[] { "tian", "di", "ren" })
         {
             SceneKit.Node<UISlicedSprite>(row, n);
@@ -353,7 +349,7 @@ public static partial class Scenes
         f.Zjmianban = zhanji.gameObject.AddComponent<TweenTransform>();
         f.Zjmianban.from = N(s, "historyClosed");
         f.Zjmianban.to = N(s, "historyOpen");
-        f.effteo = new GameObject[] { Plain("tongsha").gameObject, Plain("tongpei").gameObject, Plain("lightning").gameObject };
+        f.effteo = new GameObject[] { Prefab("tongsha").gameObject, Prefab("tongpei").gameObject, Prefab("lightning").gameObject };
         f.dfieopos = Ns(s, "bolt0", "bolt1", "bolt2");
         f.sanguang = N(s, "sanguang");
         Anim(f.sanguang.gameObject, "tongsha_lighting_shanguang");

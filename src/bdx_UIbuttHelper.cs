@@ -87,7 +87,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
         cmpeizhi[5].Add(9);
         cmpeizhi[5].Add(11);
         cmpeizhi[5].Add(12);
-        cmpeizhi[7] = cmpeizhi[5];
+        cmpeizhi[7] = cmpeizhi[5]; // keeps this row: the next one reuses index 5
         
         cmpeizhi[5] = new List<int>();
         cmpeizhi[5].Add(2000000);

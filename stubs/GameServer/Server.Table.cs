@@ -147,9 +147,15 @@ public partial class StandInServer
         After(seconds * TableTimeScale, a);
     }
 
+    /// <summary>The player sits at the table: joined it (4_2) and still in the room (the hall's HallRoom).</summary>
+    private bool Seated
+    {
+        get { return TableSession != null && HallRoom >= 0; }
+    }
+
     private void ToTable(MessageDate m)
     {
-        if (TableSession != null)
+        if (Seated)
         {
             TableSession.Send(m);
         }
@@ -288,13 +294,13 @@ public partial class StandInServer
     }
 
     /// <summary>The next round: a new banker if due, then dice and the deal (a new wall on round 0).</summary>
-    private void NextRound()
+    public void NextRound()
     {
         bool playerTakes = PlayerQueued && User.Coin0 > Table.Threshold;
         bool due = PlayerIsBanker ? StepDown || User.Coin0 <= Table.Threshold : Banker == null || Banker.Coin0 <= Table.Threshold;
         if (due || playerTakes)
         {
-            if (PlayerIsBanker && TableSession != null)
+            if (PlayerIsBanker && Seated)
             {
                 SendByte(TableSession, 5, 2);
             }
@@ -307,7 +313,7 @@ public partial class StandInServer
             StepDown = false;
             Banker = playerTakes ? null : TakeBot();
             Round = 0;
-            if (TableSession != null)
+            if (Seated)
             {
                 SendBanker(TableSession);
             }
@@ -496,7 +502,7 @@ public partial class StandInServer
         User.Coin0 += net;
         User.Wins += net > 0 ? 1 : 0;
         User.Losses += net < 0 ? 1 : 0;
-        if (TableSession != null && net != 0)
+        if (Seated && net != 0)
         {
             SendPlayerChange(TableSession, 1);
         }

@@ -17,7 +17,7 @@ public class TableTests : IDisposable
     {
         StandInServer.TableTimeScale = 1000;
         kit = new TestKit();
-        MessageLogic.IsInGameing = false;
+        MessageLogic.IsInGameing = false; // static: a round of an earlier test may have left it set
         Action<StandInServer.Session, MessageDate> counted = kit.Server.Received;
         kit.Server.Received = (s, m) =>
         {
@@ -38,8 +38,8 @@ public class TableTests : IDisposable
     // Opens the room list and enters the first room: the table loads and joins (event_Desk(1) -> 4_2).
     void Enter(bool quiet = true)
     {
-        string o = kit.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
-        Assert.True(kit.Find("bdx") != null, o + kit.Run("show hall/roomList") + string.Join("\n", EngineLoop.Errors));
+        kit.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
+        Assert.NotNull(kit.Find("bdx"));
         if (quiet)
         {
             Quiet();
@@ -205,11 +205,18 @@ public class TableTests : IDisposable
         kit.Feed(4, 4, W((byte)1, (byte)1, (byte)0, (byte)2, "Old Zhou", Bot + 1, 2000000L, "Mei", Bot + 2, 1500000L));
         kit.Step(0.1f);
         Assert.Equal("3", grid.GetChild(2).Find("biaohao").GetComponent<UILabel>().text);
-        // the banker's own buttons: stay (4_5 1) and step down (4_4 2); a banker going off shows the marker
+        // applied, the player takes the bank at the next round; stays (4_5 1), then steps down (4_4 2)
+        kit.Run("send bdx/Zjliebiao ShenZj");
+        kit.Server.Run(kit.Server.NextRound);
+        kit.Sync();
+        kit.Step(8);
+        Assert.True(On("UIUserInfo/btnStayBanker") && !On("UIUserInfo/ZJ"));
         kit.Run("send bdx/UIUserInfo jixudanzjclick\nsend bdx/UIUserInfo xiazhuanclick");
         Assert.True(Sent("4_5 1") && Sent("4_4 2"));
-        kit.Feed(4, 5, W((byte)2));
-        Assert.True(On("UIUserInfo/lastRound"));
+        kit.Server.Run(kit.Server.NextRound);
+        kit.Sync();
+        Assert.False(On("UIUserInfo/btnStayBanker"));
+        Assert.Equal("Old Zhou", Text("UIUserInfo/ZJ/lbName").TrimEnd('\0'));
         NoErrors();
     }
 
@@ -486,7 +493,7 @@ public class TableTests : IDisposable
     public void T17_SoundsPlayAndMusicTurnsOff()
     {
         Enter();
-        Assert.Equal("sound/back1", F("SoundHelper/back").GetComponent<AudioSource>().LastClip);
+        Assert.Equal("sound/back1", F("SoundHelper/backSound").GetComponent<AudioSource>().LastClip);
         kit.Feed(1, 3, m => { m.WriteDate(1); m.WriteDate((byte)0); m.WriteDate(0); });
         int before = EngineLoop.Log.Count;
         bdx_ShowXiazu.solf.Showkaisi();
@@ -496,7 +503,7 @@ public class TableTests : IDisposable
         Assert.False(bdx_SoundHelper.Self.BackSoundEnable);
         bdx_ShowXiazu.solf.Showkaisi();
         Assert.Equal("sound sound/kaisi", EngineLoop.Log.Last());
-        Assert.Equal("sound/kaisi", F("SoundHelper/player").GetComponent<AudioSource>().LastClip);
+        Assert.Equal("sound/kaisi", F("SoundHelper/playerSound").GetComponent<AudioSource>().LastClip);
         NoErrors();
     }
 
