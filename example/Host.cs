@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -155,7 +156,7 @@ public partial class Host
                 }
                 go.SendMessage(method);
                 return "";
-            default: // send PATH METHOD [ARG]: ARG is an int, a float or else the rest of the line
+            default: // send PATH METHOD [ARG]: ARG converted to the type the method takes (byte, int, float, text ...)
                 if (a.Length < 3)
                 {
                     return "unknown command";
@@ -166,22 +167,28 @@ public partial class Host
                     return "";
                 }
                 string arg = line.Trim().Split((char[])null, 4, StringSplitOptions.RemoveEmptyEntries)[3].Trim();
-                int i;
-                float f;
-                if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
-                {
-                    go.SendMessage(a[2], i);
-                }
-                else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-                {
-                    go.SendMessage(a[2], f);
-                }
-                else
-                {
-                    go.SendMessage(a[2], arg);
-                }
+                go.SendMessage(a[2], Convert.ChangeType(arg, ParameterType(go, a[2]), CultureInfo.InvariantCulture));
                 return "";
         }
+    }
+
+    // the type of the one parameter of a method by that name on the object's scripts (text when none)
+    static Type ParameterType(GameObject go, string method)
+    {
+        foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>())
+        {
+            for (Type t = b.gameObject == go ? b.GetType() : typeof(MonoBehaviour); t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsPrimitive)
+                    {
+                        return m.GetParameters()[0].ParameterType;
+                    }
+                }
+            }
+        }
+        return typeof(string);
     }
 
     // One line an object: indented name, "(off)" when inactive, then what its widgets and players hold.

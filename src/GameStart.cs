@@ -10,6 +10,9 @@ public class GameStart : MonoBehaviour
     void Start()
     {
         DontDestroyOnLoad(gameObject);
+        // the betting table is this game's own scene: it stands behind the hall from the start
+        // (its tutorial answers the login, and the hall's game switch asks bdx_GameRun.Self)
+        MessageLogic.getInstance().LoadGame1();
         try
         {
             MessageManage.Connect(GameConfig.ServerHost, GameConfig.ServerPort);

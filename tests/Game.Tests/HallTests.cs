@@ -136,7 +136,7 @@ public class HallTests
             Assert.True(On(k, "hall/HallMsgBox"));
             Assert.Equal("金币超过 100000，不能进入Novice", Text(k, "hall/HallMsgBox/Label"));
             Assert.Equal(-1, k.Server.HallRoom);
-            Assert.Null(k.Find("bdx"));
+            Assert.False(Desk.IsInDesk());
         }
     }
 

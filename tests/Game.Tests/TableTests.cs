@@ -418,7 +418,7 @@ public class TableTests : IDisposable
     [Fact]
     public void T13_FirstLoginPagesThenTheScriptedRound()
     {
-        Enter();
+        Quiet();
         kit.Server.Run(() =>
         {
             kit.Server.User.Wins = kit.Server.User.Losses = 0;
@@ -433,9 +433,11 @@ public class TableTests : IDisposable
         Assert.False(On("NowTeach/panel"));
         kit.Step(7);
         Assert.Equal("1dao", Text("UIUserInfo/ZJ/lbName"));
+        Assert.True(On("TeachAni/tech1"));
+        kit.Run("mouse bdx/UIbuttHelper/cmbutt0 down");
         Assert.True(On("TeachAni/tech2"));
         kit.Run("mouse bdx/CMhelper/pots/pot1 down\nmouse bdx/CMhelper/pots/pot1 up");
-        Assert.Equal("500", Text("ShowXiazu/pot0/playcoin"));
+        Assert.Equal(bdx_GameRun.Self.CM.val.ToString(), Text("ShowXiazu/pot0/playcoin"));
         kit.Step(40);
         Assert.Contains("sound sound/tongpei", EngineLoop.Log);
         Assert.True(On("TeachAni/tech4"));
@@ -476,12 +478,12 @@ public class TableTests : IDisposable
     public void T16_ReadyBarSendsReadyAndLeave()
     {
         Enter();
-        bdx_UIMainOper.Self.ShowGameOper(2);
+        kit.Run("send bdx/UIMainOper ShowGameOper 2");
         Assert.True(On("UIMainOper/btnReady") && On("UIMainOper/btnLeave") && On("Daojishi"));
         kit.Run("send bdx/UIMainOper sm_Ready_Click");
         Assert.True(Sent("4_1 20"));
         Assert.False(On("UIMainOper/btnReady"));
-        bdx_UIMainOper.Self.ShowGameOper(1);
+        kit.Run("send bdx/UIMainOper ShowGameOper 1");
         Desk.Players[0].State = GameState.GameState_Desk;
         kit.Run("send bdx/UIMainOper sm_Begin_Click");
         Assert.True(Sent("3_1 1"));
