@@ -264,8 +264,16 @@ public static partial class Scenes
         GameObject box = K.Node(h, "HallMsgBox", typeof(UIPanel));
         HallMsgBox b = box.AddComponent<HallMsgBox>();
         b.lable = K.Label(box.transform, "Label");
-        b.btn_Query = K.Button(box.transform, "btn_Query").GetComponent<BoxCollider>();
-        b.btnQuery_Center = K.Button(box.transform, "btnQuery_Center").GetComponent<BoxCollider>();
-        b.btn_Cancel = K.Button(box.transform, "btn_Cancel").GetComponent<BoxCollider>();
+        b.btn_Query = MsgButton(box, "btn_Query", "OnClickQuery");
+        b.btnQuery_Center = MsgButton(box, "btnQuery_Center", "OnClickQuery");
+        b.btn_Cancel = MsgButton(box, "btn_Cancel", "OnClickCancel");
+    }
+
+    // a box button with its UIButtonMessage: a click runs the box's handler
+    static BoxCollider MsgButton(GameObject box, string name, string method)
+    {
+        GameObject go = K.Button(box.transform, name);
+        UIEventListener.Get(go).onClick = g => box.SendMessage(method);
+        return go.GetComponent<BoxCollider>();
     }
 }

@@ -201,6 +201,11 @@ public partial class Host
         {
             sb.Append(" (off)");
         }
+        UIWidget widget = go.GetComponent<UIWidget>();
+        if (widget != null && (!widget.enabled || widget.alpha < 1f))
+        {
+            sb.Append(widget.enabled ? "" : " (hidden)").Append(widget.alpha < 1f ? " alpha=" + widget.alpha.ToString("0.##", CultureInfo.InvariantCulture) : "");
+        }
         UILabel label = go.GetComponent<UILabel>();
         if (label != null)
         {

@@ -7,9 +7,11 @@ using UnityEngine;
 // The calls the missing mahjong core would make on the "mj" scene (load it first: `load mj`), from
 // typed values. Tiles are bytes (e.g. 1-9, 11-19, 21-29 the suits); OP is a PaiOper name without
 // OPER_ (peng, chi_l, mgang, hu, liangdao ...); numbers may be 0x hex.
-//   sheet SEAT H0 H1 H2 HU0 HU1 HU2 [gang=a,b,c] [piao=a,b,c] [cap=N] [pao=SEAT]
+//   sheet SEAT H0 H1 H2 HU0 HU1 HU2 [gang=a,b,c] [piao=a,b,c] [cap=N] [pao=SEAT] [over=N] [send]
 //         score sheet: seat SEAT won with flag words H0 (hand shapes) H1 (modifiers) H2 (kong
-//         level); HUi hu points per seat; totals = hu + gang + piao; cap = capping multiplier (64)
+//         level); HUi hu points per seat; totals = hu + gang + piao; cap = capping multiplier (64);
+//         after it: at a desk 4_100 if `send`, else 3_1 if over=8 (draw again), else the ready bar
+//   desk TYPE [OWNER]              the desk: 0 coin room, 1 room-card room of uid OWNER (M3)
 //   oper OP:TILE ... [zahu] [pao]  claimable operations (false win, from a discard) -> CheckOper(true)
 //   canhu SEAT [T ...]             a seat's waiting tiles (none: hide)
 //   liang ANPU DACHU               liangdao choice: comma lists of concealable / discardable tiles
@@ -101,6 +103,12 @@ public partial class Host
             run.canliangdao = true;
             return "";
         };
+        Extra["desk"] = a =>
+        {
+            Desk.DeskType = (byte)MjNum(a[1]);
+            Desk.Owner = a.Length > 2 ? MjNum(a[2]) : 0;
+            return "desk type " + Desk.DeskType + ", owner " + Desk.Owner + (Room.currRoomInfo == null ? ", no room" : ", room " + Room.currRoomInfo.roomIndex);
+        };
         Extra["bar"] = a =>
         {
             UIMainOper.Self.ShowGameOper((byte)MjNum(a[1]));
@@ -127,7 +135,7 @@ public partial class Host
             if (a.Length > 2 && a[2] == "off")
             {
                 UIUserInfo.Self.HideUser(seat);
-                return "";
+                return "user" + seat + (UIUserInfo.Self.transform.FindChild("user" + seat + "/name").GetComponent<UILabel>().enabled ? " shown" : " hidden");
             }
             if (a.Length > 3 && seat > 0)
             {
@@ -199,6 +207,10 @@ public partial class Host
         Extra["clip"] = a =>
         {
             Majiang mj = GameRun.Self.playerHandsPai.MyPaiArr[a.Length > 2 ? MjNum(a[2]) : 0];
+            if (MJAniRes.Self.GetComponent<Animation>()[a[1]] == null)
+            {
+                return "no clip " + a[1];
+            }
             Animation an = mj.GetComponent<Animation>() ?? mj.gameObject.AddComponent<Animation>();
             if (an[a[1]] == null)
             {
@@ -210,13 +222,18 @@ public partial class Host
         Extra["shadow"] = a =>
         {
             StringBuilder sb = new StringBuilder();
-            foreach (cameraYingzi cy in EngineLoop.Find("mj").GetComponentsInChildren<cameraYingzi>())
+            // the mahjong table's shadow camera and its betting-table twin
+            foreach (Camera c in EngineLoop.Find("mj").GetComponentsInChildren<Camera>())
             {
-                cy.SendMessage("OnPreRender");
-                sb.Append(cy.name).Append(": render ").Append(cy.currC.clearFlags).Append(" shader ")
-                    .Append(cy.currC.ReplacementShader == null ? "none" : cy.currC.ReplacementShader.name);
-                cy.SendMessage("OnPostRender");
-                sb.Append(", after ").Append(cy.currC.clearFlags).Append('\n');
+                if (c.GetComponent<cameraYingzi>() == null && c.GetComponent<bdx_cameraYingzi>() == null)
+                {
+                    continue;
+                }
+                c.SendMessage("OnPreRender");
+                sb.Append(c.name).Append(": render ").Append(c.clearFlags).Append(" shader ")
+                    .Append(c.ReplacementShader == null ? "none" : c.ReplacementShader.name);
+                c.SendMessage("OnPostRender");
+                sb.Append(", after ").Append(c.clearFlags).Append('\n');
             }
             return sb.ToString().TrimEnd('\n');
         };
@@ -293,6 +310,8 @@ public partial class Host
             sf.defen[i] = sf.hupai[i] + sf.gangfen[i] + sf.piaoFen[i];
             sf.piaoCount[i] = (byte)(sf.piaoFen[i] != 0 ? 1 : 0);
         }
+        MessageLogic.G_SuanFenOverState = opt.ContainsKey("over") ? MjNum(opt["over"]) : 0;
+        UISuanfen.Self.needSend4_100 = opt.ContainsKey("send");
         if (opt.ContainsKey("pao"))
         {
             sf.dianpao = (byte)MjNum(opt["pao"]);

@@ -43,12 +43,13 @@ public static partial class Scenes
         SceneKit.Add(hands, typeof(HandPaiClick));
         hands.GetComponent<HandPaiClick>().handsCamera = handsCamera;
 
+        // the shadow cameras: this table's and its betting-table twin (the same script)
         for (int i = 0; i < 2; i++)
         {
-            GameObject cam = SceneKit.Node(r, "cameraYingzi" + i, typeof(Camera), typeof(cameraYingzi));
-            cameraYingzi cy = cam.GetComponent<cameraYingzi>();
-            cy.currC = cam.GetComponent<Camera>();
-            cy.shader = MjShader("yingzi");
+            GameObject cam = SceneKit.Node(r, "cameraYingzi" + i, typeof(Camera));
+            Component cy = SceneKit.Add(cam, i == 0 ? typeof(cameraYingzi) : typeof(bdx_cameraYingzi));
+            MjSet(cy, "currC", cam.GetComponent<Camera>());
+            MjSet(cy, "shader", MjShader("yingzi"));
         }
 
         Transform ui = SceneKit.Node(r, "UI").transform;

@@ -51,12 +51,22 @@ public class UIWindows : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows or hides at once. IsShowBack is the caller's wish for the hall's background, which
-    /// the windows that use one pass on to UIHall themselves.
+    /// Shows or hides at once, or with the window's UIAniTransform (from = open, to = shut): it
+    /// scales open, or shut and then hides the window. IsShowBack is the caller's wish for the
+    /// hall's background, which the windows that use one pass on to UIHall themselves.
     /// </summary>
     public virtual void SetVisible(bool Show, bool IsShowBack)
     {
         m_IsVisible = Show;
+        UIAniTransform ani = GetComponent<UIAniTransform>();
+        if (ani != null && ani.from != null && ani.to != null && (Show || gameObject.activeSelf))
+        {
+            ani.Play(!Show);
+            if (!Show)
+            {
+                return;
+            }
+        }
         if (gameObject.activeSelf != Show)
         {
             gameObject.SetActive(Show);

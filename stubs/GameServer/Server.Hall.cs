@@ -53,6 +53,7 @@ public partial class StandInServer
     public string SafePwd = "";
     /// <summary>RoomIndex of the room the player is in; -1 in the hall.</summary>
     public int HallRoom = -1;
+    private Session hallSession;
     private int hallStart;
     private bool hallLoaded;
 
@@ -80,10 +81,15 @@ public partial class StandInServer
         hallStart = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
 
-    /// <summary>After the room list: each room's details (2_12), worked out from its row.</summary>
+    /// <summary>After the room list: the game count (2_51) and each room's details (2_12), worked out from its row.</summary>
     partial void OnLogin(Session s)
     {
         LoadHall();
+        if (User.Played > 0)
+        {
+            // the games already counted toward the game-count prize (the login shows 0)
+            SendPrize(s, 1, User.Played);
+        }
         foreach (RoomData r in Rooms)
         {
             MessageDate m = Msg(2, 12);
@@ -169,6 +175,11 @@ public partial class StandInServer
         m.WriteDate(0);
         m.WriteDate(room == null ? 0 : (int)room.DiJing);
         m.WriteDate(refusal ?? "", 128);
+        if (opt == 2 && HallRoom >= 0)
+        {
+            // the coins the table left (props are paid without a 3_3): the hall judges its rooms by them
+            SendPlayerChange(s, 1);
+        }
         s.Send(m);
         if (refusal != null)
         {
@@ -180,7 +191,24 @@ public partial class StandInServer
             return;
         }
         HallRoom = enter ? roomIndex : -1;
+        hallSession = enter ? s : null;
         SendDesk(s, enter ? 1 : 4, "");
+    }
+
+    /// <summary>The seated session is gone: the player leaves the room and the table (a banker steps down).</summary>
+    partial void OnDisconnect(Session s)
+    {
+        if (s == hallSession)
+        {
+            HallRoom = -1;
+            hallSession = null;
+        }
+        if (s == TableSession)
+        {
+            TableSession = null;
+            PlayerQueued = false;
+            StepDown |= PlayerIsBanker;
+        }
     }
 
     /// <summary>matchId 0 asks for every match, else for that one (exists 0 when it is gone).</summary>

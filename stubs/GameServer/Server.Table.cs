@@ -3,6 +3,7 @@
 // against the player's coins, reveal, and each pot settled against the banker by the tiles' points.
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Text.Json;
 
 public partial class StandInServer
@@ -29,6 +30,8 @@ public partial class StandInServer
         public int[] Prices = { 500, 1000, 2000 };
         public List<BotData> Bots = new List<BotData>();
         public int[] BotBets = { 100, 500, 1000 };
+        /// <summary>What a bot banker says when betting opens, one a round in turn.</summary>
+        public string[] Lines = { };
     }
 
     public TableData Table;
@@ -64,11 +67,8 @@ public partial class StandInServer
                 // 1 sits down (ready), 2 stands up from the desk
                 byte type = m.ReadByte();
                 User.State = type == 1 ? GameState.GameState_Prepare : GameState.GameState_Desk;
-                if (type == 2)
-                {
-                    PlayerQueued = false;
-                    TableSession = null;
-                }
+                PlayerQueued &= type == 1;
+                TableSession = type == 1 ? s : null;
                 SendPlayerChange(s, 1);
             }
             return;
@@ -98,19 +98,15 @@ public partial class StandInServer
                 QueueRequest(s, m.ReadByte());
                 break;
             case 5:
-                if (PlayerIsBanker && m.ReadByte() == 1)
-                {
-                    // the banker keeps the bank for a new wall
-                    StepDown = false;
-                    Round = 0;
-                    SendByte(s, 5, 1);
-                }
+                // the banker stays: a step-down asked for is called off (4_5 back would clear his table)
+                StepDown &= !(PlayerIsBanker && m.ReadByte() == 1);
                 break;
             case 13:
                 Bet(s, m.ReadByte(), m.ReadInt32(), m.ReadByte());
                 break;
             case 22:
-                s.Send(Totals());
+                // a player who left gets "closed" and nothing to draw, so his polling ends
+                s.Send(Totals(Seated));
                 break;
             case 30:
                 ThrowProp(s, m.ReadByte());
@@ -372,6 +368,19 @@ public partial class StandInServer
         m.WriteDate((byte)0);
         m.WriteDate(Table.BetSeconds);
         ToTable(m);
+        if (Banker != null && Table.Lines.Length > 0)
+        {
+            // the bot banker's chat line (5_3, its nick padded as a 4_3 nick is) shows in his bubble
+            MessageDate say = Msg(5, 3);
+            say.WriteDate(3);
+            say.WriteDate(1);
+            say.WriteDate(1);
+            say.WriteDate(0);
+            say.WriteDate(Banker.Uid);
+            say.WriteDate("[ffff00]" + Banker.Nick + new string('\0', Math.Max(0, 32 - Encoding.UTF8.GetByteCount(Banker.Nick)))
+                + "[-]" + Table.Lines[Round % Table.Lines.Length], 128);
+            ToTable(say);
+        }
         for (int i = 1; i < Table.BetSeconds; i++)
         {
             Later(i, BotBet);
@@ -391,19 +400,19 @@ public partial class StandInServer
     }
 
     /// <summary>4_13: accepted while betting is open, the player is not the banker, and both the player's
-    /// coins and the banker's cover hold it; past them it is refused (TIAN).</summary>
+    /// coins and the banker's cover hold it; past them it is refused (TIAN). The stake leaves the coins at once (3_3).</summary>
     private void Bet(Session s, byte pot, int val, byte coinunit)
     {
         byte type = 0;
         if (Betting && !PlayerIsBanker && pot >= 1 && pot <= 3 && val > 0)
         {
-            long staked = PlayerStake[0] + PlayerStake[1] + PlayerStake[2];
-            type = staked + val <= User.Coin0 && val <= BankerLeft ? bdx_PlayerXiazhuType.SUCCESS : bdx_PlayerXiazhuType.TIAN;
+            type = val <= User.Coin0 && val <= BankerLeft ? bdx_PlayerXiazhuType.SUCCESS : bdx_PlayerXiazhuType.TIAN;
         }
         if (type == bdx_PlayerXiazhuType.SUCCESS)
         {
             PotTotal[pot - 1] += val;
             PlayerStake[pot - 1] += val;
+            User.Coin0 -= val;
         }
         MessageDate m = Msg(4, 13);
         m.WriteDate(type);
@@ -413,26 +422,31 @@ public partial class StandInServer
         m.WriteDate(pot >= 1 && pot <= 3 ? PotTotal[pot - 1] : 0L);
         m.WriteDate(BankerLeft);
         s.Send(m);
+        if (type == bdx_PlayerXiazhuType.SUCCESS)
+        {
+            SendPlayerChange(s, 1);
+        }
     }
 
-    /// <summary>4_22: 1 while betting is open, 0 after; the pot totals and the banker's cover left.</summary>
-    private MessageDate Totals()
+    /// <summary>4_22: 1 while betting is open, 0 after; the pot totals and the banker's cover left (zeros
+    /// for a player not at the table).</summary>
+    private MessageDate Totals(bool seated)
     {
         MessageDate m = Msg(4, 22);
-        m.WriteDate((byte)(Betting ? 1 : 0));
+        m.WriteDate((byte)(Betting && seated ? 1 : 0));
         m.WriteDate((byte)3);
         for (int p = 0; p < 3; p++)
         {
-            m.WriteDate(PotTotal[p]);
+            m.WriteDate(seated ? PotTotal[p] : 0L);
         }
-        m.WriteDate(BankerLeft);
+        m.WriteDate(seated ? BankerLeft : 0L);
         return m;
     }
 
     private void CloseBetting()
     {
         TableState = bdx_GameState.SEND_CARD_BACK;
-        ToTable(Totals());
+        ToTable(Totals(true));
         Later(RevealDelay, Reveal);
     }
 
@@ -499,10 +513,12 @@ public partial class StandInServer
         {
             Banker.Coin0 += bankerNet;
         }
-        User.Coin0 += net;
+        // the stakes were taken when placed: they come back with the winnings
+        long back = net + PlayerStake[0] + PlayerStake[1] + PlayerStake[2];
+        User.Coin0 += back;
         User.Wins += net > 0 ? 1 : 0;
         User.Losses += net < 0 ? 1 : 0;
-        if (Seated && net != 0)
+        if (Seated && back != 0)
         {
             SendPlayerChange(TableSession, 1);
         }
@@ -528,6 +544,7 @@ public partial class StandInServer
             thrown.WriteDate(type);
             thrown.WriteDate(User.Nick, 32);
             Broadcast(thrown);
+            SendPlayerChange(s, 1);
         }
     }
 }

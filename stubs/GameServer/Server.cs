@@ -73,6 +73,8 @@ public partial class StandInServer
         public int RoomPanelOpt;
         public string RoomPanelTitle = "", RoomPanelUrl = "";
         public bool HideInputPanel, TimePrize;
+        /// <summary>The player's sound settings (effects, music), sent after the login.</summary>
+        public bool Sound = true, Music = true;
         public int GameId = 1;
 
         public long GetCoin(int coinType)
@@ -288,7 +290,7 @@ public partial class StandInServer
 
     private void Dispatch(Session s, MessageDate m)
     {
-        Say("<- " + m.MessageCmd + "_" + m.MessageSCmd + " (" + m.Length + " bytes)");
+        Say("<- " + m.MessageCmd + "_" + m.MessageSCmd + " (" + m.Length + " bytes)" + (m.Length > 0 ? ": " + BitConverter.ToString(m.ToBytes(), 4) : ""));
         if (Received != null)
         {
             Received(s, m);
@@ -367,6 +369,14 @@ public partial class StandInServer
         m.WriteDate((byte)(p.TimePrize ? 1 : 0));
         m.WriteDate(p.GameId);
         s.Send(m);
+        for (int type = 1; type <= 2; type++)
+        {
+            MessageDate sound = Msg(1, 3);
+            sound.WriteDate(type);
+            sound.WriteDate((byte)((type == 1 ? p.Sound : p.Music) ? 1 : 0));
+            sound.WriteDate(BitConverter.SingleToInt32Bits(1f));
+            s.Send(sound);
+        }
     }
 
     public void SendRoomList(Session s)

@@ -81,8 +81,10 @@ public sealed class GameObject : Object
 
     public void SendMessage(string methodName, object value) => Send(methodName, value, true);
 
+    // as in Unity, an inactive object gets no messages
     void Send(string methodName, object value, bool hasValue)
     {
+        if (!activeInHierarchy) return;
         foreach (Component c in components.ToArray())
             if (c is MonoBehaviour b && !b.destroyed) EngineLoop.Message(b, methodName, value, hasValue);
     }

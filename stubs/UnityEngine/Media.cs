@@ -161,7 +161,7 @@ public class AudioSource : Behaviour
     public AudioClip clip { get; set; }
     public bool loop { get; set; }
     public float volume { get; set; } = 1f;
-    // The stand-in's own: name of the clip last played.
+    // The stand-in's own: name of the clip last played (null once stopped).
     public string LastClip { get; private set; }
 
     public void Play()
@@ -171,7 +171,11 @@ public class AudioSource : Behaviour
         EngineLoop.Log.Add("sound " + clip.name);
     }
 
-    public void Stop() { }
+    public void Stop()
+    {
+        if (LastClip != null) EngineLoop.Log.Add("stop " + LastClip);
+        LastClip = null;
+    }
 }
 
 public enum WrapMode

@@ -125,6 +125,9 @@ public class HallTests
             Assert.False(On(k, "hall/roomList"));
             Assert.NotNull(k.Find("bdx"));
             Assert.Contains("4_2", sent);
+            // a player who drops is not left seated
+            MessageManage.Close();
+            Assert.True(k.Until(() => k.Server.HallRoom == -1 && k.Server.TableSession == null));
         }
         using (Kit k = new Kit())
         {
@@ -401,12 +404,12 @@ public class HallTests
             HallMsgBox.ShowMsxBox("离开房间？", () => called += "ok", () => called += "cancel");
             Assert.Equal("离开房间？", Text(k, "hall/HallMsgBox/Label"));
             Assert.True(On(k, "hall/HallMsgBox/btn_Cancel") && !On(k, "hall/HallMsgBox/btnQuery_Center"));
-            k.Run("send hall/HallMsgBox OnClickCancel");
+            k.Run("click hall/HallMsgBox/btn_Cancel");
             Assert.Equal("cancel", called);
             Assert.False(On(k, "hall/HallMsgBox"));
             HallMsgBox.ShowMsxBox("已保存", () => called += ",ok");
             Assert.True(On(k, "hall/HallMsgBox/btnQuery_Center") && !On(k, "hall/HallMsgBox/btn_Query"));
-            k.Run("send hall/HallMsgBox OnClickQuery");
+            k.Run("click hall/HallMsgBox/btnQuery_Center");
             Assert.Equal("cancel,ok", called);
             Assert.False(On(k, "hall/HallMsgBox"));
         }
@@ -444,6 +447,12 @@ public class HallTests
             k.Run("send hall/GameRule Toggle\nwait 0.5");
             Assert.False(On(k, "hall/GameRule"));
             Assert.Equal(0f, k.Find("hall/GameRule").transform.localScale.x);
+            // opened again it scales back open; closed by the hall it scales shut and hides
+            k.Run("click hall/Camera/btnRule\nwait 0.5");
+            Assert.True(On(k, "hall/GameRule") && k.Find("hall/GameRule").transform.localScale.x == 1f);
+            UIHall.SetHallHidden();
+            k.Step(0.5f);
+            Assert.False(On(k, "hall/GameRule"));
             k.Run("click hall/Camera/btnRooms\nhover hall/roomList/CheckboxWindows on");
             UISprite mark = k.Find("hall/roomList/CheckboxWindows/Checkmark").GetComponent<UISprite>();
             Assert.Equal(1f, mark.alpha);

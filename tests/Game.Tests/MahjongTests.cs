@@ -179,6 +179,23 @@ public class MahjongTests
         }
     }
 
+    // M1's other next steps and M3's room-card desk: at a desk the sheet ends with 4_100, away
+    // from one with 3_1 when a draw is asked for; a room-card countdown cancels with 2_11.
+    [Fact]
+    public void M1M3NextStepsAndRoomCardCancel()
+    {
+        using (TestKit kit = new TestKit())
+        {
+            Room.currRoomInfo = new CurrRoomInfo();
+            Desk.InDesk = true;
+            Assert.Contains("4_100", kit.Run(Load + "sheet 0 0x8000 0 0 2 -1 -1 send\nwait 9\nsent").Split('\n'));
+            Desk.InDesk = false;
+            Assert.Contains("3_1 1 0 0 0 0 0 0 0 0", kit.Run("sheet 0 0x8000 0 0 2 -1 -1 over=8\nwait 9\nsent").Split('\n'));
+            kit.Run("desk 1 0\nbar 2\nwait 10.5");
+            Assert.Contains(kit.Run("sent\ndesk 0").Split('\n'), l => l.StartsWith("2_11 3 "));
+        }
+    }
+
     // M4, the countdown's default action: a claim passes (4_21 OPER_GUO); the second missed
     // turn in a row switches to auto-play; the piao choice defaults to none (4_9 max 1); the
     // discard picks the raised tile or the last.

@@ -213,6 +213,7 @@ public class TableTests : IDisposable
         Assert.True(On("UIUserInfo/btnStayBanker") && !On("UIUserInfo/ZJ"));
         kit.Run("send bdx/UIUserInfo jixudanzjclick\nsend bdx/UIUserInfo xiazhuanclick");
         Assert.True(Sent("4_5 1") && Sent("4_4 2"));
+        Assert.Equal(8, Shown("GameRun/hands")); // staying leaves the round on the table
         kit.Server.Run(kit.Server.NextRound);
         kit.Sync();
         Assert.False(On("UIUserInfo/btnStayBanker"));
@@ -291,6 +292,7 @@ public class TableTests : IDisposable
         StandInServer.TableTimeScale = 0.3;
         Enter();
         Assert.True(kit.Until(() => On("Daojishi"), 10));
+        Assert.Equal("买定离手，快下注", Text("ChatBoxex/ChatBox1/Label")); // T11: the bot banker calls for bets
         kit.Run("mouse bdx/CMhelper/pots/pot0 enter\nmouse bdx/CMhelper/pots/pot0 down");
         kit.Step(0.5f);
         kit.Run("mouse bdx/CMhelper/pots/pot0 up");
@@ -298,8 +300,10 @@ public class TableTests : IDisposable
         Assert.True(staked >= 200, "held bet repeats");
         Assert.Equal(staked.ToString(), Text("ShowXiazu/pot3/playcoin"));
         Assert.Equal((60000 - staked).ToString(), Text("UIUserInfo/My/coin"));
+        Assert.Equal((60000 - staked).ToString(), Text("UIUserInfo/mydetail/lbCoin"));
+        Assert.Equal(60000 - staked, kit.Server.User.Coin0);
         Assert.True(F("CMhelper/chips1").transform.GetChildCount() >= 2);
-        kit.Server.Run(() => kit.Server.User.Coin0 = staked);
+        kit.Server.Run(() => kit.Server.User.Coin0 = 0);
         kit.Run("mouse bdx/CMhelper/pots/pot1 down\nmouse bdx/CMhelper/pots/pot1 up");
         kit.Step(0.5f);
         Assert.True(F("UIbuttHelper/Tishi_2").GetComponent<UILabel>().bColor.a > 0.5f);
@@ -465,7 +469,17 @@ public class TableTests : IDisposable
     {
         Enter();
         bdx_UIbuttHelper.solf.playcm(60000, 1);
+        kit.Server.Run(() =>
+        {
+            kit.Server.TableState = bdx_GameState.SEND_TARGET_CARD;
+            kit.Server.PotTotal[0] = 1000;
+        });
+        bdx_GameRun.Self.G_xiazu(10);
         kit.Run("send bdx/GameRun LeaveRoom");
+        kit.Step(1.5f);
+        kit.Sync();
+        Assert.Equal(0, F("CMhelper/chips1").transform.GetChildCount());
+        Assert.False(bdx_GameRun.Self.xiazu);
         Assert.True(Sent("2_11 2"));
         Assert.False(Desk.IsInDesk());
         Assert.False(On("CMhelper/pots") || On("UIbuttHelper") || On("Zjliebiao/Showtran") || On("Prop/btnFlower"));
@@ -483,6 +497,8 @@ public class TableTests : IDisposable
         kit.Run("send bdx/UIMainOper sm_Ready_Click");
         Assert.True(Sent("4_1 20"));
         Assert.False(On("UIMainOper/btnReady"));
+        kit.Run("send bdx/UIMainOper ShowGameOper 2\nsend bdx/UIMainOper sm_Leave_Click");
+        Assert.True(Sent("3_1 2") && kit.Server.TableSession != null); // stood up and sat down again
         kit.Run("send bdx/UIMainOper ShowGameOper 1");
         Desk.Players[0].State = GameState.GameState_Desk;
         kit.Run("send bdx/UIMainOper sm_Begin_Click");
@@ -503,6 +519,7 @@ public class TableTests : IDisposable
         kit.Feed(1, 3, m => { m.WriteDate(1); m.WriteDate((byte)1); m.WriteDate(0); });
         kit.Feed(1, 3, m => { m.WriteDate(2); m.WriteDate((byte)0); m.WriteDate(0); });
         Assert.False(bdx_SoundHelper.Self.BackSoundEnable);
+        Assert.Null(F("SoundHelper/backSound").GetComponent<AudioSource>().LastClip);
         bdx_ShowXiazu.solf.Showkaisi();
         Assert.Equal("sound sound/kaisi", EngineLoop.Log.Last());
         Assert.Equal("sound/kaisi", F("SoundHelper/playerSound").GetComponent<AudioSource>().LastClip);
