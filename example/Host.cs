@@ -191,7 +191,8 @@ public partial class Host
         return typeof(string);
     }
 
-    // One line an object: indented name, "(off)" when inactive, then what its widgets and players hold.
+    // One line an object: indented name, "(off)" when inactive, then what its widgets and players hold
+    // (label text as drawn: a name's '\0' padding shows nothing).
     // Equal sibling subtrees in a row print once, marked "xN"; below maxDepth only a child count shows.
     static string Show(GameObject go, int depth, int maxDepth)
     {
@@ -209,7 +210,7 @@ public partial class Host
         UILabel label = go.GetComponent<UILabel>();
         if (label != null)
         {
-            sb.Append(" label=\"").Append((label.text ?? "").Replace("\n", "\\n")).Append('"');
+            sb.Append(" label=\"").Append((label.text ?? "").Replace("\n", "\\n").Replace("\0", "")).Append('"');
         }
         UISprite sprite = go.GetComponent<UISprite>();
         if (sprite != null)
