@@ -61,9 +61,19 @@ public static partial class Scenes
     }
 
     // A window: its children (labels, "imgAward" a texture, "btn*" buttons), then its script.
-    static T Window<T>(Transform parent, string name, params string[] children) where T : UIWindows
+    static void Window<T>(Transform parent, string name, params string[] children) where T : UIWindows
     {
-        GameObject w = K.Node(parent, name, typeof(UIPanel));
+        Fill<T>(K.Node(parent, name, typeof(UIPanel)), children);
+    }
+
+    // A safe-box panel: a plain object with a window's kind of children and its script.
+    static void Panel<T>(Transform parent, string name, params string[] children) where T : Component
+    {
+        Fill<T>(K.Node(parent, name), children);
+    }
+
+    static void Fill<T>(GameObject w, string[] children) where T : Component
+    {
         foreach (string c in children)
         {
             if (c.StartsWith("btn"))
@@ -79,7 +89,7 @@ public static partial class Scenes
                 K.Label(w.transform, c);
             }
         }
-        return w.AddComponent<T>();
+        w.AddComponent<T>();
     }
 
     static UICheckbox Check(Transform parent, string name, GameObject receiver, string function)
@@ -139,23 +149,6 @@ public static partial class Scenes
             K.Sprite(r, "img_buFengDing", "img_bufengding");
         }
         w.AddComponent<UIFrmRoom>();
-    }
-
-    static void Panel<T>(Transform parent, string name, params string[] children) where T : Component
-    {
-        GameObject p = K.Node(parent, name);
-        foreach (string c in children)
-        {
-            if (c.StartsWith("btn"))
-            {
-                K.Button(p.transform, c);
-            }
-            else
-            {
-                K.Label(p.transform, c);
-            }
-        }
-        p.AddComponent<T>();
     }
 
     static void BuildSafeBox(Transform h)
@@ -264,16 +257,8 @@ public static partial class Scenes
         GameObject box = K.Node(h, "HallMsgBox", typeof(UIPanel));
         HallMsgBox b = box.AddComponent<HallMsgBox>();
         b.lable = K.Label(box.transform, "Label");
-        b.btn_Query = MsgButton(box, "btn_Query", "OnClickQuery");
-        b.btnQuery_Center = MsgButton(box, "btnQuery_Center", "OnClickQuery");
-        b.btn_Cancel = MsgButton(box, "btn_Cancel", "OnClickCancel");
-    }
-
-    // a box button with its UIButtonMessage: a click runs the box's handler
-    static BoxCollider MsgButton(GameObject box, string name, string method)
-    {
-        GameObject go = K.Button(box.transform, name);
-        UIEventListener.Get(go).onClick = g => box.SendMessage(method);
-        return go.GetComponent<BoxCollider>();
+        b.btn_Query = MjButton(box.transform, "btn_Query", b, "OnClickQuery").GetComponent<BoxCollider>();
+        b.btnQuery_Center = MjButton(box.transform, "btnQuery_Center", b, "OnClickQuery").GetComponent<BoxCollider>();
+        b.btn_Cancel = MjButton(box.transform, "btn_Cancel", b, "OnClickCancel").GetComponent<BoxCollider>();
     }
 }

@@ -16,15 +16,12 @@ public static partial class Scenes
         Transform r = root.transform;
 
         GameObject run = SceneKit.Node(r, "GameRun", typeof(GameRun), typeof(GameMsg));
-        MjSound(r);
+        SoundHelper(r);
 
         GameObject aniRes = SceneKit.Node(r, "MJAniRes", typeof(Animation));
-        foreach (string clip in new string[] { MJAniRes.mjIdleAni, MJAniRes.mjStandAni, MJAniRes.mjStandAni1,
-            MJAniRes.mjTurnOverAni, MJAniRes.mjNextAni, MJAniRes.mjMoveToAni, MJAniRes.mjMoveUpAni,
-            MJAniRes.mjStandBigAni, MJAniRes.mjDaopai, MJAniRes.mjPupai })
-        {
-            MjClip(aniRes, clip);
-        }
+        Anim(aniRes, MJAniRes.mjIdleAni, MJAniRes.mjStandAni, MJAniRes.mjStandAni1, MJAniRes.mjTurnOverAni,
+            MJAniRes.mjNextAni, MJAniRes.mjMoveToAni, MJAniRes.mjMoveUpAni, MJAniRes.mjStandBigAni, MJAniRes.mjDaopai,
+            MJAniRes.mjPupai);
         SceneKit.Add(aniRes, typeof(MJAniRes));
 
         // The hand: tiles one world unit apart along x, so a touch at (i, 0) is on tile i.
@@ -94,32 +91,11 @@ public static partial class Scenes
         return t;
     }
 
-    static void MjClip(GameObject go, string name)
-    {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        go.GetComponent<Animation>().AddClip(clip, name);
-    }
-
     static Shader MjShader(string name)
     {
         Shader s = new Shader();
         s.name = name;
         return s;
-    }
-
-    // One AudioSource channel for every bdx_SoundType value.
-    static void MjSound(Transform r)
-    {
-        GameObject s = SceneKit.Node(r, "SoundHelper");
-        Array kinds = Enum.GetValues(typeof(bdx_SoundType));
-        AudioSource[] targets = new AudioSource[Math.Max(6, kinds.Length)];
-        for (int i = 0; i < targets.Length; i++)
-        {
-            targets[i] = SceneKit.Node<AudioSource>(s.transform, i < kinds.Length ? kinds.GetValue(i).ToString() : "channel" + i);
-        }
-        SceneKit.Add(s, typeof(bdx_SoundHelper));
-        s.GetComponent<bdx_SoundHelper>().targets = targets;
     }
 
     static Transform MjPair(Transform parent, string name)
@@ -156,8 +132,7 @@ public static partial class Scenes
             SceneKit.Label(u, "lbdefen");
             for (int j = 0; j < 5; j++)
             {
-                GameObject row = MjPair(u, "UIhu" + j).gameObject;
-                MjClip(SceneKit.Add(row, typeof(Animation)).gameObject, "uiSuanfen");
+                Anim(MjPair(u, "UIhu" + j).gameObject, "uiSuanfen");
             }
             use[i] = SceneKit.Node(t, "use" + i).transform;
             SceneKit.Label(use[i], "gangfen");
@@ -241,7 +216,7 @@ public static partial class Scenes
         d.cover = SceneKit.Node<UIFilledSprite>(go.transform, "cover");
         d.cover.spriteName = "daojishi";
         d.zi = SceneKit.Label(go.transform, "zi");
-        MjClip(SceneKit.Add(d.zi.gameObject, typeof(Animation)).gameObject, "ziAni");
+        Anim(d.zi.gameObject, "ziAni");
     }
 
     static void MjUserInfo(Transform ui)

@@ -21,7 +21,7 @@ public static partial class Scenes
         Anim(aniRes.gameObject, "mjFanpaiAni");
         C<bdx_MJAniRes>(aniRes);
         TableCamera(r);
-        TableSound(r);
+        SoundHelper(r);
         TableDesk(r);
         SceneKit.Node(r, "GameMsg", typeof(bdx_GameMsg));
         SceneKit.Node(r, "JiQrenfahua", typeof(bdx_JiQrenfahua));
@@ -80,7 +80,7 @@ public static partial class Scenes
     static Renderer Render(Transform parent, string name)
     {
         Renderer rd = SceneKit.Node<Renderer>(parent, name);
-        rd.material = new Material((Material)null);
+        rd.material = NewMaterial();
         return rd;
     }
 
@@ -91,10 +91,11 @@ public static partial class Scenes
         C<bdx_CameraAni>(cam);
     }
 
-    static void TableSound(Transform r)
+    // Both tables' sound helper: one AudioSource a channel, named after bdx_SoundType; channel 5 also
+    // plays the voice lines.
+    static void SoundHelper(Transform r)
     {
         Transform s = N(r, "SoundHelper");
-        // one AudioSource a channel, named after bdx_SoundType; channel 5 also plays the voice lines
         string[] channels = Enum.GetNames(typeof(bdx_SoundType));
         AudioSource[] targets = new AudioSource[channels.Length];
         for (int i = 0; i < channels.Length; i++)
@@ -133,8 +134,7 @@ public static partial class Scenes
             xz.KeyPoint[i].localPosition = new Vector3(3f * i - 4.5f, 0f, 2f);
         }
         xz.PrefPai = pai;
-        Material mat = new Material((Material)null);
-        C<bdx_GameRun>(desk).deskMian = mat;
+        C<bdx_GameRun>(desk).deskMian = NewMaterial();
         Transform dice = N(desk, "Saizi");
         Ns(dice, "touzi1", "touzi2");
         C<bdx_Saizi>(dice);

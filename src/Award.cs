@@ -53,7 +53,7 @@ public static class Award
         for (int i = 0; i < count; i++)
         {
             GameAwards a = new GameAwards();
-            a.id = msg.ReadInt32();
+            msg.ReadInt32(); // id
             int tab = msg.ReadByte();
             a.awardType = msg.ReadByte();
             long cost = msg.ReadInt64();

@@ -6,14 +6,4 @@ public class CurrRoomInfo
 {
     public int roomIndex;
     public int coinType;
-
-    public CurrRoomInfo()
-    {
-    }
-
-    public CurrRoomInfo(int roomIndex, int coinType)
-    {
-        this.roomIndex = roomIndex;
-        this.coinType = coinType;
-    }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class GameAwards
 {
-    public int id;
     public int awardType;
     public string strName;
     public string strCoin;

@@ -44,11 +44,6 @@ public class MessageDate
         body.Add(v);
     }
 
-    public void WriteDate(short v)
-    {
-        WriteLE(v, 2);
-    }
-
     public void WriteDate(int v)
     {
         WriteLE(v, 4);
@@ -101,11 +96,6 @@ public class MessageDate
     public byte ReadByte()
     {
         return (byte)ReadLE(1);
-    }
-
-    public short ReadInt16()
-    {
-        return (short)ReadLE(2);
     }
 
     public int ReadInt32()

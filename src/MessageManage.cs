@@ -19,11 +19,6 @@ public static class MessageManage
     private static readonly object sendLock = new object();
     private static ConcurrentQueue<MessageDate> queue = new ConcurrentQueue<MessageDate>();
 
-    public static bool IsConnected
-    {
-        get { return stream != null; }
-    }
-
     public static void InitMessageHead(MessageDate msg, byte cmd, byte scmd)
     {
         msg.MessageCmd = cmd;

@@ -14,7 +14,7 @@ public class UIFrmAwardMore : UIWindows
             self = this;
         }
         base.OnAwake();
-        UIEventListener.Get(transform.FindChild("btnClose").gameObject).onClick = btnClose_OnClick;
+        BindClose();
     }
 
     public static void ShowAward(GameAwards award)
@@ -31,10 +31,5 @@ public class UIFrmAwardMore : UIWindows
         transform.FindChild("LabelCoin").GetComponent<UILabel>().text = award.strCoin;
         transform.FindChild("imgAward").GetComponent<UITexture>().mainTexture = award.image;
         SetVisible(true, false);
-    }
-
-    private void btnClose_OnClick(GameObject obj)
-    {
-        SetVisible(false, false);
     }
 }

@@ -11,11 +11,6 @@ public class UIFrmCreateDesk : UIWindows
     {
         self = this;
         base.OnAwake();
-        UIEventListener.Get(transform.FindChild("btnClose").gameObject).onClick = btnClose_OnClick;
-    }
-
-    private void btnClose_OnClick(GameObject obj)
-    {
-        SetVisible(false, false);
+        BindClose();
     }
 }

@@ -77,6 +77,19 @@ public class UIWindows : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Lets the child btnClose hide the window.
+    /// </summary>
+    protected void BindClose()
+    {
+        UIEventListener.Get(transform.FindChild("btnClose").gameObject).onClick = btnClose_OnClick;
+    }
+
+    private void btnClose_OnClick(GameObject obj)
+    {
+        SetVisible(false, false);
+    }
+
     public static void SetWindowsVisible(string name, bool visible)
     {
         ListWindows[name].SetVisible(visible, visible);

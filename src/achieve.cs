@@ -5,14 +5,4 @@ public class achieve
 {
     public int id;
     public int val;
-
-    public achieve()
-    {
-    }
-
-    public achieve(int id, int val)
-    {
-        this.id = id;
-        this.val = val;
-    }
 }

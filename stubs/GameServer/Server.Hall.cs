@@ -57,12 +57,6 @@ public partial class StandInServer
     private int hallStart;
     private bool hallLoaded;
 
-    private T HallData<T>(string key, T fallback)
-    {
-        JsonElement e;
-        return Data.TryGetProperty(key, out e) ? e.Deserialize<T>(JsonOptions) : fallback;
-    }
-
     private void LoadHall()
     {
         if (hallLoaded)
@@ -70,9 +64,9 @@ public partial class StandInServer
             return;
         }
         hallLoaded = true;
-        Awards = HallData("awards", new AwardsData());
-        Achievements = HallData("achievements", new List<AchieveData>());
-        Matches = HallData("matches", new List<MatchData>());
+        Awards = Load("awards", new AwardsData());
+        Achievements = Load("achievements", new List<AchieveData>());
+        Matches = Load("matches", new List<MatchData>());
         JsonElement box;
         if (Data.TryGetProperty("safebox", out box) && box.TryGetProperty("password", out box))
         {

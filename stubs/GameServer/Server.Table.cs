@@ -3,8 +3,6 @@
 // against the player's coins, reveal, and each pot settled against the banker by the tiles' points.
 using System;
 using System.Collections.Generic;
-using System.Text;
-using System.Text.Json;
 
 public partial class StandInServer
 {
@@ -54,8 +52,7 @@ public partial class StandInServer
     {
         if (Table == null)
         {
-            JsonElement e;
-            Table = Data.TryGetProperty("table", out e) ? e.Deserialize<TableData>(JsonOptions) : new TableData();
+            Table = Load("table", new TableData());
             // a bot holds the bank from the start; the others wait in its queue
             Banker = Table.Bots[0];
             Queue.AddRange(Table.Bots.GetRange(1, Table.Bots.Count - 1));
@@ -155,13 +152,6 @@ public partial class StandInServer
         {
             TableSession.Send(m);
         }
-    }
-
-    private static void SendByte(Session s, byte scmd, byte v)
-    {
-        MessageDate m = Msg(4, scmd);
-        m.WriteDate(v);
-        s.Send(m);
     }
 
     private long BankerCoins
@@ -298,7 +288,9 @@ public partial class StandInServer
         {
             if (PlayerIsBanker && Seated)
             {
-                SendByte(TableSession, 5, 2);
+                MessageDate back = Msg(4, 5);
+                back.WriteDate((byte)2);
+                TableSession.Send(back);
             }
             if (Banker != null)
             {
@@ -370,16 +362,8 @@ public partial class StandInServer
         ToTable(m);
         if (Banker != null && Table.Lines.Length > 0)
         {
-            // the bot banker's chat line (5_3, its nick padded as a 4_3 nick is) shows in his bubble
-            MessageDate say = Msg(5, 3);
-            say.WriteDate(3);
-            say.WriteDate(1);
-            say.WriteDate(1);
-            say.WriteDate(0);
-            say.WriteDate(Banker.Uid);
-            say.WriteDate("[ffff00]" + Banker.Nick + new string('\0', Math.Max(0, 32 - Encoding.UTF8.GetByteCount(Banker.Nick)))
-                + "[-]" + Table.Lines[Round % Table.Lines.Length], 128);
-            ToTable(say);
+            // the bot banker's chat line shows in his bubble
+            ToTable(MoreChat(1, 1, 0, Banker.Uid, Banker.Nick, Table.Lines[Round % Table.Lines.Length]));
         }
         for (int i = 1; i < Table.BetSeconds; i++)
         {

@@ -15,15 +15,13 @@ public partial class StandInServer
     /// <summary>One client connection.</summary>
     public class Session
     {
-        public readonly StandInServer Server;
         public readonly int Id;
         private readonly TcpClient client;
         private readonly NetworkStream stream;
         private readonly object writeLock = new object();
 
-        public Session(StandInServer server, int id, TcpClient client)
+        public Session(int id, TcpClient client)
         {
-            Server = server;
             Id = id;
             this.client = client;
             stream = client.GetStream();
@@ -132,15 +130,18 @@ public partial class StandInServer
         requestedPort = port;
         Rng = new Random(seed);
         Data = JsonDocument.Parse(File.ReadAllText(dataPath)).RootElement.Clone();
-        JsonElement e;
-        User = Data.TryGetProperty("player", out e) ? e.Deserialize<PlayerData>(JsonOptions) : new PlayerData();
-        Rooms = Data.TryGetProperty("rooms", out e) ? e.Deserialize<List<RoomData>>(JsonOptions) : new List<RoomData>();
-        OnLoad();
+        User = Load("player", new PlayerData());
+        Rooms = Load("rooms", new List<RoomData>());
     }
 
     public int Port { get; private set; }
 
-    partial void OnLoad();
+    /// <summary>The data file's key read as a T; fallback when it is missing.</summary>
+    private T Load<T>(string key, T fallback)
+    {
+        JsonElement e;
+        return Data.TryGetProperty(key, out e) ? e.Deserialize<T>(JsonOptions) : fallback;
+    }
     partial void OnLogin(Session s);
     partial void OnDisconnect(Session s);
     partial void HandleHall(Session s, MessageDate m);
@@ -192,7 +193,7 @@ public partial class StandInServer
                 return;
             }
             client.NoDelay = true;
-            Session s = new Session(this, Interlocked.Increment(ref nextSessionId), client);
+            Session s = new Session(Interlocked.Increment(ref nextSessionId), client);
             Thread reader = new Thread(() => ReadLoop(s));
             reader.IsBackground = true;
             reader.Start();
@@ -252,23 +253,12 @@ public partial class StandInServer
     /// <summary>Runs the action once after the delay, under the lock.</summary>
     public Timer After(double seconds, Action a)
     {
-        return AddTimer(seconds, Timeout.Infinite, a);
-    }
-
-    /// <summary>Runs the action every period, under the lock, until Stop or the timer is disposed.</summary>
-    public Timer Every(double seconds, Action a)
-    {
-        return AddTimer(seconds, (int)(seconds * 1000), a);
-    }
-
-    private Timer AddTimer(double seconds, int period, Action a)
-    {
         Timer t = new Timer(_ => Run(a), null, Timeout.Infinite, Timeout.Infinite);
         lock (Lock)
         {
             timers.Add(t);
         }
-        t.Change((int)(seconds * 1000), period);
+        t.Change((int)(seconds * 1000), Timeout.Infinite);
         return t;
     }
 
@@ -437,15 +427,20 @@ public partial class StandInServer
         chat.WriteDate(frmId);
         chat.WriteDate(text, 128);
         Broadcast(chat);
-        // the nick goes as its padded 32-byte field, as bdx_ChatBoxex cuts it at '\0'
-        int pad = Math.Max(0, 32 - Encoding.UTF8.GetByteCount(p.Nick));
-        MessageDate more = Msg(5, 3);
-        more.WriteDate(3);
-        more.WriteDate((int)type2);
-        more.WriteDate((int)p.Siteid);
-        more.WriteDate(frmId);
-        more.WriteDate(p.Uid);
-        more.WriteDate("[ffff00]" + p.Nick + new string('\0', pad) + "[-]" + text, 128);
-        Broadcast(more);
+        Broadcast(MoreChat(type2, p.Siteid, frmId, p.Uid, p.Nick, text));
+    }
+
+    /// <summary>event_MoreChat (5_3): the nick goes as its padded 32-byte field, as bdx_ChatBoxex cuts it at '\0'.</summary>
+    private static MessageDate MoreChat(int type2, int siteid, int frmId, int uid, string nick, string text)
+    {
+        int pad = Math.Max(0, 32 - Encoding.UTF8.GetByteCount(nick));
+        MessageDate m = Msg(5, 3);
+        m.WriteDate(3);
+        m.WriteDate(type2);
+        m.WriteDate(siteid);
+        m.WriteDate(frmId);
+        m.WriteDate(uid);
+        m.WriteDate("[ffff00]" + nick + new string('\0', pad) + "[-]" + text, 128);
+        return m;
     }
 }

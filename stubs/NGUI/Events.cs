@@ -1,7 +1,5 @@
 // Stands in for NGUI 2.x input components: UIEventListener, UICheckbox and UIImageButton react to the
 // OnClick / OnHover(bool) / OnPress(bool) messages the host sends to their object.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -27,7 +25,7 @@ public class UIEventListener : MonoBehaviour
 
 /// <summary>
 /// A toggle: a click flips it; within a radio group (checkboxes sharing radioButtonRoot) checking one
-/// unchecks the others and a checked one cannot be unchecked unless optionCanBeNone. Each change after
+/// unchecks the others and a checked one cannot be unchecked. Each change after
 /// Start shows/hides checkSprite and sends eventReceiver the message functionName with the new state.
 /// </summary>
 public class UICheckbox : MonoBehaviour
@@ -35,7 +33,6 @@ public class UICheckbox : MonoBehaviour
     public UISprite checkSprite;
     public Transform radioButtonRoot;
     public bool startsChecked = true;
-    public bool optionCanBeNone = false;
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
 
@@ -48,7 +45,7 @@ public class UICheckbox : MonoBehaviour
         set
         {
             if (!mStarted) { startsChecked = value; return; }
-            if (value || radioButtonRoot == null || optionCanBeNone) Set(value);
+            if (value || radioButtonRoot == null) Set(value);
         }
     }
 

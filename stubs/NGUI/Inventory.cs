@@ -18,7 +18,6 @@ public class InvBaseItem
     /// <summary>Model instantiated on the matching InvAttachmentPoint when equipped.</summary>
     public GameObject attachment;
     public string iconName = "";
-    public Color color = new Color(1f, 1f, 1f, 1f);
 }
 
 /// <summary>One owned item: a base item with a quality and a level.</summary>
@@ -26,12 +25,11 @@ public class InvBaseItem
 public class InvGameItem
 {
     public enum Quality { Junk, Broken, Worn, Plain, Common, Fine, Good, Sturdy, Superior, Rare, Epic, Legendary }
-    public int baseItemID;
     public InvBaseItem baseItem;
     public Quality quality = Quality.Common;
     public int itemLevel = 1;
 
-    public InvGameItem(int id, InvBaseItem bi) { baseItemID = id; baseItem = bi; }
+    public InvGameItem(int id, InvBaseItem bi) { baseItem = bi; }
 
     public string name { get { return baseItem == null ? null : quality + " " + baseItem.name; } }
 
@@ -39,11 +37,11 @@ public class InvGameItem
     public Color color { get { return Color.Lerp(new Color(0.5f, 0.5f, 0.5f, 1f), new Color(1f, 0.5f, 0f, 1f), (int)quality / 11f); } }
 }
 
-/// <summary>A list of base items. Every live database is in list; an item's 32-bit id is (databaseID << 16) | id16.</summary>
+/// <summary>A list of base items. Every live database is in list; an item's 32-bit id is (database << 16) | id16,
+/// and only database 0, the first in list, is looked up.</summary>
 public class InvDatabase : MonoBehaviour
 {
     static readonly List<InvDatabase> mList = new List<InvDatabase>();
-    public int databaseID;
     public List<InvBaseItem> items = new List<InvBaseItem>();
 
     public static InvDatabase[] list { get { mList.RemoveAll(d => d == null); return mList.ToArray(); } }
@@ -53,11 +51,9 @@ public class InvDatabase : MonoBehaviour
 
     public static InvBaseItem FindByID(int id32)
     {
-        int db = id32 >> 16, id = id32 & 0xFFFF;
-        foreach (InvDatabase d in list)
-            if (d.databaseID == db)
-                return d.items.Find(i => i != null && i.id16 == id);
-        return null;
+        InvDatabase[] dbs = list;
+        if (id32 >> 16 != 0 || dbs.Length == 0) return null;
+        return dbs[0].items.Find(i => i != null && i.id16 == (id32 & 0xFFFF));
     }
 }
 

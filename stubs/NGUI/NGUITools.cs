@@ -1,5 +1,4 @@
-// Stands in for NGUI 2.x helpers NGUITools and NGUIMath (the members this project calls, plus AddChild/SetActive).
-using System;
+// Stands in for NGUI 2.x helpers NGUITools and NGUIMath (the members this project calls).
 using UnityEngine;
 
 public static class NGUITools
@@ -10,24 +9,6 @@ public static class NGUITools
         if (min >= max) return min;
         return UnityEngine.Random.Range(min, max + 1);
     }
-
-    /// <summary>An instance of prefab as a child of parent, with a reset local transform and the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
-    {
-        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
-        if (go != null && parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
-    }
-
-    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
 }
 
 public static class NGUIMath
@@ -56,10 +37,10 @@ public static class NGUIMath
             Vector3 p = Vector3.zero;
             for (Transform s = t; s != null && s != root; s = s.parent) p = p + s.localPosition;
             Vector3 lo = new Vector3(p.x - size.x / 2, p.y - size.y / 2, p.z), hi = new Vector3(p.x + size.x / 2, p.y + size.y / 2, p.z);
-            if (!any) { min = lo; max = hi; any = true; continue; }
-            min = new Vector3(Math.Min(min.x, lo.x), Math.Min(min.y, lo.y), Math.Min(min.z, lo.z));
-            max = new Vector3(Math.Max(max.x, hi.x), Math.Max(max.y, hi.y), Math.Max(max.z, hi.z));
+            min = any ? Vector3.Min(min, lo) : lo;
+            max = any ? Vector3.Max(max, hi) : hi;
+            any = true;
         }
-        return new Bounds((min + max) * 0.5f, new Vector3(max.x - min.x, max.y - min.y, max.z - min.z));
+        return new Bounds((min + max) * 0.5f, max - min);
     }
 }

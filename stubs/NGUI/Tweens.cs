@@ -1,6 +1,5 @@
 // Stands in for NGUI 2.x tweening: IgnoreTimeScale, UITweener and TweenScale/TweenColor/TweenTransform,
 // played over the engine loop's frames (each enabled tween advances by the frame's delta in Update).
-using System;
 using UnityEngine;
 
 namespace AnimationOrTween
@@ -23,21 +22,15 @@ public class IgnoreTimeScale : MonoBehaviour
 }
 
 /// <summary>
-/// Moves a factor between 0 (start) and 1 (end) over duration seconds, forward or reverse, and samples
-/// it with OnUpdate. Once: stops (disables itself) at the end it heads for; Loop: starts again from 0;
-/// PingPong: turns around at each end.
+/// Moves a factor between 0 (start) and 1 (end) over duration seconds, forward or reverse, samples it
+/// with OnUpdate, and stops (disables itself) at the end it heads for.
 /// </summary>
 public abstract class UITweener : IgnoreTimeScale
 {
-    public enum Style { Once, Loop, PingPong }
-    public Style style = Style.Once;
     public float duration = 1f;
 
     float mFactor;
     float mSign = 1f;
-
-    public float tweenFactor { get { return mFactor; } }
-    public AnimationOrTween.Direction direction { get { return mSign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
 
     protected abstract void OnUpdate(float factor);
 
@@ -45,13 +38,7 @@ public abstract class UITweener : IgnoreTimeScale
     {
         float step = UpdateRealTimeDelta() / (duration > 0f ? duration : 0.001f);
         mFactor += mSign * step;
-        if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-        else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-        {
-            mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-            mSign = -mSign;
-        }
-        bool done = style == Style.Once && (mFactor >= 1f && mSign > 0f || mFactor <= 0f && mSign < 0f);
+        bool done = mFactor >= 1f && mSign > 0f || mFactor <= 0f && mSign < 0f;
         mFactor = Mathf.Clamp01(mFactor);
         OnUpdate(mFactor);
         if (done) enabled = false;
@@ -73,7 +60,6 @@ public abstract class UITweener : IgnoreTimeScale
         T comp = go.GetComponent<T>();
         if (comp == null) comp = go.AddComponent<T>();
         comp.duration = duration;
-        comp.style = Style.Once;
         comp.mSign = 1f;
         comp.mFactor = 0f;
         comp.enabled = true;

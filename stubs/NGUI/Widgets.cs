@@ -1,26 +1,23 @@
 // Stands in for NGUI 2.x widgets and containers: they hold what would be drawn (text, sprite, texture,
 // colour, alpha, depth); nothing is rendered. UIGrid lays its children out.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
     Color mColor = new Color(1f, 1f, 1f, 1f);
-    public Color color { get { return mColor; } set { mColor = value; MarkAsChanged(); } }
-    public float alpha { get { return mColor.a; } set { Color c = mColor; c.a = value; color = c; } }
+    public Color color { get { return mColor; } set { mColor = value; } }
+    public float alpha { get { return mColor.a; } set { mColor.a = value; } }
     public int depth { get; set; }
     public virtual Material material { get; set; }
-    /// <summary>Counts the changes a redraw would pick up (no rendering here).</summary>
-    public int changeCount { get; private set; }
-    public void MarkAsChanged() { changeCount++; }
+    /// <summary>Nothing to redraw here.</summary>
+    public void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget
 {
     public enum Effect { None, Shadow, Outline }
     string mText = "";
-    public string text { get { return mText; } set { mText = value ?? ""; MarkAsChanged(); } }
+    public string text { get { return mText; } set { mText = value ?? ""; } }
     public Effect effectStyle { get; set; }
     public Color effectColor { get; set; }
     // This project's own label additions: gradient begin/end colours (Color32 converts implicitly) and outline width.
@@ -31,8 +28,7 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-    string mName = "";
-    public string spriteName { get { return mName; } set { mName = value; MarkAsChanged(); } }
+    public string spriteName { get; set; } = "";
 }
 
 public class UISlicedSprite : UISprite { }
@@ -40,7 +36,7 @@ public class UISlicedSprite : UISprite { }
 public class UIFilledSprite : UISprite
 {
     float mFill = 1f;
-    public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); MarkAsChanged(); } }
+    public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
 }
 
 public class UITexture : UIWidget
@@ -50,7 +46,7 @@ public class UITexture : UIWidget
     public Texture mainTexture
     {
         get { return material != null ? material.mainTexture : mTex; }
-        set { if (material != null) material.mainTexture = value; else mTex = value; MarkAsChanged(); }
+        set { if (material != null) material.mainTexture = value; else mTex = value; }
     }
 }
 
@@ -65,16 +61,13 @@ public class UIScrollBar : MonoBehaviour
     public float scrollValue { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
 }
 
-/// <summary>Places the children in cells, row by row (or column by column), on Start and when repositionNow is set.</summary>
+/// <summary>Places the active children in cells, in one row (or column), on Start and when repositionNow is set.</summary>
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool sorted = false;
-    public bool hideInactive = true;
     public bool repositionNow = false;
 
     protected void Start() { Reposition(); }
@@ -86,21 +79,14 @@ public class UIGrid : MonoBehaviour
 
     public void Reposition()
     {
-        var list = new List<Transform>();
+        int x = 0;
         for (int i = 0; i < transform.GetChildCount(); i++)
         {
             Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        int x = 0, y = 0;
-        foreach (Transform t in list)
-        {
+            if (!t.gameObject.activeSelf) continue;
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; y++; }
+            t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, 0f, z) : new Vector3(0f, -cellHeight * x, z);
+            x++;
         }
     }
 }

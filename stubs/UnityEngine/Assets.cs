@@ -20,11 +20,7 @@ public class Mesh : Object { }
 
 public class Shader : Object { }
 
-public class AnimationClip : Object
-{
-    // The stand-in's own: how long the clip plays, in seconds.
-    public float length { get; set; } = 1f;
-}
+public class AnimationClip : Object { }
 
 public class AudioClip : Object { }
 
@@ -48,15 +44,15 @@ public class Material : Object
         colors = new Dictionary<string, Color>(source.colors);
     }
 
-    public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+    public Color color
+    {
+        get { return colors.TryGetValue("_Color", out Color c) ? c : Color.white; }
+        set { SetColor("_Color", value); }
+    }
+
     public Texture mainTexture { get; set; }
 
     public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-
-    public Color GetColor(string propertyName)
-    {
-        return colors.TryGetValue(propertyName, out Color c) ? c : Color.white;
-    }
 }
 
 public static class Resources
@@ -92,9 +88,9 @@ public class WWW
             catch (Exception e) { error = e.Message; }
     }
 
-    public bool isDone => true;
+    readonly byte[] bytes;
+
     public string error { get; }
-    public byte[] bytes { get; }
     public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
 
     public Texture2D texture

@@ -29,8 +29,6 @@ public class Component : Object
 
     public void SendMessage(string methodName) => go.SendMessage(methodName);
 
-    public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-
     internal virtual void DoAwake() { }
 }
 
@@ -60,11 +58,6 @@ public class MonoBehaviour : Behaviour
     public void InvokeRepeating(string methodName, float time, float repeatRate)
     {
         EngineLoop.AddInvoke(this, methodName, time, repeatRate);
-    }
-
-    public void CancelInvoke(string methodName)
-    {
-        EngineLoop.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
     }
 }
 

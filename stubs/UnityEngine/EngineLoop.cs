@@ -23,7 +23,7 @@ public static class EngineLoop
 
     internal static double now;
     internal static readonly List<MonoBehaviour> behaviours = new();
-    internal static readonly List<Invocation> invokes = new();
+    static readonly List<Invocation> invokes = new();
     internal static readonly List<KeyValuePair<Object, double>> doomed = new();
     internal static readonly List<Animation> animations = new();
     static readonly List<Routine> routines = new();
@@ -32,7 +32,7 @@ public static class EngineLoop
     static string pendingLevel;
     static bool pendingAdditive;
 
-    internal sealed class Invocation
+    sealed class Invocation
     {
         internal MonoBehaviour owner;
         internal string name;
@@ -46,7 +46,6 @@ public static class EngineLoop
         internal readonly Stack<IEnumerator> stack = new();
         internal int frame;
         internal double until;
-        internal WWW www;
         internal bool done;
     }
 
@@ -72,13 +71,13 @@ public static class EngineLoop
                 if (b.started && Live(b)) Message(b, "Update", null, false);
             foreach (Invocation i in invokes.ToArray())
             {
-                if (i.at > now + Eps || !invokes.Contains(i)) continue;
+                if (i.at > now + Eps) continue;
                 if (i.repeat > 0) i.at += i.repeat;
                 else invokes.Remove(i);
                 if (!i.owner.destroyed) Message(i.owner, i.name, null, false);
             }
             foreach (Routine r in routines.ToArray())
-                if (!r.done && FrameCount >= r.frame && now >= r.until - Eps && (r.www == null || r.www.isDone)) Advance(r);
+                if (!r.done && FrameCount >= r.frame && now >= r.until - Eps) Advance(r);
             routines.RemoveAll(r => r.done);
             foreach (Animation a in animations.ToArray()) a.Tick(FrameTime);
             foreach (var d in doomed.ToArray())
@@ -283,7 +282,6 @@ public static class EngineLoop
             }
             r.frame = FrameCount + 1;
             r.until = y is WaitForSeconds w ? now + w.seconds : 0;
-            r.www = y as WWW;
             return;
         }
     }

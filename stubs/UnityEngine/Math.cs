@@ -37,6 +37,8 @@ public struct Vector3
     }
 
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+    public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
+    public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -161,9 +163,7 @@ public struct Bounds
 
     public void Encapsulate(Vector3 p)
     {
-        Vector3 lo = min, hi = max;
-        lo = new Vector3(Math.Min(lo.x, p.x), Math.Min(lo.y, p.y), Math.Min(lo.z, p.z));
-        hi = new Vector3(Math.Max(hi.x, p.x), Math.Max(hi.y, p.y), Math.Max(hi.z, p.z));
+        Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
         center = (lo + hi) * 0.5f;
         size = hi - lo;
     }
@@ -174,7 +174,6 @@ public static class Mathf
     public const float PI = 3.1415927f;
 
     public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int value) => Math.Abs(value);
     public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
     public static float Floor(float f) => (float)Math.Floor(f);
     public static float Sin(float f) => (float)Math.Sin(f);

@@ -41,7 +41,6 @@ public struct Ray
 public struct RaycastHit
 {
     public Collider collider { get; internal set; }
-    public float distance { get; internal set; }
 }
 
 public static class Physics
@@ -59,7 +58,7 @@ public static class Physics
             if (t < best)
             {
                 best = t;
-                hitInfo = new RaycastHit { collider = c, distance = t };
+                hitInfo = new RaycastHit { collider = c };
             }
         }
         return hitInfo.collider != null;
@@ -116,7 +115,6 @@ public enum CameraClearFlags
     Skybox = 1,
     Color = 2,
     SolidColor = 2,
-    Depth = 3,
     Nothing = 4
 }
 
@@ -201,8 +199,8 @@ public class Animation : Behaviour
     readonly List<AnimationState> states = new();
     [NonSerialized] AnimationState current;
 
-    // The stand-in's own: the clip playing now, null when stopped. A clip plays for its length
-    // (AnimationClip.length) times its speed, or until stopped when it loops.
+    // The stand-in's own: the clip playing now, null when stopped. A clip plays 1 s at speed 1, or
+    // until stopped when it loops.
     public string PlayingClip => current?.name;
 
     public AnimationState this[string name] => states.Find(s => s.name == name);
@@ -234,7 +232,6 @@ public class Animation : Behaviour
     {
         if (current == null) return;
         current.time += dt * current.speed;
-        float length = current.clip == null ? 1f : current.clip.length;
-        if (current.wrapMode != WrapMode.Loop && current.time >= length) current = null;
+        if (current.wrapMode != WrapMode.Loop && current.time >= 1f) current = null;
     }
 }

@@ -33,8 +33,6 @@ public class Object
 
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    public static implicit operator bool(Object o) => o != null;
-
     public override bool Equals(object o) => o is Object ob ? this == ob : o == null && destroyed;
 
     public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
