@@ -292,6 +292,7 @@ public class TableTests : IDisposable
         StandInServer.TableTimeScale = 0.3;
         Enter();
         Assert.True(kit.Until(() => On("Daojishi"), 10));
+        kit.Sync();
         Assert.Equal("买定离手，快下注", Text("ChatBoxex/ChatBox1/Label")); // T11: the bot banker calls for bets
         kit.Run("mouse bdx/CMhelper/pots/pot0 enter\nmouse bdx/CMhelper/pots/pot0 down");
         kit.Step(0.5f);
