@@ -176,6 +176,7 @@ public static partial class Scenes
         {
             GameObject go = K.Node(t, "UIAwardWidget" + i, typeof(BoxCollider));
             UIAwardWidget a = go.AddComponent<UIAwardWidget>();
+            K.Wire(go, a, "Goto_Award");
             a.imgAward = K.Node<UITexture>(go.transform, "imgAward");
             a.LabelCoin = K.Label(go.transform, "LabelCoin");
             a.LabelName = K.Label(go.transform, "LabelName");
@@ -257,8 +258,8 @@ public static partial class Scenes
         GameObject box = K.Node(h, "HallMsgBox", typeof(UIPanel));
         HallMsgBox b = box.AddComponent<HallMsgBox>();
         b.lable = K.Label(box.transform, "Label");
-        b.btn_Query = MjButton(box.transform, "btn_Query", b, "OnClickQuery").GetComponent<BoxCollider>();
-        b.btnQuery_Center = MjButton(box.transform, "btnQuery_Center", b, "OnClickQuery").GetComponent<BoxCollider>();
-        b.btn_Cancel = MjButton(box.transform, "btn_Cancel", b, "OnClickCancel").GetComponent<BoxCollider>();
+        b.btn_Query = K.Button(box.transform, "btn_Query", b, "OnClickQuery").GetComponent<BoxCollider>();
+        b.btnQuery_Center = K.Button(box.transform, "btnQuery_Center", b, "OnClickQuery").GetComponent<BoxCollider>();
+        b.btn_Cancel = K.Button(box.transform, "btn_Cancel", b, "OnClickCancel").GetComponent<BoxCollider>();
     }
 }

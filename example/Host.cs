@@ -8,7 +8,8 @@ using UnityEngine;
 // Plays Unity's part: registers the scenes, loads the hall and passes a player's typed commands on:
 // click PATH, hover|press PATH on|off, mouse PATH down|up|enter|exit, send PATH METHOD [ARG],
 // wait SECONDS, show PATH [DEPTH], load SCENE, log (what played since the last log), quit.
-// PATH starts at a root object's name ("hall/roomList/btnRoom0"); '#' starts a comment.
+// PATH starts at a root object's name ("hall/roomList/btnRoom0"); '#' starts a comment. click, hover,
+// press and mouse reach only an active object with an enabled collider; send reaches any active one.
 //
 // Frames: the engine is single-threaded, so no frame loop runs beside the command reader. Frames run
 // only inside Execute: `wait SECONDS` runs that long, and every other command except `show` runs
@@ -130,6 +131,13 @@ public partial class Host
         if (go == null)
         {
             return "no object " + a[1];
+        }
+        // input reaches only an active object through its enabled collider, as NGUI's camera and Unity's mouse events
+        Collider collider = go.GetComponent<Collider>();
+        string deaf = !go.activeInHierarchy ? "is inactive" : collider == null ? "has no collider" : !collider.enabled ? "has its collider off" : null;
+        if (deaf != null && cmd != "send" && cmd != "show")
+        {
+            return a[1] + " " + deaf + ": nothing happens";
         }
         switch (cmd)
         {

@@ -67,23 +67,6 @@ public static partial class Scenes
         o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
     }
 
-    // What a scene's UIButtonMessage/hover hooks do: the button's click (and hover) call the target's
-    // methods by name.
-    static GameObject MjButton(Transform parent, string name, Component target, string click, string hoverIn = null, string hoverOut = null)
-    {
-        GameObject b = SceneKit.Button(parent, name);
-        UIEventListener l = UIEventListener.Get(b);
-        if (click != null)
-        {
-            l.onClick = g => target.SendMessage(click);
-        }
-        if (hoverIn != null)
-        {
-            l.onHover = (g, on) => target.SendMessage(on ? hoverIn : hoverOut);
-        }
-        return b;
-    }
-
     static GameObject MjTile(Transform parent, string name, bool ui)
     {
         GameObject t = SceneKit.Node(parent, name, typeof(UISprite), typeof(BoxCollider), typeof(Majiang));
@@ -141,7 +124,7 @@ public static partial class Scenes
         UISuanfen s = sf.GetComponent<UISuanfen>();
         s.use = use;
         s.Centertrans = center;
-        MjButton(t, "btnClose", s, "sm_close_click");
+        SceneKit.Button(t, "btnClose", s, "sm_close_click");
     }
 
     static void MjOperHelper(Transform ui)
@@ -156,21 +139,21 @@ public static partial class Scenes
         for (int i = 0; i < 5; i++)
         {
             string m = names[i].Substring(3).ToLower();
-            btns[i] = MjButton(t, names[i], h, "sm_" + m + "_click", hovers[i], "sm_Btn_MouseOut").transform;
+            btns[i] = SceneKit.Button(t, names[i], h, "sm_" + m + "_click", hovers[i], "sm_Btn_MouseOut").transform;
         }
         btns[5] = MjPicker(t, "operSelect", 9);
-        btns[6] = MjButton(t, "btnLiang", h, "sm_Liang_click").transform;
+        btns[6] = SceneKit.Button(t, "btnLiang", h, "sm_Liang_click").transform;
         btns[7] = MjPicker(t, "liangSelect", 9);
         btns[8] = SceneKit.Node(t, "liangPanel").transform;
         h.LiangLabel = SceneKit.Label(btns[8], "lbLiang");
-        h.quedingBtn = MjButton(btns[8], "btnQueding", h, "sm_AnpuQueding_click");
-        MjButton(btns[8], "btnQuxiao", h, "sm_AnpuQuxiao_click");
+        h.quedingBtn = SceneKit.Button(btns[8], "btnQueding", h, "sm_AnpuQueding_click");
+        SceneKit.Button(btns[8], "btnQuxiao", h, "sm_AnpuQuxiao_click");
         h.OperBtns = btns;
         h.CanhuBtns = new Transform[6];
         h.Imgni = new Transform[3];
         for (int i = 0; i < 3; i++)
         {
-            h.CanhuBtns[i] = MjButton(t, "btnCanhu" + i, h, "sm_canhu" + i + "_click").transform;
+            h.CanhuBtns[i] = SceneKit.Button(t, "btnCanhu" + i, h, "sm_canhu" + i + "_click").transform;
             h.Imgni[i] = SceneKit.Sprite(t, "imgNi" + i, "ni").transform;
             h.Imgni[i].gameObject.SetActive(false);
         }
@@ -203,7 +186,7 @@ public static partial class Scenes
             { "btnLeave", "sm_Leave_Click" }, { "btnUnAuto", "sm_UnAuto_Click" } };
         for (int i = 0; i < 4; i++)
         {
-            GameObject btn = MjButton(go.transform, b[i, 0], go.GetComponent<UIMainOper>(), b[i, 1]);
+            GameObject btn = SceneKit.Button(go.transform, b[i, 0], go.GetComponent<UIMainOper>(), b[i, 1]);
             SceneKit.Add(btn, typeof(UIImageButton));
             SceneKit.Label(btn.transform, "Label");
         }
@@ -225,7 +208,7 @@ public static partial class Scenes
         UIUserInfo u = SceneKit.Add(go, typeof(UIUserInfo)) as UIUserInfo;
         for (int i = 0; i < 3; i++)
         {
-            GameObject user = MjButton(go.transform, "user" + i, u, "sm_click_user", "sm_mousein_user" + i, "sm_mouseout_user" + i);
+            GameObject user = SceneKit.Button(go.transform, "user" + i, u, "sm_click_user", "sm_mousein_user" + i, "sm_mouseout_user" + i);
             SceneKit.Label(user.transform, "name");
             SceneKit.Sprite(user.transform, "back", "nameback");
         }
@@ -291,9 +274,9 @@ public static partial class Scenes
 
         GameObject piao = SceneKit.Node(ui, "UIFrmPiao");
         UIFrmPiao p = SceneKit.Add(piao, typeof(UIFrmPiao)) as UIFrmPiao;
-        MjButton(piao.transform, "btn0", p, "sm_btn0_click");
-        GameObject b1 = MjButton(piao.transform, "btn1", p, "sm_btn1_click");
-        GameObject b2 = MjButton(piao.transform, "btn2", p, "sm_btn2_click");
+        SceneKit.Button(piao.transform, "btn0", p, "sm_btn0_click");
+        GameObject b1 = SceneKit.Button(piao.transform, "btn1", p, "sm_btn1_click");
+        GameObject b2 = SceneKit.Button(piao.transform, "btn2", p, "sm_btn2_click");
         MjSet(p, "lbBtnPiao1", SceneKit.Label(b1.transform, "Label"));
         MjSet(p, "lbBtnPiao2", SceneKit.Label(b2.transform, "Label"));
     }

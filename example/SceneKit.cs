@@ -72,4 +72,26 @@ public static class SceneKit
     {
         return Node(parent, name, typeof(BoxCollider));
     }
+
+    // A clickable child wired as a scene's UIButtonMessage/hover hooks wire it: see Wire.
+    public static GameObject Button(Transform parent, string name, Component target, string click, string hoverIn = null, string hoverOut = null)
+    {
+        return Wire(Button(parent, name), target, click, hoverIn, hoverOut);
+    }
+
+    // What a scene's UIButtonMessage/hover hooks do: the button's click (and hover) call the target's
+    // methods by name. A button may carry several such hooks.
+    public static GameObject Wire(GameObject b, Component target, string click, string hoverIn = null, string hoverOut = null)
+    {
+        UIEventListener l = UIEventListener.Get(b);
+        if (click != null)
+        {
+            l.onClick += g => target.SendMessage(click);
+        }
+        if (hoverIn != null)
+        {
+            l.onHover += (g, on) => target.SendMessage(on ? hoverIn : hoverOut);
+        }
+        return b;
+    }
 }

@@ -1,10 +1,12 @@
 using System;
 using UnityEngine;
+using K = SceneKit;
 
 // The "bdx" scene (the betting table) as the Unity scene holds it: every object the bdx_ scripts find
 // by name or get through inspector fields, with the prefabs they instantiate. Prefabs live under an
 // inactive root, as assets do: they never start, their copies do. A component whose Start looks at its
-// children is added after them, so the children are there when it starts.
+// children is added after them, so the children are there when it starts. Buttons call their scripts'
+// methods by name, as the scene's UIButtonMessage hooks do (SceneKit.Button/Wire).
 public static partial class Scenes
 {
     static Transform tablePrefabs;
@@ -215,7 +217,9 @@ public static partial class Scenes
         h.Tishi_0 = tishi0;
         h.Tishi_1 = tishi1;
         h.Tishi_2 = tishi2;
-        h.BtnLeaveRoom = SceneKit.Button(r, "BtnLeaveRoom");
+        K.Wire(b.FindChild("cmbutt2").gameObject, h, "ui_cm3click");
+        K.Button(b, "btnRecharge", h, "Congzhi");
+        h.BtnLeaveRoom = K.Button(r, "BtnLeaveRoom", r.FindChild("GameRun").GetComponent<bdx_GameRun>(), "LeaveRoom");
     }
 
     // The player's panel "My", the banker's panel "ZJ", the detail popup and the banker's own buttons.
@@ -236,9 +240,11 @@ public static partial class Scenes
         SceneKit.Label(detail, "lbid");
         SceneKit.Label(detail, "lbQuan");
         PlayerWidgets(detail, "lbName", "lbCoin", "lvimg");
-        C<bdx_UIUserInfo>(u).tesubiaozi = new Transform[]
+        bdx_UIUserInfo info = C<bdx_UIUserInfo>(u);
+        K.Wire(my.gameObject, info, "user_click");
+        info.tesubiaozi = new Transform[]
         {
-            SceneKit.Button(u, "btnStayBanker").transform, SceneKit.Button(u, "btnStepDown").transform, N(u, "lastRound")
+            K.Button(u, "btnStayBanker", info, "jixudanzjclick").transform, K.Button(u, "btnStepDown", info, "xiazhuanclick").transform, N(u, "lastRound")
         };
     }
 
@@ -277,7 +283,9 @@ public static partial class Scenes
         z.grid = grid;
         z.TIshi = SceneKit.Label(panel, "TIshi", "金币不足，不能申请上庄");
         z.guiziMianb = N(panel, "guizi");
-        z.button = new Transform[] { SceneKit.Button(panel, "btnApply").transform, SceneKit.Button(panel, "btnCancel").transform };
+        z.button = new Transform[] { K.Button(panel, "btnApply", z, "ShenZj").transform, K.Button(panel, "btnCancel", z, "showquxiao").transform };
+        K.Button(panel, "btnPanel", z, "Mianb_click");
+        K.Button(panel, "btnGuizi", z, "Gui_click");
         z.PrefPai = row.gameObject;
     }
 
@@ -295,7 +303,9 @@ public static partial class Scenes
         prop.proppos = Ns(p, "fromPlayer", "toBanker", "fromBanker", "toPlayer");
         prop.buttporp = new Transform[]
         {
-            SceneKit.Button(p, "btnFlower").transform, SceneKit.Button(p, "btnEgg").transform, SceneKit.Button(p, "btnTomato").transform
+            K.Button(p, "btnFlower", prop, "flowerclick", "flowermouseIn", "Hidedanjia").transform,
+            K.Button(p, "btnEgg", prop, "eggclick", "eggmouseIn", "Hidedanjia").transform,
+            K.Button(p, "btnTomato", prop, "tomnclick", "tomncmouseIn", "Hidedanjia").transform
         };
         Transform notice = Prefab("propNotice");
         SceneKit.Label(notice, "label");
@@ -307,12 +317,12 @@ public static partial class Scenes
     {
         Transform bq = N(r, "UIplayBQ");
         Transform mban = N(bq, "Mban");
+        N(bq, "ShowBq", typeof(UISlicedSprite));
+        bdx_UIplayBQ play = C<bdx_UIplayBQ>(bq);
         for (int i = 1; i <= 4; i++)
         {
-            SceneKit.Sprite(SceneKit.Button(mban, "BQ_" + i).transform, "icon", "BQ_" + i + "_0");
+            SceneKit.Sprite(K.Button(mban, "BQ_" + i, play, "playBQ_" + i + "click").transform, "icon", "BQ_" + i + "_0");
         }
-        N(bq, "ShowBq", typeof(UISlicedSprite));
-        C<bdx_UIplayBQ>(bq);
         // bdx_ChatBoxex reads its bubbles in Awake, which runs when the object comes alive.
         Transform chat = N(r, "ChatBoxex");
         chat.gameObject.SetActive(false);
@@ -342,6 +352,7 @@ public static partial class Scenes
             SceneKit.Node<UISlicedSprite>(row, n);
         }
         bdx_UISuanfen f = C<bdx_UISuanfen>(s);
+        K.Button(zhanji, "btnZhanji", f, "Zj_click");
         f.zhuanjiTmp = row.gameObject;
         f.grid = SceneKit.Node<UIGrid>(zhanji, "grid");
         f.grid.cellWidth = 40f;
@@ -359,7 +370,8 @@ public static partial class Scenes
     static void TableButtons(Transform r)
     {
         Transform d = N(r, "UIdeskbutt");
-        C<bdx_UIdeskbutt>(d).butt = new Transform[] { SceneKit.Button(d, "btnLeaveDesk").transform };
+        bdx_UIdeskbutt desk = C<bdx_UIdeskbutt>(d);
+        desk.butt = new Transform[] { K.Button(d, "btnLeaveDesk", desk, "butt_click").transform };
         Transform bar = N(r, "UIMainOper");
         foreach (string n in new string[] { "btnBegin", "btnReady", "btnLeave", "btnUnAuto" })
         {
@@ -367,10 +379,16 @@ public static partial class Scenes
             b.target = SceneKit.Sprite(b.transform, "Background", n);
             b.normalSprite = n;
         }
-        C<bdx_UIMainOper>(bar);
+        bdx_UIMainOper oper = C<bdx_UIMainOper>(bar);
+        foreach (string n in new string[] { "btnBegin", "btnReady", "btnLeave", "btnUnAuto" })
+        {
+            K.Wire(bar.FindChild(n).gameObject, oper, "sm_" + n.Substring(3) + "_Click");
+        }
     }
 
     // The first-login pages (bdx_NowTeach) and the scripted tutorial round with its six steps (bdx_TeachAni).
+    // Start closes the pages and begins the round; after it, step 4 leads on to step 5 or skips, step 5
+    // opens the room list.
     static void TableTeach(Transform r)
     {
         Transform t = N(r, "NowTeach");
@@ -383,11 +401,6 @@ public static partial class Scenes
             page[i] = SceneKit.Label(panel, "page" + i, pages[i]).transform;
             page[i].localScale = new Vector3(i == 0 ? 17f : 10f, i == 0 ? 17f : 10f, 1f);
         }
-        bdx_NowTeach nt = C<bdx_NowTeach>(t);
-        nt.tran = new Transform[] { N(t, "mask"), panel, SceneKit.Button(t, "btnLast").transform, SceneKit.Button(t, "btnNext").transform,
-            SceneKit.Button(t, "btnStart").transform };
-        nt.page = page;
-        nt.panel = panel;
         Transform a = N(r, "TeachAni");
         string[] steps = { "庄家上庄", "请选择筹码", "请在下注区下注", "下注结束",
             "一局结束", "开始真正的游戏吧" };
@@ -396,6 +409,15 @@ public static partial class Scenes
         {
             tech[i] = SceneKit.Label(a, "tech" + i, steps[i]).transform;
         }
-        C<bdx_TeachAni>(a).tech = tech;
+        bdx_TeachAni ani = C<bdx_TeachAni>(a);
+        ani.tech = tech;
+        K.Button(tech[4], "btnNext", ani, "Show_begame");
+        K.Button(tech[4], "btnSkip", ani, "gameteach_skip");
+        K.Button(tech[5], "btnBegin", ani, "begin_game");
+        bdx_NowTeach nt = C<bdx_NowTeach>(t);
+        nt.tran = new Transform[] { N(t, "mask"), panel, K.Button(t, "btnLast", nt, "lastpage_click").transform,
+            K.Button(t, "btnNext", nt, "nextpage_click").transform, K.Wire(K.Button(t, "btnStart", nt, "GameLongin_click"), ani, "begin_tech").transform };
+        nt.page = page;
+        nt.panel = panel;
     }
 }

@@ -315,10 +315,10 @@ public class HallTests
             Assert.Equal(6, Tiles(k));
             Assert.Equal("10000金币", Text(k, "hall/Award/UIAwardWidget0/LabelCoin"));
             Assert.Equal("金币礼包 1万", Text(k, "hall/Award/UIAwardWidget0/LabelName"));
-            k.Run("send hall/Award/UIAwardWidget0 Goto_Award");
+            k.Run("click hall/Award/UIAwardWidget0");
             Assert.True(On(k, "hall/CoinAward"));
             Assert.Equal("金币礼包 1万", Text(k, "hall/CoinAward/LabelName"));
-            k.Run("send hall/Award/UIAwardWidget2 Goto_Award");
+            k.Run("click hall/Award/UIAwardWidget2");
             Assert.True(On(k, "hall/AwardMore"));
             Assert.Equal("80000金币", Text(k, "hall/AwardMore/LabelCoin"));
         }

@@ -193,25 +193,25 @@ public class TableTests : IDisposable
     public void T03_QueueApplyCancelStayStepDown()
     {
         Enter();
-        kit.Run("send bdx/Zjliebiao ShenZj");
+        kit.Run("click bdx/Zjliebiao/Showtran/btnApply");
         Transform grid = F("Zjliebiao/Showtran/grid").transform;
         Assert.Equal(3, grid.GetChildCount());
         Assert.StartsWith("Player", grid.GetChild(2).Find("name").GetComponent<UILabel>().text);
         Assert.True(On("Zjliebiao/Showtran/btnCancel") && !On("Zjliebiao/Showtran/btnApply"));
-        kit.Run("send bdx/Zjliebiao showquxiao");
-        Assert.Equal(2, grid.GetChildCount());
-        Assert.True(On("Zjliebiao/Showtran/btnApply"));
         // slip 4: the player appended after two server rows is number 3
         kit.Feed(4, 4, W((byte)1, (byte)1, (byte)0, (byte)2, "Old Zhou", Bot + 1, 2000000L, "Mei", Bot + 2, 1500000L));
         kit.Step(0.1f);
         Assert.Equal("3", grid.GetChild(2).Find("biaohao").GetComponent<UILabel>().text);
-        // applied, the player takes the bank at the next round; stays (4_5 1), then steps down (4_4 2)
-        kit.Run("send bdx/Zjliebiao ShenZj");
+        kit.Run("click bdx/Zjliebiao/Showtran/btnCancel");
+        Assert.Equal(2, grid.GetChildCount());
+        Assert.True(On("Zjliebiao/Showtran/btnApply"));
+        // applied again, the player takes the bank at the next round; stays (4_5 1), then steps down (4_4 2)
+        kit.Run("click bdx/Zjliebiao/Showtran/btnApply");
         kit.Server.Run(kit.Server.NextRound);
         kit.Sync();
         kit.Step(8);
         Assert.True(On("UIUserInfo/btnStayBanker") && !On("UIUserInfo/ZJ"));
-        kit.Run("send bdx/UIUserInfo jixudanzjclick\nsend bdx/UIUserInfo xiazhuanclick");
+        kit.Run("click bdx/UIUserInfo/btnStayBanker\nclick bdx/UIUserInfo/btnStepDown");
         Assert.True(Sent("4_5 1") && Sent("4_4 2"));
         Assert.Equal(8, Shown("GameRun/hands")); // staying leaves the round on the table
         kit.Server.Run(kit.Server.NextRound);
@@ -371,9 +371,11 @@ public class TableTests : IDisposable
         Enter();
         // a price row for a place past the three props is read and skipped
         kit.Feed(4, 32, W((byte)4, (byte)9, 7, (byte)0, 500, (byte)1, 1000, (byte)2, 2000));
-        kit.Run("send bdx/Prop eggmouseIn");
+        kit.Run("hover bdx/Prop/btnEgg on");
         Assert.Equal("道具单价：1000金币", Text("Prop/Danjia"));
-        kit.Run("send bdx/Prop flowerclick");
+        kit.Run("hover bdx/Prop/btnEgg off");
+        Assert.Equal("", Text("Prop/Danjia"));
+        kit.Run("click bdx/Prop/btnFlower");
         Assert.True(Sent("4_30 0"));
         Assert.Equal("59500", Text("UIUserInfo/My/coin"));
         Assert.Equal(59500, kit.Server.User.Coin0);
@@ -386,9 +388,11 @@ public class TableTests : IDisposable
     public void T11_EmotesAndBankerBubbles()
     {
         Enter();
-        kit.Run("send bdx/UIplayBQ playBQ_2click");
+        Banker(kit.Server.User.Uid, kit.Server.User.Nick); // the banker's emote panel
+        kit.Run("click bdx/UIplayBQ/Mban/BQ_2");
         Assert.True(On("UIplayBQ/ShowBq"));
         Assert.StartsWith("BQ_2_", Sprite("UIplayBQ/ShowBq"));
+        Banker(Bot, "Lucky Wang");
         kit.Feed(5, 3, m =>
         {
             W(3, 3, 1, 0, Bot)(m);
@@ -432,9 +436,9 @@ public class TableTests : IDisposable
         kit.Sync();
         Assert.True(On("NowTeach/panel") && On("NowTeach/btnNext"));
         Assert.False(UIHall.static_hallUICamera.enabled);
-        kit.Run("send bdx/NowTeach nextpage_click\nwait 0.5");
+        kit.Run("click bdx/NowTeach/btnNext\nwait 0.5");
         Assert.Equal(-610f, F("NowTeach/panel").transform.localPosition.x);
-        kit.Run("send bdx/NowTeach GameLongin_click\nsend bdx/TeachAni begin_tech");
+        kit.Run("click bdx/NowTeach/btnStart");
         Assert.False(On("NowTeach/panel"));
         kit.Step(7);
         Assert.Equal("1dao", Text("UIUserInfo/ZJ/lbName"));
@@ -456,7 +460,7 @@ public class TableTests : IDisposable
         Assert.Equal("Player", Text("UIUserInfo/My/name"));
         Assert.Equal("60000", Text("UIUserInfo/My/coin"));
         Assert.Equal("head_2_1", Sprite("UIUserInfo/My/headimg"));
-        kit.Run("send bdx/UIUserInfo user_click");
+        kit.Run("click bdx/UIUserInfo/My");
         Assert.True(On("UIUserInfo/mydetail"));
         Assert.Equal("ID:10001", Text("UIUserInfo/mydetail/lbid"));
         Banker(Bot, "Lucky Wang");
@@ -476,7 +480,7 @@ public class TableTests : IDisposable
             kit.Server.PotTotal[0] = 1000;
         });
         bdx_GameRun.Self.G_xiazu(10);
-        kit.Run("send bdx/GameRun LeaveRoom");
+        kit.Run("click bdx/BtnLeaveRoom");
         kit.Step(1.5f);
         kit.Sync();
         Assert.Equal(0, F("CMhelper/chips1").transform.GetChildCount());
@@ -495,14 +499,14 @@ public class TableTests : IDisposable
         Enter();
         kit.Run("send bdx/UIMainOper ShowGameOper 2");
         Assert.True(On("UIMainOper/btnReady") && On("UIMainOper/btnLeave") && On("Daojishi"));
-        kit.Run("send bdx/UIMainOper sm_Ready_Click");
+        kit.Run("click bdx/UIMainOper/btnReady");
         Assert.True(Sent("4_1 20"));
         Assert.False(On("UIMainOper/btnReady"));
-        kit.Run("send bdx/UIMainOper ShowGameOper 2\nsend bdx/UIMainOper sm_Leave_Click");
+        kit.Run("send bdx/UIMainOper ShowGameOper 2\nclick bdx/UIMainOper/btnLeave");
         Assert.True(Sent("3_1 2") && kit.Server.TableSession != null); // stood up and sat down again
         kit.Run("send bdx/UIMainOper ShowGameOper 1");
         Desk.Players[0].State = GameState.GameState_Desk;
-        kit.Run("send bdx/UIMainOper sm_Begin_Click");
+        kit.Run("click bdx/UIMainOper/btnBegin");
         Assert.True(Sent("3_1 1"));
         Assert.Equal(GameState.GameState_Prepare, kit.Server.User.State);
         NoErrors();
