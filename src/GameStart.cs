@@ -25,8 +25,11 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        // a game scene loaded by the last message gets one frame to Start before the next message
-        MessageLogic.HoldMessages = false;
+        // a game scene loaded in an earlier frame (by a message, or by Start) has started by now
+        if (Time.frameCount > MessageLogic.HoldFrame)
+        {
+            MessageLogic.HoldMessages = false;
+        }
         MessageDate msg;
         while (!MessageLogic.HoldMessages && MessageManage.TryGetMessage(out msg))
         {

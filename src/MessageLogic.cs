@@ -36,8 +36,10 @@ public class MessageLogic
     public static string RoomPanelConfig_url = string.Empty;
     /// <summary>Round-end state of the mahjong game; 8 asks for another draw.</summary>
     public static int G_SuanFenOverState;
-    /// <summary>Set when a game scene was just loaded: the rest of the queue waits a frame, so the new scene's Start subscribes first.</summary>
+    /// <summary>Set when a game scene was just loaded: the rest of the queue waits for a later frame than HoldFrame, the
+    /// load's, whose Starts (the new scene's, which subscribe) run before any Update.</summary>
     public static bool HoldMessages;
+    public static int HoldFrame;
 
     private static bool isTryPlayer;
     private static int serverTime;
@@ -121,6 +123,7 @@ public class MessageLogic
         {
             Application.LoadLevelAdditive(scene);
             HoldMessages = true;
+            HoldFrame = Time.frameCount;
         }
     }
 

@@ -291,8 +291,10 @@ public partial class StandInServer
             case 2:
                 HandleHall(s, m);
                 break;
+            // table requests (4) and the round count (3_5) come only from a player in a room: the
+            // tutorial's scripted round sends them from the hall
             case 3:
-                if (m.MessageSCmd == 5 && m.ReadInt32() == 1)
+                if (m.MessageSCmd == 5 && HallRoom >= 0 && m.ReadInt32() == 1)
                 {
                     // a round was scored: it counts toward the game-count prize
                     User.Played++;
@@ -302,7 +304,10 @@ public partial class StandInServer
                 HandleTable(s, m);
                 break;
             case 4:
-                HandleTable(s, m);
+                if (HallRoom >= 0)
+                {
+                    HandleTable(s, m);
+                }
                 break;
             case 5:
                 if (m.MessageSCmd == 1)

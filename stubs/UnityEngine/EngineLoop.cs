@@ -325,6 +325,7 @@ public static class Time
 {
     public static float time => (float)EngineLoop.now;
     public static float deltaTime => EngineLoop.FrameTime;
+    public static int frameCount => EngineLoop.FrameCount;
 }
 
 public struct Touch

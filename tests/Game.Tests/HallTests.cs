@@ -12,7 +12,7 @@ public class HallTests
     // left the player at a table or in a game)
     class Kit : TestKit, IDisposable
     {
-        public Kit(Func<string, string> edit = null) : base(1, Clear(edit))
+        public Kit(Func<string, string> edit = null, bool repliesFirst = false) : base(1, Clear(edit), repliesFirst)
         {
         }
 
@@ -82,6 +82,18 @@ public class HallTests
             s += On(k, "hall/roomList/btn_" + i) ? i.ToString() : "";
         }
         return s;
+    }
+
+    // Start-up: the login and the sound settings already wait when the first frame runs; they reach the
+    // table behind the hall only once its scripts have started (the tutorial's pages, effects off).
+    [Fact]
+    public void StartHoldsTheLoginRepliesUntilTheTableHasStarted()
+    {
+        using (Kit k = new Kit(t => t.Replace("\"wins\": 3, \"losses\": 2", "\"wins\": 0, \"losses\": 0").Replace("\"sound\": true", "\"sound\": false"), true))
+        {
+            Assert.True(On(k, "bdx/NowTeach/panel"));
+            Assert.False(bdx_SoundHelper.Self.OtherSoundEnable);
+        }
     }
 
     [Fact]
@@ -377,6 +389,8 @@ public class HallTests
             Assert.True(On(k, "hall/TimePrize"));
             Assert.Equal("0/5 局，打满领奖励", Text(k, "hall/TimePrize/Label"));
             List<string> sent = Sent();
+            // a round is counted at a table: the table sends 3_5 when it is scored
+            k.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
             MessageLogic.SendMsg_3_5(1);
             k.Sync();
             Assert.Equal("1/5 局，打满领奖励", Text(k, "hall/TimePrize/Label"));

@@ -89,6 +89,7 @@ public class NetworkTests : IDisposable
         Event_Prize prize = (t, n) => { prizeType = t; prizeNum = n; };
         MessageLogic.event_MessageArrivaled += raw;
         MessageLogic.event_Prize += prize;
+        server.Run(() => server.HallRoom = 0); // rounds are counted only in a room
         try
         {
             MessageLogic.SendMsg_2_21(4, -7, 123456789);

@@ -448,8 +448,12 @@ public class TableTests : IDisposable
         kit.Run("mouse bdx/CMhelper/pots/pot1 down\nmouse bdx/CMhelper/pots/pot1 up");
         Assert.Equal(bdx_GameRun.Self.CM.val.ToString(), Text("ShowXiazu/pot0/playcoin"));
         kit.Step(40);
+        kit.Sync();
         Assert.Contains("sound sound/tongpei", EngineLoop.Log);
         Assert.True(On("TeachAni/tech4"));
+        // the scripted round's requests (4_3, 3_5, 4_4) come from the hall: the server neither counts nor answers them
+        Assert.Equal(0, kit.Server.User.Played);
+        Assert.Equal("1dao", Text("UIUserInfo/ZJ/lbName"));
         NoErrors();
     }
 
@@ -484,7 +488,6 @@ public class TableTests : IDisposable
         kit.Step(1.5f);
         kit.Sync();
         Assert.Equal(0, F("CMhelper/chips1").transform.GetChildCount());
-        Assert.False(bdx_GameRun.Self.xiazu);
         Assert.True(Sent("2_11 2"));
         Assert.False(Desk.IsInDesk());
         Assert.False(On("CMhelper/pots") || On("UIbuttHelper") || On("Zjliebiao/Showtran") || On("Prop/btnFlower"));

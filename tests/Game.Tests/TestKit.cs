@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
@@ -21,8 +22,9 @@ public class TestKit : IDisposable
     readonly string dir;
     int sent, handled, arrived;
 
-    // edit: changes the data file's text before the server reads it (null = as shipped)
-    public TestKit(int seed = 1, Func<string, string> edit = null)
+    // edit: changes the data file's text before the server reads it (null = as shipped); repliesFirst: the
+    // first frame's Updates run only once the login's replies wait in the queue
+    public TestKit(int seed = 1, Func<string, string> edit = null, bool repliesFirst = false)
     {
         EngineLoop.Reset();
         ClearEvents();
@@ -44,6 +46,10 @@ public class TestKit : IDisposable
         Server.Start();
         Host = new Host(true);
         Host.Start("127.0.0.1", Server.Port);
+        if (repliesFirst)
+        {
+            new GameObject("repliesFirst").AddComponent<RepliesFirst>();
+        }
         Assert.True(Until(() => Desk.Players[0].Uid != 0), "no login");
         Sync();
     }
@@ -152,6 +158,20 @@ public class TestKit : IDisposable
     {
         System.Collections.ICollection q = queueField == null ? null : queueField.GetValue(null) as System.Collections.ICollection;
         return q != null && q.Count > 0;
+    }
+
+    // Starts after GameStart (which connects) and waits until the server's last login reply, the sound
+    // settings (1_3), is queued.
+    class RepliesFirst : MonoBehaviour
+    {
+        void Start()
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (DateTime.Now < end && !((IEnumerable<MessageDate>)queueField.GetValue(null)).Any(m => m.MessageCmd == 1 && m.MessageSCmd == 3))
+            {
+                Thread.Sleep(1);
+            }
+        }
     }
 
     public GameObject Find(string path)
