@@ -292,7 +292,8 @@ public partial class StandInServer
                 HandleHall(s, m);
                 break;
             // table requests (4) and the round count (3_5) come only from a player in a room: the
-            // tutorial's scripted round sends them from the hall
+            // tutorial's scripted round sends them from the hall. The totals poll (4_22) is answered,
+            // so a player who left during betting is told it closed and stops polling.
             case 3:
                 if (m.MessageSCmd == 5 && HallRoom >= 0 && m.ReadInt32() == 1)
                 {
@@ -304,7 +305,7 @@ public partial class StandInServer
                 HandleTable(s, m);
                 break;
             case 4:
-                if (HallRoom >= 0)
+                if (HallRoom >= 0 || m.MessageSCmd == 22)
                 {
                     HandleTable(s, m);
                 }

@@ -488,6 +488,7 @@ public class TableTests : IDisposable
         kit.Step(1.5f);
         kit.Sync();
         Assert.Equal(0, F("CMhelper/chips1").transform.GetChildCount());
+        Assert.False(bdx_GameRun.Self.xiazu);
         Assert.True(Sent("2_11 2"));
         Assert.False(Desk.IsInDesk());
         Assert.False(On("CMhelper/pots") || On("UIbuttHelper") || On("Zjliebiao/Showtran") || On("Prop/btnFlower"));
