@@ -163,13 +163,14 @@ public class UIHall : MonoBehaviour
     }
 
     /// <summary>
-    /// A table was entered: every open hall window closes with the background.
+    /// A table was entered: every open hall window closes with the background, but the game-count
+    /// prize window, which counts the table's rounds.
     /// </summary>
     public static void SetHallHidden()
     {
         foreach (UIWindows w in new List<UIWindows>(UIWindows.ListWindows.Values))
         {
-            if (w != null && w.IsVisible)
+            if (w != null && w.IsVisible && !(w is UIFrmTimePrize))
             {
                 w.SetVisible(false, false);
             }

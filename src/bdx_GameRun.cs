@@ -456,9 +456,9 @@ public class bdx_GameRun : MonoBehaviour
             if(lefttime>0)
             {
 				
-                // The backing field is set, not the property, so Jcmousestat is not started here;
-                // only the countdown and polling resume.
-                Xiazu = true;
+                // Through the property, so the hold-to-repeat loop (Jcmousestat) starts with the
+                // countdown and polling.
+                xiazu = true;
 
                 bdx_UIDaojishi.Self.ShowOper(alltime, lefttime);
 

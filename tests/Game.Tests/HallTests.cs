@@ -400,8 +400,11 @@ public class HallTests
                 k.Sync();
             }
             Assert.Contains("2_50 2", sent);
-            Assert.Equal("0/5", Text(k, "hall/TimePrize/Label"));
             Assert.Equal(63000, Desk.Players[0].m_Coin0);
+            // back in the hall, the progress is still shown
+            k.Run("click bdx/BtnLeaveRoom");
+            Assert.True(On(k, "hall/roomList") && On(k, "hall/TimePrize"));
+            Assert.Equal("0/5", Text(k, "hall/TimePrize/Label"));
         }
         using (Kit k = new Kit(Player("timePrize", "false")))
         {

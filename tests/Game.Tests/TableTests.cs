@@ -165,6 +165,15 @@ public class TableTests : IDisposable
         Assert.Equal("500", Text("ShowXiazu/pot3/allcoin"));
         Assert.Equal("200", Text("ShowXiazu/pot3/playcoin"));
         Assert.Equal(2, F("CMhelper/chips1").transform.GetChildCount());
+        // issue 13: holding a pot after the re-entry repeats the bet, as in a fresh round
+        kit.Run("mouse bdx/CMhelper/pots/pot0 enter\nmouse bdx/CMhelper/pots/pot0 down");
+        for (int i = 0; i < 3; i++)
+        {
+            kit.Step(0.3f);
+            kit.Sync();
+        }
+        kit.Run("mouse bdx/CMhelper/pots/pot0 up");
+        Assert.True(Count("4_13") >= 3, "held bet repeats");
         // slip 6: the own stake is known again, so the player stays in the game and the next totals
         // draw no chips for it
         Assert.True(bdx_GameRun.Self.getUserIngame());
