@@ -373,14 +373,15 @@ public static partial class Scenes
         bdx_UIdeskbutt desk = C<bdx_UIdeskbutt>(d);
         desk.butt = new Transform[] { K.Button(d, "btnLeaveDesk", desk, "butt_click").transform };
         Transform bar = N(r, "UIMainOper");
-        foreach (string n in new string[] { "btnBegin", "btnReady", "btnLeave", "btnUnAuto" })
+        string[] names = { "btnBegin", "btnReady", "btnLeave", "btnUnAuto" };
+        foreach (string n in names)
         {
             UIImageButton b = SceneKit.Button(bar, n).AddComponent<UIImageButton>();
             b.target = SceneKit.Sprite(b.transform, "Background", n);
             b.normalSprite = n;
         }
         bdx_UIMainOper oper = C<bdx_UIMainOper>(bar);
-        foreach (string n in new string[] { "btnBegin", "btnReady", "btnLeave", "btnUnAuto" })
+        foreach (string n in names)
         {
             K.Wire(bar.FindChild(n).gameObject, oper, "sm_" + n.Substring(3) + "_Click");
         }
