@@ -25,13 +25,9 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        // a game scene loaded in an earlier frame (by a message, or by Start) has started by now
-        if (Time.frameCount > MessageLogic.HoldFrame)
-        {
-            MessageLogic.HoldMessages = false;
-        }
+        // messages wait while a game scene loaded in this frame (by a message, or by Start) has not started
         MessageDate msg;
-        while (!MessageLogic.HoldMessages && MessageManage.TryGetMessage(out msg))
+        while (Time.frameCount > MessageLogic.HoldFrame && MessageManage.TryGetMessage(out msg))
         {
             MessageLogic.getInstance().OnMessage(msg);
         }

@@ -36,10 +36,9 @@ public class MessageLogic
     public static string RoomPanelConfig_url = string.Empty;
     /// <summary>Round-end state of the mahjong game; 8 asks for another draw.</summary>
     public static int G_SuanFenOverState;
-    /// <summary>Set when a game scene was just loaded: the rest of the queue waits for a later frame than HoldFrame, the
-    /// load's, whose Starts (the new scene's, which subscribe) run before any Update.</summary>
-    public static bool HoldMessages;
-    public static int HoldFrame;
+    /// <summary>The frame a game scene was loaded in: the rest of the queue waits for a later frame, whose Starts (the
+    /// new scene's, which subscribe) run before any Update.</summary>
+    public static int HoldFrame = -1;
 
     private static bool isTryPlayer;
     private static int serverTime;
@@ -122,7 +121,6 @@ public class MessageLogic
         if (loadedScenes.Add(scene))
         {
             Application.LoadLevelAdditive(scene);
-            HoldMessages = true;
             HoldFrame = Time.frameCount;
         }
     }
@@ -131,7 +129,7 @@ public class MessageLogic
     public static void ResetScenes()
     {
         loadedScenes.Clear();
-        HoldMessages = false;
+        HoldFrame = -1;
     }
 
     private static MessageDate NewMsg(byte cmd, byte scmd)
