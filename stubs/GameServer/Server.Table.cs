@@ -53,9 +53,8 @@ public partial class StandInServer
         if (Table == null)
         {
             Table = Load("table", new TableData());
-            // a bot holds the bank from the start; the others wait in its queue
-            Banker = Table.Bots[0];
-            Queue.AddRange(Table.Bots.GetRange(1, Table.Bots.Count - 1));
+            // the bank stays empty until the first round takes a bot from the queue
+            Queue.AddRange(Table.Bots);
         }
         if (m.MessageCmd == 3)
         {

@@ -36,10 +36,22 @@ public class TableTests : IDisposable
     }
 
     // Opens the room list and enters the first room: the table loads and joins (event_Desk(1) -> 4_2).
-    void Enter(bool quiet = true)
+    // The stand-in's bank is empty until its first round; unless told not to, the server then seats
+    // its first queued bot and sends it (4_3), as that round would.
+    void Enter(bool quiet = true, bool banker = true)
     {
         kit.Run("click hall/Camera/btnRooms\nclick hall/roomList/btnRoom0");
         Assert.NotNull(kit.Find("bdx"));
+        if (banker)
+        {
+            kit.Server.Run(() =>
+            {
+                kit.Server.Banker = kit.Server.Queue[0];
+                kit.Server.Queue.RemoveAt(0);
+                kit.Server.SendBanker(kit.Server.TableSession);
+            });
+            kit.Sync();
+        }
         if (quiet)
         {
             Quiet();
@@ -152,10 +164,13 @@ public class TableTests : IDisposable
         Enter();
         Assert.True(Sent("4_2") && Sent("4_33") && Sent("4_32") && Sent("4_4 0"));
         Assert.True(On("CMhelper/pots") && On("Zjliebiao/Showtran") && On("UIUserInfo/ZJ") && On("Prop/btnFlower"));
-        // a desk with no banker offers the leave buttons
-        kit.Feed(4, 2, W(50000L, (byte)0, 0, (byte)0, (byte)0, (byte)10, (byte)0, 0L, 0L, (byte)0));
-        Assert.True(On("UIdeskbutt/btnLeaveDesk"));
         // reconnect in round 1 while betting runs: 6 s left, own stake 200 of 500 on pot 1
+        kit.Server.Run(() =>
+        {
+            kit.Server.TableState = bdx_GameState.SEND_TARGET_CARD;
+            kit.Server.PotTotal[0] = 500;
+            kit.Server.PlayerStake[0] = 200;
+        });
         kit.Feed(4, 2, W(50000L, (byte)bdx_GameState.SEND_TARGET_CARD, Bot, (byte)1, (byte)4, (byte)0, (byte)0, (byte)0,
             (byte)1, (byte)0, (byte)0, (byte)2, (byte)0, (byte)0, (byte)3, (byte)0, (byte)0, (byte)10, (byte)6,
             3000000L, 2999000L, (byte)3, 500L, 200L, 300L, 0L, 200L, 0L));
@@ -164,6 +179,12 @@ public class TableTests : IDisposable
         Assert.True(On("Daojishi"));
         Assert.Equal("500", Text("ShowXiazu/pot3/allcoin"));
         Assert.Equal("200", Text("ShowXiazu/pot3/playcoin"));
+        Assert.Equal(2, F("CMhelper/chips1").transform.GetChildCount());
+        // slip 6: the own stake is known again, so the player stays in the game and the next totals
+        // draw no chips for it
+        Assert.True(bdx_GameRun.Self.getUserIngame());
+        kit.Feed(4, 22, W((byte)1, (byte)3, 500L, 300L, 200L, 2999000L));
+        kit.Step(1);
         Assert.Equal(2, F("CMhelper/chips1").transform.GetChildCount());
         // issue 13: holding a pot after the re-entry repeats the bet, as in a fresh round
         kit.Run("mouse bdx/CMhelper/pots/pot0 enter\nmouse bdx/CMhelper/pots/pot0 down");
@@ -174,12 +195,6 @@ public class TableTests : IDisposable
         }
         kit.Run("mouse bdx/CMhelper/pots/pot0 up");
         Assert.True(Count("4_13") >= 3, "held bet repeats");
-        // slip 6: the own stake is known again, so the player stays in the game and the next totals
-        // draw no chips for it
-        Assert.True(bdx_GameRun.Self.getUserIngame());
-        kit.Feed(4, 22, W((byte)1, (byte)3, 500L, 300L, 200L, 2999000L));
-        kit.Step(1);
-        Assert.Equal(2, F("CMhelper/chips1").transform.GetChildCount());
         NoErrors();
     }
 
@@ -485,6 +500,12 @@ public class TableTests : IDisposable
     [Fact]
     public void T15_LeavingResetsTheTable()
     {
+        // issue 16: a table entered before its first banker offers its own leave button
+        Enter(true, false);
+        kit.Run("click bdx/UIdeskbutt/btnLeaveDesk");
+        kit.Sync();
+        Assert.True(Sent("3_1 2") && Sent("2_11 2") && kit.Find("hall/roomList").activeInHierarchy);
+        Assert.False(Desk.IsInDesk());
         Enter();
         bdx_UIbuttHelper.solf.playcm(60000, 1);
         kit.Server.Run(() =>
@@ -498,7 +519,7 @@ public class TableTests : IDisposable
         kit.Sync();
         Assert.Equal(0, F("CMhelper/chips1").transform.GetChildCount());
         Assert.False(bdx_GameRun.Self.xiazu);
-        Assert.True(Sent("2_11 2"));
+        Assert.Equal(2, Count("2_11 2"));
         Assert.False(Desk.IsInDesk());
         Assert.False(On("CMhelper/pots") || On("UIbuttHelper") || On("Zjliebiao/Showtran") || On("Prop/btnFlower"));
         Assert.False(bdx_JiQrenfahua.solf.QiDong);
