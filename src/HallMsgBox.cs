@@ -86,22 +86,21 @@ public class HallMsgBox : MonoBehaviour {
 
     private void OnClickQuery()
     {
+        // The box hides before the callback runs, so a callback may open a new box.
+        SetAct(false);
         if (m_QueryFun != null)
         {
             m_QueryFun();
         }
-        // The box hides after the callback runs, so a callback that opens a new box will have it
-        // hidden at once.
-        SetAct(false);
     }
 
     private void OnClickCancel()
     {
+        SetAct(false);
         if (m_CancelFun != null)
         {
             m_CancelFun();
         }
-        SetAct(false);
     }
 
     public static void Clear()

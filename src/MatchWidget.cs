@@ -66,7 +66,11 @@ public class MatchWidget : MonoBehaviour
 			lableMatchName.text = matchinfo.matchName;
 
 			spriteMatchState.enabled = (match.PlayerState == 1);
-            spriteState.enabled = false;
+            // An applied match shows its applied mark in place of the free or hot badge.
+            if (match.PlayerState == 1)
+            {
+                spriteState.enabled = false;
+            }
 
             //updata MatchMore
 			if (UIFrmMatchMore.matchinfo == match)

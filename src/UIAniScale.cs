@@ -193,6 +193,10 @@ public abstract class UIAniScale : IgnoreTimeScale
                 {
                     enabled = false;
                 }
+                if (!string.IsNullOrEmpty(callWhenFinished))
+                {
+                    evtr.SendMessage(callWhenFinished, this);
+                }
             }
         }
     }
@@ -252,6 +256,7 @@ public abstract class UIAniScale : IgnoreTimeScale
         comp.duration = duration;
         // Begin always restarts from the start and plays forward once.
         comp.mFactor = 0f;
+        comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
         comp.style = Style.Once;
         comp.enabled = true;
         return comp;

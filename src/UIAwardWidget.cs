@@ -41,6 +41,11 @@ public class UIAwardWidget : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        Award.eventLoadImgFinish -= Award_eventLoadImgFinish;
+    }
+
     void Award_eventLoadImgFinish(GameAwards award)
     {
         // Ignores finished downloads for awards this widget no longer shows.

@@ -14,10 +14,9 @@ public class UIFrmAchieve : UIWindows
     private GameObject btnClose;
 
     /// <summary>
-    /// This flag is static, so only the first instance looks up the page controls and binds the
-    /// buttons.
+    /// Each instance looks up its page controls and binds its buttons once.
     /// </summary>
-    static bool IsInit = false;
+    bool IsInit = false;
 
     private int currPage
     {
@@ -79,6 +78,12 @@ public class UIFrmAchieve : UIWindows
         btnClose = transform.FindChild("btnClose").gameObject;
         UIEventListener el = UIEventListener.Get(btnClose);
         el.onClick = btnClose_OnClick;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        MessageLogic.event_DecodeMsg_2_60 -= MessageLogic_event_DecodeMsg_2_60;
     }
 
     public override void SetVisible(bool Show, bool IsShowBack)

@@ -126,8 +126,8 @@ public class UIFrmAward : UIWindows
             currPage = page;
             int start = eachPageAward * page;
             int end = start + eachPageAward;
-            // A page past the end clears every slot.
-            if (start >= Award.awardCurrAwardArr[SelectType].Count)
+            // A missing list or a page past the end clears every slot.
+            if (Award.awardCurrAwardArr[SelectType] == null || start >= Award.awardCurrAwardArr[SelectType].Count)
             {
                 for (int i = 0; i < AwardWidget.Length; i++)
                 {

@@ -278,6 +278,12 @@ public class UIFrmRoom : UIWindows
                 break;
             }
         }
+        // Slots left without a room lose the texts and icons of an earlier list.
+        for (int i = count; i < btnRoom.Length; i++)
+        {
+            btnRoom[i].roomLable.text = btnRoom[i].roomDesc.text = btnRoom[i].RoomDiJin.text = string.Empty;
+            btnRoom[i].roomImgBei.enabled = btnRoom[i].roomImgBuFengDing.enabled = false;
+        }
         ShowRoomState();
     }
 
@@ -353,8 +359,12 @@ public class UIFrmRoom : UIWindows
                 break;
             }
         }
-        // The result is applied even after partial filling; slots beyond the visible room count
-        // keep whatever state they had before.
+        // Slots beyond the visible room count are switched off, as with no room list.
+        for (int i = index; i < btnRoom.Length; i++)
+        {
+            btnRoom[i].roomImgBtn.IsEnable = false;
+            btnRoom[i].roomBoxCollider.enabled = false;
+        }
         SetBtn_DiBaoState(boo);
         return boo;
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Safe-box window. Exactly one of the four panels is active at a time; the panel and checkbox
-/// fields are static, so they belong to the last initialised instance.
+/// fields and the panel list are static, so they belong to the last initialised instance.
 /// </summary>
 public class UIFrmSafeBox : UIWindows
 {
@@ -31,6 +31,7 @@ public class UIFrmSafeBox : UIWindows
         if (IsInit == false)
         {
             MessageLogic.event_InputMoney += new Event_InputMoney(MessageLogic_event_InputMoney);
+            panels.Clear();
             PanelInputPwd = transform.FindChild("PanelInputPwd").gameObject;
             panels.Add(PanelInputPwd);
             PanelSaveMoney = transform.FindChild("PanelSaveMoney").gameObject;
@@ -49,6 +50,12 @@ public class UIFrmSafeBox : UIWindows
             listen.onClick = btn_close_OnClick;
             IsInit = true;
         }
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        MessageLogic.event_InputMoney -= new Event_InputMoney(MessageLogic_event_InputMoney);
     }
 
     private void MessageLogic_event_InputMoney()

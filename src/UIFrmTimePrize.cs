@@ -63,6 +63,15 @@ public class UIFrmTimePrize : UIWindows
         SetVisible(false, false);
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        MessageLogic.event_DecodeMsg_2_50 -= new Event_DecodeMsg_2_50(MessageLogic_event_DecodeMsg_2_50);
+        MessageLogic.event_Prize -= new Event_Prize(MessageLogic_event_Prize);
+        MessageLogic.event_LoginGame -= new Event_LoginGame(MessageLogic_event_LoginGame);
+        MessageLogic.event_ClearGame -= new Event_Function(MessageLogic_event_ClearGame);
+    }
+
     void MessageLogic_event_Prize(int type, int num)
     {
 
@@ -111,7 +120,7 @@ public class UIFrmTimePrize : UIWindows
     {
         if (type == 2)
         {
-            LabelDesc.text = "0/" + GameConfig.Cost_PlayGame ;
+            LabelDesc.text = "0/" + GameConfig.Cost_PlayGame + desc;
         }
     }
 

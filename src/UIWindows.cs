@@ -22,7 +22,7 @@ public class UIWindows : MonoBehaviour
         OnAwake();
     }
 
-    void OnDestroy()
+    protected virtual void OnDestroy()
     {
         UIWindows w;
         if (ListWindows.TryGetValue(gameObject.name, out w) && ReferenceEquals(w, this))

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -237,7 +236,7 @@ public class HallTests
     }
 
     [Fact]
-    public void Slip5_SlotAfterAHiddenRoomEntersAndTipsItsOwnRoom()
+    public void Slip5_HiddenRoomsShiftTheSlotsAndASlotWithoutARoomIsOff()
     {
         using (Kit k = new Kit())
         {
@@ -249,6 +248,13 @@ public class HallTests
             k.Run("click hall/roomList/btnRoom1");
             Assert.True(k.Until(() => Desk.IsInDesk()));
             Assert.Equal(3, Room.currRoomInfo.roomIndex);
+        }
+        // Rich hidden too: two rooms for three slots
+        using (Kit k = new Kit(t => t.Replace("\"Rich\", \"roomState\": 0", "\"Rich\", \"roomState\": -1")))
+        {
+            k.Run("click hall/Camera/btnRooms");
+            Assert.False(k.Find("hall/roomList/btnRoom2").GetComponent<BoxCollider>().enabled);
+            Assert.False(k.Find("hall/roomList/btnRoom2").GetComponent<UIImageButton>().IsEnable);
         }
     }
 
@@ -361,7 +367,6 @@ public class HallTests
     [Fact]
     public void H6_AchievementsFourAPage()
     {
-        typeof(UIFrmAchieve).GetField("IsInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         using (Kit k = new Kit())
         {
             k.Run("click hall/Camera/btnAchieve");
@@ -378,6 +383,12 @@ public class HallTests
             Assert.Equal("2/2", Text(k, "hall/Achieve/LabelPage"));
             Assert.False(On(k, "hall/Achieve/Achieve0"));
             Assert.True(On(k, "hall/Achieve/Achieve4"));
+        }
+        // the window of a new hall pages too
+        using (Kit k = new Kit())
+        {
+            k.Run("click hall/Camera/btnAchieve\nclick hall/Achieve/btnPageDown");
+            Assert.Equal("2/2", Text(k, "hall/Achieve/LabelPage"));
         }
     }
 
@@ -404,7 +415,7 @@ public class HallTests
             // back in the hall, the progress is still shown
             k.Run("click bdx/BtnLeaveRoom");
             Assert.True(On(k, "hall/roomList") && On(k, "hall/TimePrize"));
-            Assert.Equal("0/5", Text(k, "hall/TimePrize/Label"));
+            Assert.Equal("0/5 局，打满领奖励", Text(k, "hall/TimePrize/Label"));
         }
         using (Kit k = new Kit(Player("timePrize", "false")))
         {
@@ -429,6 +440,12 @@ public class HallTests
             k.Run("click hall/HallMsgBox/btnQuery_Center");
             Assert.Equal("cancel,ok", called);
             Assert.False(On(k, "hall/HallMsgBox"));
+            // a callback may open the next box
+            HallMsgBox.ShowMsxBox("离开房间？", () => HallMsgBox.ShowMsxBox("已离开", () => called += ",next"), null);
+            k.Run("click hall/HallMsgBox/btn_Query");
+            Assert.Equal("已离开", Text(k, "hall/HallMsgBox/Label"));
+            k.Run("click hall/HallMsgBox/btnQuery_Center");
+            Assert.Equal("cancel,ok,next", called);
         }
     }
 
@@ -468,6 +485,12 @@ public class HallTests
             k.Run("click hall/Camera/btnRule\nwait 0.5");
             Assert.True(On(k, "hall/GameRule") && k.Find("hall/GameRule").transform.localScale.x == 1f);
             UIHall.SetHallHidden();
+            k.Step(0.5f);
+            Assert.False(On(k, "hall/GameRule"));
+            // Begin plays forward (shut) even after the window last scaled open in reverse
+            k.Run("click hall/Camera/btnRule\nwait 0.5");
+            UIAniTransform ani = k.Find("hall/GameRule").GetComponent<UIAniTransform>();
+            UIAniTransform.Begin(ani.gameObject, ani.duration, ani.from, ani.to);
             k.Step(0.5f);
             Assert.False(On(k, "hall/GameRule"));
             k.Run("click hall/Camera/btnRooms\nhover hall/roomList/CheckboxWindows on");
