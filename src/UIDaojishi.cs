@@ -51,8 +51,8 @@ public class UIDaojishi : MonoBehaviour
 	}
 	public byte currOperType=0;
 	public void ShowOperAddTime(float tm){
-		// Extra time is added only while no countdown runs, so it lengthens the next countdown.
-		if (!flgAni) {
+		// Extra time lengthens the running countdown.
+		if (flgAni) {
 			ExpAniTime+=tm;
 		}
 	}

@@ -35,9 +35,14 @@ public class UIMainOper : MonoBehaviour
 		MessageLogic.event_ClearGame += MessageLogic_event_ClearGame;
 	}
 
+	void OnDestroy ()
+	{
+		MessageLogic_event_ClearGame ();
+	}
+
 	/// <summary>
-	/// Both handlers are removed here, so game clear detaches this panel from screen and clear
-	/// events.
+	/// Both handlers are removed here, so game clear, or the panel's end, detaches this panel from
+	/// screen and clear events.
 	/// </summary>
 	void MessageLogic_event_ClearGame ()
 	{	

@@ -555,12 +555,12 @@ public class UIOperHelper : MonoBehaviour
         }
         Hide();
         UIDaojishi.Self.Hide();
-        // After a false win, the last entry is dropped from the shared CurrOper list so the same
+        // After a false win, the win's entry is dropped from the shared CurrOper list so the same
         // win is not offered again. If nothing remains, pass is sent as in checkOper; otherwise
         // the rest is shown again.
         if (flg)
         {
-            int endIdx = ret.Count - 1;
+            int endIdx = ret.FindIndex(o => o.Oper == PaiOper.OPER_HU);
             ret.RemoveAt(endIdx);
             if (ret.Count == 0)
             {

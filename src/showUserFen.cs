@@ -40,6 +40,7 @@ public class showUserFen : MonoBehaviour {
                 fenValue[paiseat].text="-"+Caifu*2*(holddui);
                 state[playerindex]=1;
                 state[paiseat]=2;
+			StopAllCoroutines();
 			StartCoroutine(playColorAni(state));
                 break;
             // Everyone is set to pay first, then the scorer's seat is overwritten with the gain.
@@ -54,6 +55,7 @@ public class showUserFen : MonoBehaviour {
                 state[2]=2;
                 fenValue[playerindex].text="+"+Caifu*(holddui)*2;
                 state[playerindex]=1;
+			StopAllCoroutines();
 			StartCoroutine(playColorAni(state));
                 break;
             // A concealed kong: each opponent pays 2 times the share, and the scorer gains 4
@@ -67,6 +69,7 @@ public class showUserFen : MonoBehaviour {
                 state[2]=2;
                 fenValue[playerindex].text="+"+Caifu*4*(holddui);
                 state[playerindex]=1;
+			StopAllCoroutines();
 			StartCoroutine(playColorAni(state));
                 break;
             default:
@@ -86,8 +89,8 @@ public class showUserFen : MonoBehaviour {
         Color32 bcolor_lose=new Color32(255,219,0,255);
         Color32 ecolor_lose=new Color32(255,128,0,255);
 
-        // Hides all items first, so a pop-up still showing from an earlier kong is cleared before
-        // the new one.
+        // Hides all items first, so a pop-up still showing from an earlier kong (whose hiding was
+        // stopped) is cleared before the new one.
         foreach(GameObject o in fenItem)
             o.SetActive(false);
 

@@ -53,6 +53,8 @@ public class MonoBehaviour : Behaviour
 
     public void StartCoroutine(string methodName) => EngineLoop.Message(this, methodName, null, false);
 
+    public void StopAllCoroutines() => EngineLoop.StopRoutines(this);
+
     public void Invoke(string methodName, float time) => EngineLoop.AddInvoke(this, methodName, time, -1f);
 
     public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -286,6 +286,12 @@ public static class EngineLoop
         }
     }
 
+    internal static void StopRoutines(MonoBehaviour owner)
+    {
+        foreach (Routine r in routines)
+            if (ReferenceEquals(r.owner, owner)) r.done = true;
+    }
+
     internal static void StopInactiveRoutines()
     {
         foreach (Routine r in routines)

@@ -133,7 +133,8 @@ public class MahjongTests
         }
     }
 
-    // A false win sends nothing for the win, shows its notice and passes when nothing is left.
+    // A false win sends nothing for the win, shows its notice and passes when nothing is left;
+    // else the other offers stay.
     [Fact]
     public void FalseWinShowsNoticeAndPasses()
     {
@@ -142,6 +143,9 @@ public class MahjongTests
             string sent = kit.Run(Load + "oper hu:6 zahu\nsent\nclick mj/UI/UIOperHelper/btnHu\nsent");
             Assert.Equal("4_21 0 0", sent.Substring(sent.IndexOf("4_21")));
             Assert.True(On(kit, "mj/UI/UIOperHelper/lbZhahu"));
+            kit.Run("oper hu:6 peng:6 zahu\nclick mj/UI/UIOperHelper/btnHu");
+            Assert.True(On(kit, "mj/UI/UIOperHelper/btnPeng"));
+            Assert.False(On(kit, "mj/UI/UIOperHelper/btnHu"));
         }
     }
 
@@ -206,7 +210,11 @@ public class MahjongTests
         {
             kit.Run(Load + "oper peng:6\nsent\nwait 4.5");
             Assert.Equal("4", Text(kit, "mj/UI/UIDaojishi/zi"));
-            Assert.Contains("4_21 0 0", kit.Run("wait 4\nsent").Split('\n'));
+            // time added to the running countdown
+            UIDaojishi.Self.ShowOperAddTime(2);
+            kit.Run("wait 1");
+            Assert.Equal("5", Text(kit, "mj/UI/UIDaojishi/zi"));
+            Assert.Contains("4_21 0 0", kit.Run("wait 5\nsent").Split('\n'));
             Assert.False(On(kit, "mj/UI/UIOperHelper/btnGuo"));
             kit.Run("oper peng:6\nwait 9");
             Assert.True(On(kit, "mj/UI/UIMainOper/btnUnAuto"));
