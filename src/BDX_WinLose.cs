@@ -960,6 +960,8 @@ public class bdx_UIFrmTips : MonoBehaviour
 
     public void ShowTip(int type, float time)
     {
+        // A new tip cancels the hiding of an earlier one.
+        base.StopAllCoroutines();
         base.gameObject.SetActive(true);
         if (type == 1)
         {

@@ -56,7 +56,7 @@ public class bdx_ChatBoxex : MonoBehaviour {
 			string msg = pmsg;
 			int first = msg.IndexOf("]");
 			int start = msg.IndexOf("[-]");
-			string PlayerName = msg.Substring(first+1, start-first);
+			string PlayerName = msg.Substring(first+1, start-first-1);
 			string mesg = msg.Substring(start+3, msg.Length-(start+3));
 			
 			// nick stays null if the stored name has no '\0'. The name then never matches, and

@@ -14,7 +14,8 @@ public class bdx_GameMsg:MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
-				// Only the first instance becomes Self, yet every instance subscribes below.
+				// Only the first instance becomes Self; every instance subscribes below, but only Self
+				// handles the messages.
 				if(self==null){
 						self=this;
 				}
@@ -36,7 +37,7 @@ public class bdx_GameMsg:MonoBehaviour
 		{
 				// Messages are ignored on any instance that did not become the shared Self, so a
 				// second copy never handles them.
-				if(self==null){
+				if(self!=this){
 						return;
 				}
 				// Only main command 4 is handled here; unknown sub commands, including 60, are
@@ -255,16 +256,12 @@ public class bdx_GameMsg:MonoBehaviour
 						byte siteid = msg.ReadByte ();
 						byte first = msg.ReadByte ();
 						byte second = msg.ReadByte ();
-						// A site id outside the array is skipped, but its three bytes are already
-						// read, so the stream stays aligned for the fields after the loop. Slots
-						// for ids not sent stay null.
-						if (siteid >= TouzPlayers.Length) {
-								continue;
-						}
-						TouzPlayers [siteid] = new List<byte> ();
-						TouzPlayers [siteid].Add (siteid);
-						TouzPlayers [siteid].Add (first);
-						TouzPlayers [siteid].Add (second);
+						// Rows keep the order they were sent in; each carries its site id, which
+						// the hands are matched by.
+						TouzPlayers [i] = new List<byte> ();
+						TouzPlayers [i].Add (siteid);
+						TouzPlayers [i].Add (first);
+						TouzPlayers [i].Add (second);
 				}
 
 				//下注设置   根据不同的情况设置界面

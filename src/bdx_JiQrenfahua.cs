@@ -25,8 +25,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
         }
         set
         {
-            // Setting true while it is already true starts a second loop, and chatter then
-            // doubles.
+            // Setting true (again) restarts the one chatter loop.
             qidong = value;
             if (qidong)
             {
@@ -197,6 +196,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
 
     void Qidong()
     {
+        StopAllCoroutines();
         StartCoroutine(Szhuanganim());
     }
 

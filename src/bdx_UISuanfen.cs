@@ -78,6 +78,8 @@ public class bdx_UISuanfen : MonoBehaviour
         {
             // Rows are found by name, so each row's name has to stay equal to its ToZj index.
             GameObject gjcube = grid.transform.FindChild(FormZj.ToString()).gameObject;
+            // Taken out of the grid at once, as its destruction waits for the frame's end.
+            gjcube.transform.parent = null;
             Destroy(gjcube);
             FormZj++;
         }

@@ -53,7 +53,7 @@ public class bdx_UIcmbutt : MonoBehaviour
 
 	void Start()
 	{
-		isXuanz(false);
+		isXuanz(iselected);
 	}
 	/// <summary>
 	/// 鼠标点击筹码按钮执行！

@@ -164,6 +164,10 @@ public class TableTests : IDisposable
         Enter();
         Assert.True(Sent("4_2") && Sent("4_33") && Sent("4_32") && Sent("4_4 0"));
         Assert.True(On("CMhelper/pots") && On("Zjliebiao/Showtran") && On("UIUserInfo/ZJ") && On("Prop/btnFlower"));
+        // a snapshot with two of the hands (site ids 1 and 2) shows both
+        kit.Feed(4, 2, W(50000L, (byte)bdx_GameState.SEND_TARGET_CARD, Bot, (byte)1, (byte)2, (byte)1, (byte)0, (byte)0,
+            (byte)2, (byte)0, (byte)0, (byte)10, (byte)0, 3000000L, 2999000L, (byte)3, 0L, 0L, 0L, 0L, 0L, 0L));
+        Assert.Equal(4, Shown("GameRun/hands"));
         // reconnect in round 1 while betting runs: 6 s left, own stake 200 of 500 on pot 1
         kit.Server.Run(() =>
         {
