@@ -576,10 +576,10 @@ public class bdx_TeachAni : MonoBehaviour
                     // potbiaohao counts the pots from 1, so pot n is stored at index n-1 of
                     // potallcoin. Index 0 of the display calls belongs to the banker.
                     this.potallcoin[this.Pot.potbiaohao - 1] += bdx_GameRun.Self.CM.val;
-                    bdx_ShowXiazu.solf.Leftcoin(this.Pot.potbiaohao, bdx_GameRun.Self.CM.val);
-                    bdx_ShowXiazu.solf.Allcoin(this.Pot.potbiaohao, this.potallcoin[this.Pot.potbiaohao - 1]);
-                    bdx_ShowXiazu.solf.Leftcoin(0, this.zhunagcoin);
-                    bdx_CMhelper.solf.playcm(this.Pot.potbiaohao, bdx_GameRun.Self.CM.cmbianhao);
+                    bdx_ShowXiazu.Self.Leftcoin(this.Pot.potbiaohao, bdx_GameRun.Self.CM.val);
+                    bdx_ShowXiazu.Self.Allcoin(this.Pot.potbiaohao, this.potallcoin[this.Pot.potbiaohao - 1]);
+                    bdx_ShowXiazu.Self.Leftcoin(0, this.zhunagcoin);
+                    bdx_CMhelper.Self.playcm(this.Pot.potbiaohao, bdx_GameRun.Self.CM.cmbianhao);
                     yield return new WaitForSeconds(0.2f);
                 }
                 else
@@ -611,9 +611,9 @@ public class bdx_TeachAni : MonoBehaviour
 
     private void daojishi()
     {
-        bdx_UIbuttHelper.solf.Showtishi();
+        bdx_UIbuttHelper.Self.Showtishi();
         bdx_UIDaojishi.Self.ShowOper(20f, 20f);
-        bdx_ShowXiazu.solf.Allcoin((byte) 0, this.zhunagcoin);
+        bdx_ShowXiazu.Self.Allcoin((byte) 0, this.zhunagcoin);
     }
 
     private void gameteach_skip()
@@ -748,12 +748,12 @@ public class bdx_TeachAni : MonoBehaviour
         // Resets the table and hides the betting widgets. Clearing CM also stops any further chip
         // placement.
         bdx_GameRun.Self.G_Init();
-        bdx_UIbuttHelper.solf.Hide();
+        bdx_UIbuttHelper.Self.Hide();
         bdx_Prop.Solf.Hidedaoju();
         bdx_GameRun.Self.CM = null;
-        bdx_CMhelper.solf.Hide();
+        bdx_CMhelper.Self.Hide();
         bdx_Zjliebiao.Solf.Hide();
-        bdx_JiQrenfahua.solf.QiDong = false;
+        bdx_JiQrenfahua.Self.QiDong = false;
         bdx_GameRun.Self.G_ZJxzhuang(0);
         yield return null;
     }
@@ -776,11 +776,11 @@ public class bdx_TeachAni : MonoBehaviour
         player.m_Coin6 = 0x2710L;
         player.m_Coin7 = 100L;
         Desk.Players[1] = player;
-        bdx_UIdeskbutt.solf.Hide();
-        bdx_CMhelper.solf.showpot();
+        bdx_UIdeskbutt.Self.Hide();
+        bdx_CMhelper.Self.showpot();
         bdx_GameRun.Self.Zhuangindex = 1;
         bdx_UIUserInfo.Self.ShowZjInfo();
-        bdx_UIbuttHelper.solf.playcm(200000L, (byte) 1);
+        bdx_UIbuttHelper.Self.playcm(200000L, (byte) 1);
         byte zjindex = 0;
         long zhuangCoin = 0xf4240L;
         List<byte> dInfo = new List<byte>();
@@ -793,10 +793,10 @@ public class bdx_TeachAni : MonoBehaviour
         if (bdx_GameRun.Self.CM != null)
         {
             this.potallcoin[cai.potbiaohao - 1] += bdx_GameRun.Self.CM.val;
-            bdx_ShowXiazu.solf.Leftcoin(cai.potbiaohao, bdx_GameRun.Self.CM.val);
-            bdx_ShowXiazu.solf.Allcoin(cai.potbiaohao, this.potallcoin[cai.potbiaohao - 1]);
-            bdx_ShowXiazu.solf.Leftcoin(0, this.zhunagcoin);
-            bdx_CMhelper.solf.playcm(cai.potbiaohao, bdx_GameRun.Self.CM.cmbianhao);
+            bdx_ShowXiazu.Self.Leftcoin(cai.potbiaohao, bdx_GameRun.Self.CM.val);
+            bdx_ShowXiazu.Self.Allcoin(cai.potbiaohao, this.potallcoin[cai.potbiaohao - 1]);
+            bdx_ShowXiazu.Self.Leftcoin(0, this.zhunagcoin);
+            bdx_CMhelper.Self.playcm(cai.potbiaohao, bdx_GameRun.Self.CM.cmbianhao);
         }
         // The press time is recorded even when no chip is selected, so the hold timer in
         // Jcmousestat starts from this click.
@@ -886,7 +886,7 @@ public class bdx_UIDaojishi : MonoBehaviour
         if (this.flgAni)
         {
             bdx_GameRun.Self.xiazu = false;
-            bdx_ShowXiazu.solf.init((byte) 0);
+            bdx_ShowXiazu.Self.init((byte) 0);
             this.Hide();
         }
     }

@@ -45,8 +45,8 @@ public class bdx_CMhelper : MonoBehaviour {
 		}
 	}
 	
-	private static bdx_CMhelper Caici=null;
-	public static bdx_CMhelper solf{get{return Caici;}}
+	private static bdx_CMhelper self=null;
+	public static bdx_CMhelper Self{get{return self;}}
 	
 	private long[] Shanbacoin=new long[3];
 	
@@ -66,8 +66,8 @@ public class bdx_CMhelper : MonoBehaviour {
 	/// Expects children named pot0..pot2 under caici[0], and at least four caici entries.
 	/// </summary>
 	void Start () {
-		if(Caici==null){
-			Caici=this;
+		if(self==null){
+			self=this;
 		}
 		string tmp="pot";
 		for(byte i=0;i<3;i++){
@@ -145,7 +145,7 @@ public class bdx_CMhelper : MonoBehaviour {
 			for(int i=0;i<index;i++){
 				ChuanjianCm.Add(indexdeTmp);
 			}
-			long gengcm=index*(bdx_UIbuttHelper.solf.cmval(indexdeTmp));
+			long gengcm=index*(bdx_UIbuttHelper.Self.cmval(indexdeTmp));
 			tmpcoin-=gengcm;
 		}
 		int num=ChuanjianCm.Count;

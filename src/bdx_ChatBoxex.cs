@@ -30,7 +30,7 @@ public class bdx_ChatBoxex : MonoBehaviour {
 		MessageLogic.event_ClearGame -= new Event_Function(MessageLogic_event_ClearGame);
 	}
 	
-	public static bdx_ChatBoxex solf{
+	public static bdx_ChatBoxex Self{
 		get{
 			return chatBoxex;
 		}

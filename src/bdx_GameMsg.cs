@@ -473,7 +473,7 @@ public class bdx_GameMsg:MonoBehaviour
 				}
 				// Read to keep the stream position consistent; the value is not passed on.
 				long _silvery = msg.ReadInt64 ();//银子
-				bdx_UIbuttHelper.solf.Getcmpeizhi (proplist);
+				bdx_UIbuttHelper.Self.Getcmpeizhi (proplist);
 
 		}
 	

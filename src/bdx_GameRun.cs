@@ -193,17 +193,17 @@ public class bdx_GameRun : MonoBehaviour
                 // On leaving the game, the board is reset, the chip selection is dropped and bot
                 // chatter stops, which ends its coroutine loop.
                 G_Init();
-                bdx_UIbuttHelper.solf.Hide();
+                bdx_UIbuttHelper.Self.Hide();
 
                 bdx_Prop.Solf.Hidedaoju();
 
                 cm = null;
 
-                bdx_CMhelper.solf.Hide();
+                bdx_CMhelper.Self.Hide();
 
                 bdx_Zjliebiao.Solf.Hide();
 
-                bdx_JiQrenfahua.solf.QiDong = false;
+                bdx_JiQrenfahua.Self.QiDong = false;
 
                 break;
             // 显示聊天信息
@@ -339,9 +339,9 @@ public class bdx_GameRun : MonoBehaviour
 
             bdx_UIDaojishi.Self.Zhuangindex = value;
 
-            bdx_CMhelper.solf.Zhuangindex = value;
+            bdx_CMhelper.Self.Zhuangindex = value;
 
-            bdx_ShowXiazu.solf.Zhuangindex = value;
+            bdx_ShowXiazu.Self.Zhuangindex = value;
 
             bdx_Prop.Solf.Zhuangindex = value;
 
@@ -349,7 +349,7 @@ public class bdx_GameRun : MonoBehaviour
 
             bdx_Zjliebiao.Solf.Zhuangindex = value;
 
-            bdx_UIplayBQ.solf.Zhuangjia = value;
+            bdx_UIplayBQ.Self.Zhuangjia = value;
             // The banker places no bets, so any chip that was selected is dropped.
             if(value==0)
             {
@@ -381,7 +381,7 @@ public class bdx_GameRun : MonoBehaviour
         playerDeskPai.Init();
         playerXiazuPai.Init();
 
-        bdx_CMhelper.solf.init();
+        bdx_CMhelper.Self.init();
 
         currGameState = bdx_GameState.Init;
     }
@@ -401,7 +401,7 @@ public class bdx_GameRun : MonoBehaviour
         //判断是 自己是否坐庄
         if(zhuang_uid==0)
         {
-            bdx_UIdeskbutt.solf.Show();
+            bdx_UIdeskbutt.Self.Show();
 
             showxzpai = false;
         }
@@ -417,7 +417,7 @@ public class bdx_GameRun : MonoBehaviour
         bdx_GameMsg.Self.SendMsg_4_33();
         bdx_GameMsg.Self.SendMsg_4_32();
 
-        bdx_CMhelper.solf.showpot();
+        bdx_CMhelper.Self.showpot();
         bdx_Zjliebiao.Solf.showliebiao();
         bdx_Prop.Solf.showdaoju();
         bdx_GameMsg.Self.SendMsg_4_4(0, 0);
@@ -428,7 +428,7 @@ public class bdx_GameRun : MonoBehaviour
         //坐下设置庄家免佣金
         bdx_Zjliebiao.Solf.zjmenkan = zjmenkan;
 
-        bdx_JiQrenfahua.solf.QiDong = true ;
+        bdx_JiQrenfahua.Self.QiDong = true ;
 
 
 
@@ -467,8 +467,8 @@ public class bdx_GameRun : MonoBehaviour
                     StartCoroutine(Updatexiazu());
                 }
 
-                bdx_ShowXiazu.solf.Allcoin(0, zjallcoin);
-                bdx_ShowXiazu.solf.Leftcoin(0, leftjzcoin);
+                bdx_ShowXiazu.Self.Allcoin(0, zjallcoin);
+                bdx_ShowXiazu.Self.Leftcoin(0, leftjzcoin);
 
             }
 
@@ -480,13 +480,13 @@ public class bdx_GameRun : MonoBehaviour
             {
                 
                 //计算合计下注金钱
-                bdx_ShowXiazu.solf.Allcoin((byte)(i + 1), pool[i][0]);
-                bdx_ShowXiazu.solf.Leftcoin((byte)(i + 1), pool[i][1]);
+                bdx_ShowXiazu.Self.Allcoin((byte)(i + 1), pool[i][0]);
+                bdx_ShowXiazu.Self.Leftcoin((byte)(i + 1), pool[i][1]);
                 playpotcoin[i] = pool[i][1];
                 haveXiazhu |= pool[i][1] > 0;
                 
                 //显示下注区域各个下注筹码
-                bdx_CMhelper.solf.showcm((byte)(i + 1), pool[i][0], pool[i][1], false);
+                bdx_CMhelper.Self.showcm((byte)(i + 1), pool[i][0], pool[i][1], false);
             }
 
             
@@ -518,8 +518,8 @@ public class bdx_GameRun : MonoBehaviour
 
                         playerXiazuPai.Init();
 
-                        bdx_ShowXiazu.solf.init();
-                        bdx_CMhelper.solf.init();
+                        bdx_ShowXiazu.Self.init();
+                        bdx_CMhelper.Self.init();
 
                         currGameState = bdx_GameState.G_RESET;
                         break;
@@ -570,7 +570,7 @@ public class bdx_GameRun : MonoBehaviour
     /// </summary>
     public void G_ShangZhuang( byte playerindex,  byte jun)
     {
-        bdx_UIdeskbutt.solf.Hide();
+        bdx_UIdeskbutt.Self.Hide();
         Zhuangindex = playerindex;
 
         //设置玩家信息
@@ -580,19 +580,19 @@ public class bdx_GameRun : MonoBehaviour
 
             bdx_UIUserInfo.Self.ShowZjInfo();
 
-            bdx_UIbuttHelper.solf.ShowBtnLeave(true);
+            bdx_UIbuttHelper.Self.ShowBtnLeave(true);
         }
         else
         {
 
-            bdx_UIbuttHelper.solf.ShowBtnLeave(false);
+            bdx_UIbuttHelper.Self.ShowBtnLeave(false);
             bdx_UIUserInfo.Self.HideZj();
         }
 
 
         // Refreshes the chip buttons against this player's coins for the room's coin type and the
         // new seat.
-        bdx_UIbuttHelper.solf.playcm(Desk.Players[0].GetCoin(Room.currRoomInfo.coinType),Zhuang);
+        bdx_UIbuttHelper.Self.playcm(Desk.Players[0].GetCoin(Room.currRoomInfo.coinType),Zhuang);
     }
 
 
@@ -604,11 +604,11 @@ public class bdx_GameRun : MonoBehaviour
 
         if (Zhuangindex!=0)
         {
-            bdx_UIbuttHelper.solf.ShowBtnLeave(true);
+            bdx_UIbuttHelper.Self.ShowBtnLeave(true);
         }
         else
         {
-            bdx_UIbuttHelper.solf.ShowBtnLeave(false);
+            bdx_UIbuttHelper.Self.ShowBtnLeave(false);
         }
 
         
@@ -639,7 +639,7 @@ public class bdx_GameRun : MonoBehaviour
             fapaiindex.Add(index);
         }
 
-        bdx_UISuanfen.solf.init();
+        bdx_UISuanfen.Self.init();
 
         Zjallcoin = allxzcoin;
 
@@ -655,11 +655,11 @@ public class bdx_GameRun : MonoBehaviour
         xiazu = true;
         allowxiazu = true;
 
-        bdx_UIbuttHelper.solf.Showtishi();
+        bdx_UIbuttHelper.Self.Showtishi();
 
         bdx_UIDaojishi.Self.ShowOper(tiam, tiam);
 
-        bdx_ShowXiazu.solf.Allcoin(0, Zjallcoin);
+        bdx_ShowXiazu.Self.Allcoin(0, Zjallcoin);
 
         StartCoroutine(Updatexiazu());
     }
@@ -675,7 +675,7 @@ public class bdx_GameRun : MonoBehaviour
             // After the first bet the player cannot leave until scoring is done.
             if (!haveXiazhu)
             {
-                bdx_UIbuttHelper.solf.ShowBtnLeave(false);
+                bdx_UIbuttHelper.Self.ShowBtnLeave(false);
 
                 haveXiazhu = true;
             }
@@ -684,19 +684,19 @@ public class bdx_GameRun : MonoBehaviour
             playpotcoin[(byte)(pot - 1)] += val;
 
 
-            bdx_ShowXiazu.solf.Leftcoin(pot, val);
-            bdx_ShowXiazu.solf.Allcoin(pot, potallcoin);
+            bdx_ShowXiazu.Self.Leftcoin(pot, val);
+            bdx_ShowXiazu.Self.Allcoin(pot, potallcoin);
 
-            bdx_ShowXiazu.solf.Leftcoin(0, leftcoin);
+            bdx_ShowXiazu.Self.Leftcoin(0, leftcoin);
 
             bdx_UIUserInfo.Self.GenxinCoin(val);
 
-            bdx_CMhelper.solf.playcm(pot, coinunit);
+            bdx_CMhelper.Self.playcm(pot, coinunit);
 
         }
         else if (type == bdx_PlayerXiazhuType.TIAN)
         {
-            bdx_UIbuttHelper.solf.playtianim();
+            bdx_UIbuttHelper.Self.playtianim();
         }
 
         allowxiazu = true;
@@ -712,17 +712,17 @@ public class bdx_GameRun : MonoBehaviour
             xiazu = false;
         }
 
-        bdx_ShowXiazu.solf.Leftcoin(0, leftcoin);
+        bdx_ShowXiazu.Self.Leftcoin(0, leftcoin);
 
         byte getLen = (byte)potcoin.Count;
         for (byte pot = 0; pot < getLen; pot++)
         {
 
-            bdx_ShowXiazu.solf.Allcoin((byte)(pot+1), potcoin[pot]);
+            bdx_ShowXiazu.Self.Allcoin((byte)(pot+1), potcoin[pot]);
 
             // The own-stake array is passed so chips are split between this player's and other
             // players' amounts.
-            bdx_CMhelper.solf.showcm((byte)(pot + 1), potcoin[pot], playpotcoin[pot], true);
+            bdx_CMhelper.Self.showcm((byte)(pot + 1), potcoin[pot], playpotcoin[pot], true);
 
         }
 
@@ -731,7 +731,7 @@ public class bdx_GameRun : MonoBehaviour
     public void G_fanpai(List<byte>[] xiazupai)
     {
 
-        bdx_UIbuttHelper.solf.Hidetishi();
+        bdx_UIbuttHelper.Self.Hidetishi();
 
         playerXiazuPai.Fanpai(xiazupai);
     }
@@ -835,14 +835,14 @@ public class bdx_GameRun : MonoBehaviour
 
         }
 
-        bdx_ShowXiazu.solf.Showkaisi();
+        bdx_ShowXiazu.Self.Showkaisi();
 
         yield return new WaitForSeconds(1f);
 
         bdx_SoundHelper.Self.PlaySound("pessXz", bdx_SoundType.playerSound);
         yield return new WaitForSeconds(1f);
 
-        bdx_ShowXiazu.solf.Hidekaisi();
+        bdx_ShowXiazu.Self.Hidekaisi();
 
 
         float tine = (int)Random.Range(0, 200) / 100;
@@ -864,7 +864,7 @@ public class bdx_GameRun : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
-        bdx_UISuanfen.solf.showefit((byte)allpotzj[0][0], (byte)allpotzj[1][0], (byte)allpotzj[2][0], transform);
+        bdx_UISuanfen.Self.showefit((byte)allpotzj[0][0], (byte)allpotzj[1][0], (byte)allpotzj[2][0], transform);
         yield return new WaitForSeconds(1f);
 
         int i = 0;
@@ -874,7 +874,7 @@ public class bdx_GameRun : MonoBehaviour
             byte potindex = (byte)(i + 1);
             byte type = (byte)allpotzj[i][0];
 
-            bdx_CMhelper.solf.Suanfen(potindex, type);
+            bdx_CMhelper.Self.Suanfen(potindex, type);
 
             i++;
 
@@ -884,14 +884,14 @@ public class bdx_GameRun : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
-        bdx_UISuanfen.solf.Suanfenfeixi(allpotzj, playallpotzj, Zhuang);
+        bdx_UISuanfen.Self.Suanfenfeixi(allpotzj, playallpotzj, Zhuang);
 
         playerXiazuPai.ZhuanjiShow();
 
         playerXiazuPai.Init();
 
-        bdx_ShowXiazu.solf.init();
-        bdx_CMhelper.solf.init();
+        bdx_ShowXiazu.Self.init();
+        bdx_CMhelper.Self.init();
 
         // The round is reset and reported first; haveXiazhu and the state are cleared only after
         // the final message, so leaving stays blocked until then.
@@ -945,13 +945,13 @@ public class bdx_GameRun : MonoBehaviour
             
             // Deactivating and reactivating the object stops any coroutines running on the chip
             // helper before it is reset.
-            bdx_CMhelper.solf.gameObject.SetActive(false);
-            bdx_CMhelper.solf.gameObject.SetActive(true);
+            bdx_CMhelper.Self.gameObject.SetActive(false);
+            bdx_CMhelper.Self.gameObject.SetActive(true);
 
 
 
-            bdx_CMhelper.solf.init();
-            bdx_ShowXiazu.solf.init();
+            bdx_CMhelper.Self.init();
+            bdx_ShowXiazu.Self.init();
             bdx_Saizi.Self.Hide();
             bdx_UIUserInfo.Self.HideZj();
             

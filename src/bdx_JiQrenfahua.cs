@@ -11,7 +11,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
     const string color_otherNick = "5aaec9";
 
     private static bdx_JiQrenfahua jiqren = null;
-    public static bdx_JiQrenfahua solf
+    public static bdx_JiQrenfahua Self
     {
         get { return jiqren; }
     }
@@ -163,7 +163,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
 
             string j = bbb.ToString();
 
-            bdx_UIplayBQ.solf.PlayBq(j);
+            bdx_UIplayBQ.Self.PlayBq(j);
         }
 
 
@@ -186,7 +186,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
 
             UIFrmChatBtns.ChatList.Add(ss);
 
-            bdx_ChatBoxex.solf.ShowChatBox(3, 3, 0, 0,0, ss);
+            bdx_ChatBoxex.Self.ShowChatBox(3, 3, 0, 0,0, ss);
 
         }
 

@@ -23,7 +23,7 @@ public class bdx_ShowXiazu : MonoBehaviour {
     public static readonly Color32 eplaycol2 = new Color32(37, 193, 234, 225);
     public static readonly Color32 efplcol2 = new Color32(0, 0, 21, 225);
 
-    public static bdx_ShowXiazu solf
+    public static bdx_ShowXiazu Self
     {
         get { return showxiazu; }
     }

@@ -28,7 +28,7 @@ public class bdx_UISuanfen : MonoBehaviour
     /// </summary>
     #region
     private static bdx_UISuanfen suanfrnAnim = null;
-    public static bdx_UISuanfen solf
+    public static bdx_UISuanfen Self
     {
         get { return suanfrnAnim; }
     }

@@ -17,7 +17,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
 	public UILabel Tishi_2;
 	private long indexCm = 0;
 	private static bdx_UIbuttHelper UIbutt = null;
-	public static bdx_UIbuttHelper solf {
+	public static bdx_UIbuttHelper Self {
 		get {
 			return UIbutt;
 		}
@@ -115,7 +115,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
 	}
 	void Start()
 	{
-        // The first instance becomes the static solf; later instances do not replace it.
+        // The first instance becomes the static Self; later instances do not replace it.
         if (UIbutt == null)
         {
             UIbutt = this;

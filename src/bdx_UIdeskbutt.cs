@@ -6,14 +6,14 @@ using UnityEngine;
 public class bdx_UIdeskbutt : MonoBehaviour {
 	public Transform[] butt;
 	private static bdx_UIdeskbutt uideskbutt;
-	public static bdx_UIdeskbutt solf
+	public static bdx_UIdeskbutt Self
 	{
 		get{
 			return uideskbutt;
 		}
 	}
 	void Start () {
-		// The first instance becomes the static solf; all buttons start hidden.
+		// The first instance becomes the static Self; all buttons start hidden.
 		if (uideskbutt == null)
 		{
 			uideskbutt = this;

@@ -11,7 +11,7 @@ public class bdx_UIplayBQ : MonoBehaviour
 	private UISlicedSprite Showbqing;
 	private static Dictionary<string ,int > el;
 	private static bdx_UIplayBQ playbq = null;
-	public static bdx_UIplayBQ solf
+	public static bdx_UIplayBQ Self
 	{
 		get {
 			return playbq;

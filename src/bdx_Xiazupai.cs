@@ -141,7 +141,7 @@ public class bdx_Xiazupai : bdx_PaiArr
 						tmp.Add(xzpai[i][2]);
 						item.diannum = Suandian(tmp);
 						item.Diannum = Suandiannum(tmp);
-						bdx_ShowXiazu.solf.ShowDiannum(item.Oper, item.Diannum);
+						bdx_ShowXiazu.Self.ShowDiannum(item.Oper, item.Diannum);
 					}
 					item.ReConncet(xzpai[i]);
 				}
@@ -276,7 +276,7 @@ public class bdx_Xiazupai : bdx_PaiArr
 					}
 					// The sound name is the numeric point code, e.g. "12".
 					bdx_SoundHelper.Self.PlaySound( tmp.diannum.ToString(), bdx_SoundType.playerSound);
-					bdx_ShowXiazu.solf.ShowDiannum(tmp.Oper, tmp.Diannum);
+					bdx_ShowXiazu.Self.ShowDiannum(tmp.Oper, tmp.Diannum);
 					yield return new WaitForSeconds(0.3f);
 				}
 			}
@@ -299,7 +299,7 @@ public class bdx_Xiazupai : bdx_PaiArr
 					yield return new WaitForSeconds(0.3f);
 				}
 				bdx_SoundHelper.Self.PlaySound(tmp.diannum.ToString(), bdx_SoundType.playerSound);
-				bdx_ShowXiazu.solf.ShowDiannum(tmp.Oper, tmp.Diannum);
+				bdx_ShowXiazu.Self.ShowDiannum(tmp.Oper, tmp.Diannum);
 			}
 		}
 		yield return new WaitForSeconds(0.5f);

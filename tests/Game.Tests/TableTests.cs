@@ -61,7 +61,7 @@ public class TableTests : IDisposable
     // stops the bots' chatter (random props and emotes), which would mix into what a test looks at
     void Quiet()
     {
-        bdx_JiQrenfahua.solf.QiDong = false;
+        bdx_JiQrenfahua.Self.QiDong = false;
         F("JiQrenfahua").SetActive(false);
         F("JiQrenfahua").SetActive(true);
     }
@@ -297,13 +297,13 @@ public class TableTests : IDisposable
         kit.Run("mouse bdx/UIbuttHelper/cmbutt0 down\nmouse bdx/UIbuttHelper/cmbutt2 down");
         Assert.Same(F("UIbuttHelper/cmbutt0").GetComponent<bdx_UIcmbutt>(), bdx_GameRun.Self.CM);
         Assert.True(On("UIbuttHelper/cmbutt0/lizi") && !On("UIbuttHelper/cmbutt1/lizi"));
-        bdx_UIbuttHelper.solf.playcm(6000000, 1);
+        bdx_UIbuttHelper.Self.playcm(6000000, 1);
         Assert.Equal(new[] { "cm12", "cm13", null }, Faces());
         // slip 3: the built-in table has a row for 1,000,000-2,000,000 besides 2,000,000-5,000,000
         F("UIbuttHelper").SendMessage("WriteCm");
-        bdx_UIbuttHelper.solf.playcm(1500000, 1);
+        bdx_UIbuttHelper.Self.playcm(1500000, 1);
         Assert.Equal(new[] { "cm9", "cm11", "cm12" }, Faces());
-        bdx_UIbuttHelper.solf.playcm(3000000, 1);
+        bdx_UIbuttHelper.Self.playcm(3000000, 1);
         Assert.Equal(new[] { "cm10", "cm12", "cm13" }, Faces());
         NoErrors();
     }
@@ -437,7 +437,7 @@ public class TableTests : IDisposable
     public void T12_BotsThrowPropsAndABotBankerShowsEveryEmote()
     {
         Enter(false);
-        Assert.True(bdx_JiQrenfahua.solf.QiDong);
+        Assert.True(bdx_JiQrenfahua.Self.QiDong);
         Quiet();
         F("JiQrenfahua").SendMessage("Readdaoj");
         Assert.True(F("Prop/flying").transform.GetChildCount() > 0);
@@ -511,7 +511,7 @@ public class TableTests : IDisposable
         Assert.True(Sent("3_1 2") && Sent("2_11 2") && kit.Find("hall/roomList").activeInHierarchy);
         Assert.False(Desk.IsInDesk());
         Enter();
-        bdx_UIbuttHelper.solf.playcm(60000, 1);
+        bdx_UIbuttHelper.Self.playcm(60000, 1);
         kit.Server.Run(() =>
         {
             kit.Server.TableState = bdx_GameState.SEND_TARGET_CARD;
@@ -526,7 +526,7 @@ public class TableTests : IDisposable
         Assert.Equal(2, Count("2_11 2"));
         Assert.False(Desk.IsInDesk());
         Assert.False(On("CMhelper/pots") || On("UIbuttHelper") || On("Zjliebiao/Showtran") || On("Prop/btnFlower"));
-        Assert.False(bdx_JiQrenfahua.solf.QiDong);
+        Assert.False(bdx_JiQrenfahua.Self.QiDong);
         Assert.Null(bdx_GameRun.Self.CM);
         NoErrors();
     }
@@ -557,13 +557,13 @@ public class TableTests : IDisposable
         Assert.Equal("sound/back1", F("SoundHelper/backSound").GetComponent<AudioSource>().LastClip);
         kit.Feed(1, 3, m => { m.WriteDate(1); m.WriteDate((byte)0); m.WriteDate(0); });
         int before = EngineLoop.Log.Count;
-        bdx_ShowXiazu.solf.Showkaisi();
+        bdx_ShowXiazu.Self.Showkaisi();
         Assert.Equal(before, EngineLoop.Log.Count);
         kit.Feed(1, 3, m => { m.WriteDate(1); m.WriteDate((byte)1); m.WriteDate(0); });
         kit.Feed(1, 3, m => { m.WriteDate(2); m.WriteDate((byte)0); m.WriteDate(0); });
         Assert.False(bdx_SoundHelper.Self.BackSoundEnable);
         Assert.Null(F("SoundHelper/backSound").GetComponent<AudioSource>().LastClip);
-        bdx_ShowXiazu.solf.Showkaisi();
+        bdx_ShowXiazu.Self.Showkaisi();
         Assert.Equal("sound sound/kaisi", EngineLoop.Log.Last());
         Assert.Equal("sound/kaisi", F("SoundHelper/playerSound").GetComponent<AudioSource>().LastClip);
         NoErrors();
@@ -574,7 +574,7 @@ public class TableTests : IDisposable
     {
         Enter();
         Banker(kit.Server.User.Uid, kit.Server.User.Nick);
-        bdx_ShowXiazu x = bdx_ShowXiazu.solf;
+        bdx_ShowXiazu x = bdx_ShowXiazu.Self;
         x.Allcoin(0, 1000);
         x.Leftcoin(0, 700);
         x.Leftcoin(0, 500);
@@ -593,7 +593,7 @@ public class TableTests : IDisposable
     public void ChipsSplitGreedilyAndOnlyTheNewPartIsDrawn()
     {
         Enter();
-        bdx_CMhelper h = bdx_CMhelper.solf;
+        bdx_CMhelper h = bdx_CMhelper.Self;
         h.showcm(1, 370, 0, false);
         Assert.Equal(new[] { "2", "3", "4", "5" }, Chips(1));
         h.showcm(1, 870, 100, false);
