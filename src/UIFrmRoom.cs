@@ -40,7 +40,7 @@ public class UIFrmRoom : UIWindows
             // shown, the rest are ignored.
             btnRoom = new UIBtnRoom[3];
 
-            Transform clildtrans;
+            Transform childTrans;
             Transform trans = UIWindows.ListWindows["roomList"].transform;
             UIRoomGameObject = trans.gameObject;
 
@@ -105,19 +105,19 @@ public class UIFrmRoom : UIWindows
             for (int i = 0; i < 3; i++)
             {
                 btnRoom[i] = new UIBtnRoom();
-                clildtrans = trans.FindChild("btnRoom" + i);
-                btnRoom[i].roomImgBtn = clildtrans.GetComponent<UIImageButton>();
-                btnRoom[i].roomBoxCollider = clildtrans.GetComponent<BoxCollider>();
+                childTrans = trans.FindChild("btnRoom" + i);
+                btnRoom[i].roomImgBtn = childTrans.GetComponent<UIImageButton>();
+                btnRoom[i].roomBoxCollider = childTrans.GetComponent<BoxCollider>();
 
 
-                btnRoom[i].roomBackGround = clildtrans.FindChild("Background").GetComponent<UISprite>();
-                btnRoom[i].roomLable = clildtrans.FindChild("Label").GetComponent<UILabel>();
-                btnRoom[i].roomDesc = clildtrans.FindChild("LabelDesc").GetComponent<UILabel>();
-                btnRoom[i].RoomDiJin = clildtrans.FindChild("LabelRoomType").GetComponent<UILabel>();
-                btnRoom[i].roomImgBei = clildtrans.FindChild("img_Bei").GetComponent<UISprite>();
-                btnRoom[i].roomImgBuFengDing = clildtrans.FindChild("img_buFengDing").GetComponent<UISprite>();
+                btnRoom[i].roomBackGround = childTrans.FindChild("Background").GetComponent<UISprite>();
+                btnRoom[i].roomLable = childTrans.FindChild("Label").GetComponent<UILabel>();
+                btnRoom[i].roomDesc = childTrans.FindChild("LabelDesc").GetComponent<UILabel>();
+                btnRoom[i].RoomDiJin = childTrans.FindChild("LabelRoomType").GetComponent<UILabel>();
+                btnRoom[i].roomImgBei = childTrans.FindChild("img_Bei").GetComponent<UISprite>();
+                btnRoom[i].roomImgBuFengDing = childTrans.FindChild("img_buFengDing").GetComponent<UISprite>();
 
-                listen = UIEventListener.Get(clildtrans.gameObject);
+                listen = UIEventListener.Get(childTrans.gameObject);
 
                 listen.onClick = Room_OnClick;
 
@@ -165,19 +165,19 @@ public class UIFrmRoom : UIWindows
             String Desc2 = Msg.ReadUTf8String(128);
             String Desc3 = Msg.ReadUTf8String(128);
 
-            // i1 indexes Room.RoomList; the room's slot counts only the shown rooms before it.
-            int i1 = Room.GetIndesByRoomIndex(RoomIndex);
-            int slot = Room.GetSlotByIndex(Room.RoomList, i1);
-            if (i1 >= 0)
+            // listIndex indexes Room.RoomList; the room's slot counts only the shown rooms before it.
+            int listIndex = Room.GetIndesByRoomIndex(RoomIndex);
+            int slot = Room.GetSlotByIndex(Room.RoomList, listIndex);
+            if (listIndex >= 0)
             {
-                Room.RoomList[i1].roomDesc1 = Desc1;
-                Room.RoomList[i1].roomDesc2 = Desc2;
-                Room.RoomList[i1].roomDesc3 = Desc3;
-                Room.RoomList[i1].max_Dijing = maxDiJing;
+                Room.RoomList[listIndex].roomDesc1 = Desc1;
+                Room.RoomList[listIndex].roomDesc2 = Desc2;
+                Room.RoomList[listIndex].roomDesc3 = Desc3;
+                Room.RoomList[listIndex].max_Dijing = maxDiJing;
 
                 if (btnRoom != null && slot >= 0 && slot < btnRoom.Length && EnterPlayer != null)
                 {
-                    btnRoom[slot].RoomTip = Room.GetRoomTip(EnterPlayer, Room.RoomList[i1]);
+                    btnRoom[slot].RoomTip = Room.GetRoomTip(EnterPlayer, Room.RoomList[listIndex]);
                 }
             }
 
@@ -222,7 +222,7 @@ public class UIFrmRoom : UIWindows
     /// </summary>
     private static bool check_canEnterGame()
     {
-        bool boo = false;
+        bool canEnter = false;
         for (int i = 0; i < roomList.Count; i++)
         {
             if (roomList[i].RoomState < 0)
@@ -231,11 +231,11 @@ public class UIFrmRoom : UIWindows
             }
             if (Room.checkCanPlayGame(EnterPlayer, roomList[i]))
             {
-                boo = true;
+                canEnter = true;
                 break;
             }
         }
-        return boo;
+        return canEnter;
     }
 
     private static void MessageLogic_event_DeskPlayerChangeInfo(Player p, int type)
@@ -293,7 +293,7 @@ public class UIFrmRoom : UIWindows
     /// </summary>
     public static bool ShowRoomState()
     {
-        bool boo = true;
+        bool noRoomEnterable = true;
         RoomTip.text = string.Empty;
 
         // RoomPanelConfig_opt 0 hides every recommended-game button, 1 picks type 0, any other
@@ -313,8 +313,8 @@ public class UIFrmRoom : UIWindows
                 btnRoom[i].roomImgBtn.IsEnable = false;
                 btnRoom[i].roomBoxCollider.enabled = false;
             }
-            boo = true;
-            return boo;
+            noRoomEnterable = true;
+            return noRoomEnterable;
         }
         int index = 0;
         for (int i = 0; i < roomList.Count; i++)
@@ -351,7 +351,7 @@ public class UIFrmRoom : UIWindows
                 btnRoom[index].roomImgBtn.disEnableSprite = RoomSpriteName[3];
                 btnRoom[index].roomImgBtn.IsEnable = true;
                 btnRoom[index].roomBoxCollider.enabled = true;
-                boo = false;
+                noRoomEnterable = false;
             }
             index++;
             if (index == btnRoom.Length)
@@ -365,16 +365,16 @@ public class UIFrmRoom : UIWindows
             btnRoom[i].roomImgBtn.IsEnable = false;
             btnRoom[i].roomBoxCollider.enabled = false;
         }
-        SetBtn_DiBaoState(boo);
-        return boo;
+        SetBtn_DiBaoState(noRoomEnterable);
+        return noRoomEnterable;
     }
 
-    private static void SetBtn_DiBaoState(bool boo)
+    private static void SetBtn_DiBaoState(bool noRoomEnterable)
     {
-        RoomTip.enabled = boo;
+        RoomTip.enabled = noRoomEnterable;
         // No room is enterable: room colliders and the desk buttons are turned off, and the
         // shortcut buttons explain what to do instead.
-        if (boo)
+        if (noRoomEnterable)
         {
             // Trial players only get the register shortcut.
             if (MessageLogic.IsTryPlayer())
@@ -388,8 +388,8 @@ public class UIFrmRoom : UIWindows
             }
             else
             {
-                bool boo2 = false;
-                // boo2 means the coins in the safe box (m_Coin2) would let the player enter some
+                bool canEnterWithSafeBox = false;
+                // canEnterWithSafeBox means the coins in the safe box (m_Coin2) would let the player enter some
                 // room, so the safe-box shortcut is offered in place of the first button.
                 if (EnterPlayer.m_Coin2 > 0)
                 {
@@ -402,12 +402,12 @@ public class UIFrmRoom : UIWindows
 
                         if (Room.checkCanEnterRoom(EnterPlayer, roomList[i], true))
                         {
-                            boo2 = true;
+                            canEnterWithSafeBox = true;
                             break;
                         }
                     }
                 }
-                if (boo2)
+                if (canEnterWithSafeBox)
                 {
                     btnFun[0].SetActive(false);
                     if (!MessageLogic.IsHidden_InputPanel)
