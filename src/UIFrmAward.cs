@@ -92,7 +92,7 @@ public class UIFrmAward : UIWindows
     void GetUserInfo()
     {
         // Asks for the user info only once, and only when the login state is 3.
-        if (!IsGetUinfo && MessageLogic.m_LoginState == 3)
+        if (!IsGetUinfo && MessageLogic.m_LoginState == cg.loginState.PLAYING)
         {
             Award.askGetUserInfo();
             IsGetUinfo = true;
@@ -101,16 +101,16 @@ public class UIFrmAward : UIWindows
 
     public override void SetVisible(bool Show, bool IsShowBack)
     {
-        bool isChagn = false;
+        bool isChanged = false;
         // Refreshes only on a real change in visibility, so showing a window that is already open
         // keeps its tab and page.
         if ((Show && Show != IsVisible) || gameObject.activeSelf!=Show)
         {
-            isChagn = true;
+            isChanged = true;
         }
         base.SetVisible(Show, IsShowBack);
         UIHall.SetBackgroundVisible(IsShowBack);
-        if (isChagn)
+        if (isChanged)
         {
             // Clicks the first tab so the type selection and its checkbox start out matching.
             Checkbox1.SendMessage("OnClick");
