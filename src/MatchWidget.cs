@@ -35,7 +35,7 @@ public class MatchWidget : MonoBehaviour
 	
 	public GameMatchInfo matchinfo;
     private const float MinUpdateTime = 5f;
-    private const float MaxUpdateTIme = 60f;
+    private const float MaxUpdateTime = 60f;
 	private bool IsInitEvent = false;
 	
 	public event matchWitchOnClick event_OnClick;
@@ -135,19 +135,19 @@ public class MatchWidget : MonoBehaviour
 			spriteState.enabled = false;
 		}
 		
-		// f1 sums type 0 prizes and f2 sums type 5 prizes, across both the normal and the extra
+		// coin0Total sums type 0 prizes and coin5Total sums type 5 prizes, across both the normal and the extra
 		// first-place awards.
-		long f1 = 0;
-		long f2 = 0;
+		long coin0Total = 0;
+		long coin5Total = 0;
 		for (int i = 0; i < match.Award.Count; i++)
 		{
 			if (match.Award[i].coinType == 0)
 			{
-				f1 += match.Award[i].coinNum;
+				coin0Total += match.Award[i].coinNum;
 			}
 			if (match.Award[i].coinType == 5)
 			{
-				f2 += match.Award[i].coinNum;
+				coin5Total += match.Award[i].coinNum;
 			}
 		}
 
@@ -155,22 +155,22 @@ public class MatchWidget : MonoBehaviour
 		{
 			if (match.extraFirstAward[i].coinType == 0)
 			{
-				f1 += match.extraFirstAward[i].coinNum;
+				coin0Total += match.extraFirstAward[i].coinNum;
 			}
 			if (match.extraFirstAward[i].coinType == 5)
 			{
-				f2 += match.extraFirstAward[i].coinNum;
+				coin5Total += match.extraFirstAward[i].coinNum;
 			}
 		}
 
-		// Any type 5 prize wins over the amount rule; for example, f1 = 250000 with f2 = 0 picks
+		// Any type 5 prize wins over the amount rule; for example, coin0Total = 250000 with coin5Total = 0 picks
 		// the second icon.
-		if (f2 > 0)
+		if (coin5Total > 0)
 		{
 			spriteIco.spriteName = spriteIcoName[2];
 			match.spriteICO = spriteIcoName[2];
 		}
-		else if (f1 > 200000)
+		else if (coin0Total > 200000)
 		{
 			spriteIco.spriteName = spriteIcoName[1];
 			match.spriteICO = spriteIcoName[1];
@@ -204,7 +204,7 @@ public class MatchWidget : MonoBehaviour
 		{
 			// Count goes up once per second, so a refresh request goes out at 0, 60, 120 and so on
 			// seconds.
-			if (Count % MaxUpdateTIme == 0)
+			if (Count % MaxUpdateTime == 0)
 			{
 				SendUpdate();
 			}
@@ -266,22 +266,22 @@ public class MatchWidget : MonoBehaviour
 	/// </summary>
 	private string GetBtimeStr(int tm)
 	{
-		int Add = tm / 3600;
-		if (Add > 0)
+		int count = tm / 3600;
+		if (count > 0)
 		{
-			return Add + ConstString.Constring.strXiaoShi;
+			return count + ConstString.Constring.strXiaoShi;
 		}
 
-		Add = tm / 60;
-		if (Add > 0)
+		count = tm / 60;
+		if (count > 0)
 		{
-			return Add + ConstString.Constring.strFen;
+			return count + ConstString.Constring.strFen;
 		}
 
-		Add = tm % 60;
-		if (Add > 0)
+		count = tm % 60;
+		if (count > 0)
 		{
-			return Add + ConstString.Constring.strMiao;
+			return count + ConstString.Constring.strMiao;
 		}
 
 		return string.Empty;
