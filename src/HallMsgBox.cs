@@ -35,9 +35,9 @@ public class HallMsgBox : MonoBehaviour {
 		SetAct (false);
 	}
 
-    static void SetAct(bool boo)
+    static void SetAct(bool active)
     {
-        m_gameobject.SetActive(boo);
+        m_gameobject.SetActive(active);
     }
 
     /// <summary>
