@@ -597,7 +597,7 @@ public class UISuanfen : PaiArr
 			if (MessageLogic.G_SuanFenOverState == 8)
 			{
 				//这里要求再摸一次牌
-				MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+				MessageLogic.SendMsg_3_1((byte)CeMessage.Ready, 0, 0);
 			}
             else if (MessageLogic.OnGameOver() == 0)
             {
@@ -612,19 +612,16 @@ public class UISuanfen : PaiArr
 		bdx_SoundHelper.Self.SetSmoothSound(bdx_SoundType.backSound,1.0f,100);
     }
 
-	private IEnumerator numberAni(UILabel lable, long num1, long num2, string Bstr, float time)
+	private IEnumerator numberAni(UILabel label, long beginNum, long endNum, string prefix, float time)
 	{
-		long beginNum = num1;
-		long endNum = num2;
-		string lable_bstr = Bstr;
 		float maxNumTime = 0.4f;
 		
 		bool bPlayer = false;
 
 		//比较长的补0-》12或者+12
 		
-		string str1 = num1.ToString();
-		string str2 = num2.ToString();
+		string str1 = beginNum.ToString();
+		string str2 = endNum.ToString();
 		// Roll the label from its first value to its second one digit at a time, starting from the
 		// rightmost digit. Both numbers are left-padded with zeros to the same length so digits
 		// line up by position, e.g. 0 → 350 becomes "000" → "350", three digits.
@@ -681,7 +678,7 @@ public class UISuanfen : PaiArr
 		int currlen = len0 - 1;
 		// When both values are equal nothing is written, so the label keeps its current text. For
 		// a zero score that is the empty text set when the screen is cleared.
-		if (num1 != num2)
+		if (beginNum != endNum)
 		{
 			bPlayer = true;
 		}
@@ -755,7 +752,7 @@ public class UISuanfen : PaiArr
 
 				// Parsing drops the leading padding zeros before the sign prefix is added.
 				long showNum = long.Parse(numStr);
-				lable.text = lable_bstr+showNum.ToString();
+				label.text = prefix+showNum.ToString();
 				
 			}
 			yield return 2;
