@@ -63,8 +63,8 @@ public class RetSuanfen
     public int huSoundId = 58; //默认为胡牌
 
     public bool isdianpao;
-    public byte zimo =(byte)4;//无人自摸
-    public byte dianpao=(byte)4;//无人被炮
+    public byte zimo =4;//无人自摸
+    public byte dianpao=4;//无人被炮
     public byte Baohuseat;
     public long[] defen = new long[3];
     public byte[] piaoCount = new byte[3];//飘的分数

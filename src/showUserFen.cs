@@ -30,7 +30,7 @@ public class showUserFen : MonoBehaviour {
         // The low nibble of hold is an exponent, so the multiplier doubles per step. For example,
         // hold 0x23 gives 2 to the 3rd, so 8.
         byte holddui = (byte)(hold & 0x0F);
-        holddui=(byte) Mathf.Pow(2f,(float)holddui);
+        holddui=(byte) Mathf.Pow(2f,holddui);
         switch (oper)
         {
             // An exposed kong: only the player who discarded pays, and pays 2 times the stake and
@@ -80,7 +80,7 @@ public class showUserFen : MonoBehaviour {
     }
 
     //蓝色:(131,239,255),(0,83,251),黄色:(255,219,0),(255,128,0) 
-    IEnumerator playColorAni(byte[] seat)
+    IEnumerator playColorAni(byte[] state)
     {
 
         Color32 bcolor_win=new Color32(131,239,255,255);
@@ -94,14 +94,14 @@ public class showUserFen : MonoBehaviour {
         foreach(GameObject o in fenItem)
             o.SetActive(false);
 
-        for (int i = 0; i < seat.Length; i++)
+        for (int i = 0; i < state.Length; i++)
         {
-            if(seat[i]==1)
+            if(state[i]==1)
             {
                 fenItem[i].SetActive(true);
                 fenValue[i].bColor=bcolor_win;
                 fenValue[i].eColor=ecolor_win;
-            }else if(seat[i]==2)
+            }else if(state[i]==2)
             {
                 fenItem[i].SetActive(true);
                 fenValue[i].bColor=bcolor_lose;
