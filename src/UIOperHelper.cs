@@ -530,7 +530,7 @@ public class UIOperHelper : MonoBehaviour
     {
         List<OPERRet> ret = MJHelper.CurrOper;
 
-        bool flg=false;
+        bool flgZahu=false;
         if (ret.Count > 0)
         {
             for (int i = 0; i < ret.Count; i++)
@@ -547,7 +547,7 @@ public class UIOperHelper : MonoBehaviour
                     {
                         zhaHuAni.gameObject.SetActive(true);
                         StartCoroutine(playZhahuAni());
-                        flg = true;
+                        flgZahu = true;
                     }
                     break;
                 }
@@ -558,10 +558,10 @@ public class UIOperHelper : MonoBehaviour
         // After a false win, the win's entry is dropped from the shared CurrOper list so the same
         // win is not offered again. If nothing remains, pass is sent as in checkOper; otherwise
         // the rest is shown again.
-        if (flg)
+        if (flgZahu)
         {
-            int endIdx = ret.FindIndex(o => o.Oper == PaiOper.OPER_HU);
-            ret.RemoveAt(endIdx);
+            int huIdx = ret.FindIndex(o => o.Oper == PaiOper.OPER_HU);
+            ret.RemoveAt(huIdx);
             if (ret.Count == 0)
             {
                 if (flgSendGuo)
@@ -722,7 +722,7 @@ public class UIOperHelper : MonoBehaviour
             {
                 if (mj.Visible)
                 {
-                    if (!GameRun.Self.Ancandachu.Contains((int)mj.PaiVal))
+                    if (!GameRun.Self.Ancandachu.Contains(mj.PaiVal))
                     {
                         mj.EventsEnable = false;
                         mj.ChangeColor(PaiArr.col_Tingpai);
@@ -778,7 +778,7 @@ public class UIOperHelper : MonoBehaviour
                     mj.EventsEnable = false;
                     mj.ChangeColor(PaiArr.col_Tingpai);
                 }
-                if (GameRun.Self.Ancandachu.Contains((int)mj.PaiVal))
+                if (GameRun.Self.Ancandachu.Contains(mj.PaiVal))
                 {
                     mj.EventsEnable = true;
                     mj.ReColor();
@@ -989,7 +989,7 @@ public class UIOperHelper : MonoBehaviour
         while (passTime < exptime)
         {
             passTime = Time.time - beginTime;
-            float tmpval = (float)passTime / exptime;
+            float tmpval = passTime / exptime;
             
             zhaHuAni.transform.localPosition = Vector3.Lerp(begpos, endpos, tmpval);
             zhaHuAni.bColor = Color.Lerp(bcol, ecol, tmpval);
