@@ -14,8 +14,7 @@ public class GameString{
         TextAsset textAsset = HallResHelper.LoadTexgAsset("Chinese/gameString");
         // The resource is parsed as XML into CNString, so the field names below must match the
         // element names in that text.
-        CNString cn = XMlDesSer.XmlDeserialize<CNString>(textAsset.text);
-        cnString = cn;
+        cnString = XMlDesSer.XmlDeserialize<CNString>(textAsset.text);
     }
 
 }
