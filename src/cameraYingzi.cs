@@ -10,7 +10,6 @@ public class cameraYingzi : MonoBehaviour
         // The camera clears to a colour before its replacement-shader pass; OnPostRender turns
         // clearing off again.
         currC.clearFlags = CameraClearFlags.Color;
-        currC.clearFlags = CameraClearFlags.Color;
         // An empty tag replaces the shader on every object this camera renders.
         currC.SetReplacementShader(shader, string.Empty);
     }
