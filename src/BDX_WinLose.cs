@@ -182,7 +182,7 @@ public class bdx_SoundHelper : MonoBehaviour
             }
             else
             {
-                this.targets[0].Stop();
+                this.targets[(int) bdx_SoundType.backSound].Stop();
             }
         }
     }
@@ -206,15 +206,15 @@ public class bdx_SoundHelper : MonoBehaviour
         {
             return null;
         }
-        string path2 = string.Empty;
+        string numberedPath = string.Empty;
         UnityEngine.Object target = null;
         List<UnityEngine.Object> list = new List<UnityEngine.Object>();
         // Tries the numbered variants _1 to _4 in order and stops at the first one that is
         // missing. So at most four clips are returned, and a gap hides every later number.
         for (int i = 1; i < 5; i++)
         {
-            path2 = path + "_" + i.ToString();
-            target = this.LoadResSound(path2);
+            numberedPath = path + "_" + i.ToString();
+            target = this.LoadResSound(numberedPath);
             if (target != null)
             {
                 list.Add(target);
@@ -294,7 +294,7 @@ public class bdx_SoundHelper : MonoBehaviour
                 this.AllPlayerSound.Add(path, clipArray);
             }
         }
-        if ((this.AllPlayerSound.ContainsKey(path) && (this.AllPlayerSound[path] != null)) && (this.AllPlayerSound[path] != null))
+        if (this.AllPlayerSound.ContainsKey(path) && (this.AllPlayerSound[path] != null))
         {
             int index = this.AllPlayerSound[path].Length - 1;
             if (index > -1)
@@ -331,7 +331,7 @@ public class bdx_SoundHelper : MonoBehaviour
                     this.AllPlayerSound.Add(path, clipArray);
                 }
             }
-            if ((this.AllPlayerSound.ContainsKey(path) && (this.AllPlayerSound[path] != null)) && (this.AllPlayerSound[path] != null))
+            if (this.AllPlayerSound.ContainsKey(path) && (this.AllPlayerSound[path] != null))
             {
                 int index = this.AllPlayerSound[path].Length - 1;
                 if (index > -1)
@@ -349,13 +349,13 @@ public class bdx_SoundHelper : MonoBehaviour
 
     public void PlaySound(string name, bdx_SoundType stype)
     {
-        this.PlaySound(name, stype, (Transform) null);
+        this.PlaySound(name, stype, null);
     }
 
     public void PlaySound(string name, bdx_SoundType stype, bool isloop)
     {
         this.targets[(int) stype].loop = isloop;
-        this.PlaySound(name, stype, (Transform) null);
+        this.PlaySound(name, stype, null);
     }
 
     public void PlaySound(string name, bdx_SoundType stype, Transform parent)
@@ -369,10 +369,10 @@ public class bdx_SoundHelper : MonoBehaviour
         {
             if (!this.AllAudio.ContainsKey(key))
             {
-                UnityEngine.Object obj2 = this.LoadResSound(name);
-                if (obj2 != null)
+                UnityEngine.Object clip = this.LoadResSound(name);
+                if (clip != null)
                 {
-                    this.AllAudio.Add(key, (AudioClip) obj2);
+                    this.AllAudio.Add(key, (AudioClip) clip);
                 }
             }
             if (parent != null)
@@ -382,7 +382,7 @@ public class bdx_SoundHelper : MonoBehaviour
                 this.targets[(int) stype].transform.parent = parent;
                 this.targets[(int) stype].transform.localPosition = Vector3.zero;
             }
-            if ((this.AllAudio.ContainsKey(key) && (this.AllAudio[key] != null)) && (this.AllAudio[key] != null))
+            if (this.AllAudio.ContainsKey(key) && (this.AllAudio[key] != null))
             {
                 this.targets[(int) stype].clip = this.AllAudio[key];
                 this.targets[(int) stype].Play();
@@ -398,10 +398,10 @@ public class bdx_SoundHelper : MonoBehaviour
         {
             if (!this.AllAudio.ContainsKey(key))
             {
-                UnityEngine.Object obj2 = this.LoadResSound(key);
-                if (obj2 != null)
+                UnityEngine.Object clip = this.LoadResSound(key);
+                if (clip != null)
                 {
-                    this.AllAudio.Add(key, (AudioClip) obj2);
+                    this.AllAudio.Add(key, (AudioClip) clip);
                 }
             }
             if (parent != null)
@@ -409,7 +409,7 @@ public class bdx_SoundHelper : MonoBehaviour
                 this.targets[(int) stype].transform.parent = parent;
                 this.targets[(int) stype].transform.localPosition = Vector3.zero;
             }
-            if ((this.AllAudio.ContainsKey(key) && (this.AllAudio[key] != null)) && (this.AllAudio[key] != null))
+            if (this.AllAudio.ContainsKey(key) && (this.AllAudio[key] != null))
             {
                 this.targets[(int) stype].clip = this.AllAudio[key];
                 this.targets[(int) stype].Play();
@@ -455,13 +455,13 @@ public class bdx_SoundHelper : MonoBehaviour
             // Channel 0 is the background channel. It keeps its own level, and the loop below
             // skips it.
             this.currBackSoundVal = val;
-            this.targets[0].volume = Mathf.Clamp01(val);
+            this.targets[(int) bdx_SoundType.backSound].volume = Mathf.Clamp01(val);
         }
         else
         {
             for (int i = 0; i < this.targets.Length; i++)
             {
-                if (i != 0)
+                if (i != (int) bdx_SoundType.backSound)
                 {
                     this.targets[i].volume = Mathf.Clamp01(val);
                 }
