@@ -613,7 +613,7 @@ public class bdx_TeachAni : MonoBehaviour
     {
         bdx_UIbuttHelper.Self.Showtishi();
         bdx_UIDaojishi.Self.ShowOper(20f, 20f);
-        bdx_ShowXiazu.Self.Allcoin((byte) 0, this.zhunagcoin);
+        bdx_ShowXiazu.Self.Allcoin(0, this.zhunagcoin);
     }
 
     private void gameteach_skip()
@@ -671,12 +671,12 @@ public class bdx_TeachAni : MonoBehaviour
         base.StartCoroutine(this.Jcmousestat());
         this.daojishi();
         float starttime = Time.time;
-        float poattime = 0f;
-        // poattime is refreshed after the check, so the loop makes one more pass after 15 s have
+        float passtime = 0f;
+        // passtime is refreshed after the check, so the loop makes one more pass after 15 s have
         // gone by. That is about sixteen one-second passes.
-        while (poattime < 15f)
+        while (passtime < 15f)
         {
-            poattime = Time.time - starttime;
+            passtime = Time.time - starttime;
             // The banker pays three times the old pot_0, then pot_0 doubles and each of the three
             // pots grows by the new value. Example: on the first pass the banker loses 30, pot_0
             // becomes 20, and each pot gains 20. The stake keeps doubling on every pass, so the
@@ -780,7 +780,7 @@ public class bdx_TeachAni : MonoBehaviour
         bdx_CMhelper.Self.showpot();
         bdx_GameRun.Self.Zhuangindex = 1;
         bdx_UIUserInfo.Self.ShowZjInfo();
-        bdx_UIbuttHelper.Self.playcm(200000L, (byte) 1);
+        bdx_UIbuttHelper.Self.playcm(200000L, 1);
         byte zjindex = 0;
         long zhuangCoin = 0xf4240L;
         List<byte> dInfo = new List<byte>();
@@ -877,7 +877,7 @@ public class bdx_UIDaojishi : MonoBehaviour
             }
             else
             {
-                this.tiao.transform.localScale = new Vector3((float) (this.cover.transform.localScale.x * (1f - smoothval)), (float) 10f, (float) 1f);
+                this.tiao.transform.localScale = new Vector3(this.cover.transform.localScale.x * (1f - smoothval), 10f, 1f);
             }
             yield return null;
         }
@@ -886,7 +886,7 @@ public class bdx_UIDaojishi : MonoBehaviour
         if (this.flgAni)
         {
             bdx_GameRun.Self.xiazu = false;
-            bdx_ShowXiazu.Self.init((byte) 0);
+            bdx_ShowXiazu.Self.init(0);
             this.Hide();
         }
     }
