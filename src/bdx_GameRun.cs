@@ -176,7 +176,7 @@ public class bdx_GameRun : MonoBehaviour
         {
             return;
         }
-        switch ((int)type)
+        switch (type)
         {
             // 到达游戏等待继续 。。。
             case 1:
@@ -647,9 +647,9 @@ public class bdx_GameRun : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens betting for tiam seconds. The xiazu setter also starts the held-button repeat loop.
+    /// Opens betting for time seconds. The xiazu setter also starts the held-button repeat loop.
     /// </summary>
-    public void G_xiazu(byte tiam)
+    public void G_xiazu(byte time)
     {
 
         xiazu = true;
@@ -657,7 +657,7 @@ public class bdx_GameRun : MonoBehaviour
 
         bdx_UIbuttHelper.Self.Showtishi();
 
-        bdx_UIDaojishi.Self.ShowOper(tiam, tiam);
+        bdx_UIDaojishi.Self.ShowOper(time, time);
 
         bdx_ShowXiazu.Self.Allcoin(0, Zjallcoin);
 
@@ -786,9 +786,9 @@ public class bdx_GameRun : MonoBehaviour
 
         // Random start delay from 0 to 1 s, in whole seconds because of the integer division, so
         // clients do not all poll at the same moment.
-        float tine = (int)Random.Range(0, 200) / 100;
+        float delay = Random.Range(0, 200) / 100;
 
-        yield return new WaitForSeconds(tine);
+        yield return new WaitForSeconds(delay);
 
 
         while (Xiazu)
@@ -845,9 +845,9 @@ public class bdx_GameRun : MonoBehaviour
         bdx_ShowXiazu.Self.Hidekaisi();
 
 
-        float tine = (int)Random.Range(0, 200) / 100;
+        float delay = Random.Range(0, 200) / 100;
 
-        yield return new WaitForSeconds(tine);
+        yield return new WaitForSeconds(delay);
 
         //结束动画函数s  自己判断时间
         bdx_GameMsg.Self.SendMsg_4_4(0, 0);
@@ -901,9 +901,9 @@ public class bdx_GameRun : MonoBehaviour
 
 
         // Whole-second random delay of 0 or 1 s, as in the other report steps.
-        float tine = (int)Random.Range(0, 200) / 100;
+        float delay = Random.Range(0, 200) / 100;
 
-        yield return new WaitForSeconds(tine);
+        yield return new WaitForSeconds(delay);
 
         bdx_GameMsg.Self.SendMsg_4_4(0, 0);
 
@@ -985,8 +985,7 @@ public class bdx_GameString
         // Loads the game's text table from XML, and replaces it each time this runs.
         TextAsset text = HallResHelper.LoadTexgAsset("Chinese/bdx_gameString");
 
-        bdx_CNString cii = XMlDesSer.XmlDeserialize<bdx_CNString>(text.text);
-        cnString = cii;
+        cnString = XMlDesSer.XmlDeserialize<bdx_CNString>(text.text);
     }
 
 }
