@@ -245,12 +245,12 @@ public class bdx_GameMsg:MonoBehaviour
 		{
 				// Fields are read in the exact order and widths the server writes them; changing
 				// any read shifts every later field.
-				long roomLev = msg.ReadInt64 ();
-				byte leftCard = msg.ReadByte ();
-				int jackpot = msg.ReadInt32 ();
-				byte gameState = msg.ReadByte ();
+				long zjmenkan = msg.ReadInt64 ();
+				byte state = msg.ReadByte ();
+				int zhuang_uid = msg.ReadInt32 ();
+				byte junum = msg.ReadByte ();
 				byte playerNum = msg.ReadByte ();
-				List<byte>[] TouzPlayers = new List<byte>[playerNum];
+				List<byte>[] xzpai = new List<byte>[playerNum];
 
 				for (int i = 0; i < playerNum; i++) {
 						byte siteid = msg.ReadByte ();
@@ -258,26 +258,26 @@ public class bdx_GameMsg:MonoBehaviour
 						byte second = msg.ReadByte ();
 						// Rows keep the order they were sent in; each carries its site id, which
 						// the hands are matched by.
-						TouzPlayers [i] = new List<byte> ();
-						TouzPlayers [i].Add (siteid);
-						TouzPlayers [i].Add (first);
-						TouzPlayers [i].Add (second);
+						xzpai [i] = new List<byte> ();
+						xzpai [i].Add (siteid);
+						xzpai [i].Add (first);
+						xzpai [i].Add (second);
 				}
 
 				//下注设置   根据不同的情况设置界面
-				byte times = msg.ReadByte ();//倍数
-				byte zhuangtype = msg.ReadByte ();//1竞庄	0 上庄
-				long banklev = msg.ReadInt64 ();//上庄等级 竞庄底价
-				long bankcoin = msg.ReadInt64 ();//上庄金额 竞庄最低竞价	
-				byte seatnum = msg.ReadByte ();//队列人数
+				byte alltime = msg.ReadByte ();//倍数
+				byte lefttime = msg.ReadByte ();//1竞庄	0 上庄
+				long zjallcoin = msg.ReadInt64 ();//上庄等级 竞庄底价
+				long leftjzcoin = msg.ReadInt64 ();//上庄金额 竞庄最低竞价	
+				byte poolnum = msg.ReadByte ();//队列人数
 				// Each queue entry is two consecutive Int64 values, stored in that order.
-				List<long>[] seatlist = new List<long>[seatnum];
-				for (int i = 0; i < seatnum; i++) {
-						seatlist [i] = new List<long> ();
-						seatlist [i].Add (msg.ReadInt64 ());
-						seatlist [i].Add (msg.ReadInt64 ());
+				List<long>[] pool = new List<long>[poolnum];
+				for (int i = 0; i < poolnum; i++) {
+						pool [i] = new List<long> ();
+						pool [i].Add (msg.ReadInt64 ());
+						pool [i].Add (msg.ReadInt64 ());
 				}
-				bdx_GameRun.Self.G_indesk (roomLev, leftCard, jackpot, gameState, TouzPlayers, times, zhuangtype, banklev, bankcoin, seatlist);
+				bdx_GameRun.Self.G_indesk (zjmenkan, state, zhuang_uid, junum, xzpai, alltime, lefttime, zjallcoin, leftjzcoin, pool);
 		}
 	
 		private void DealMsg_4_3 (MessageDate msg)
@@ -316,9 +316,9 @@ public class bdx_GameMsg:MonoBehaviour
 	
 		private void DealMsg_4_4 (MessageDate msg)
 		{
-				byte zhuangBianHao = msg.ReadByte ();//庄家编号
-				byte baiBianHao = msg.ReadByte ();
-				byte zhuangType = msg.ReadByte ();
+				byte ret = msg.ReadByte ();//庄家编号
+				byte type = msg.ReadByte ();
+				byte myset = msg.ReadByte ();
 				byte eleNum = msg.ReadByte ();//数量
 		
 				bool IsHave=false;
@@ -337,7 +337,7 @@ public class bdx_GameMsg:MonoBehaviour
 				// When the local player is absent from the queue, they are appended only if both
 				// numbers are 1; any other pair is treated as already present.
 				if (!IsHave) {
-						if(zhuangBianHao==1&&baiBianHao==1){
+						if(ret==1&&type==1){
 							IsHave=false;
 						}else{
 							IsHave=true;
@@ -353,54 +353,54 @@ public class bdx_GameMsg:MonoBehaviour
 						zjm.coin=Desk.Players[0].m_Coin0;
 						list.Add (zjm);
 				}
-				bdx_GameRun.Self.G_xinliebiao (zhuangBianHao, baiBianHao, zhuangType, list);
+				bdx_GameRun.Self.G_xinliebiao (ret, type, myset, list);
 		}
 	
 		private void DealMsg_4_11 (MessageDate msg)
 		{
-				byte state = msg.ReadByte ();
-				long nextTime = msg.ReadInt64 ();
-				byte leftCard = msg.ReadByte ();
-				List<byte> playerIndex = new List<byte> ();
+				byte gamenum = msg.ReadByte ();
+				long allxzcoin = msg.ReadInt64 ();
+				byte saiziNum = msg.ReadByte ();
+				List<byte> saizi = new List<byte> ();
 				// The count byte doubles as the number of following player bytes, so a count of 0
 				// yields an empty list.
-				for (int i = 0; i < leftCard; i++) {
-						playerIndex.Add (msg.ReadByte ());
+				for (int i = 0; i < saiziNum; i++) {
+						saizi.Add (msg.ReadByte ());
 				}
-				bdx_GameRun.Self.G_Gamego (state, nextTime, playerIndex);
+				bdx_GameRun.Self.G_Gamego (gamenum, allxzcoin, saizi);
 		}
 	
 		//通知庄家，通知dll模块下注
 		private void DealMsg_4_12 (MessageDate msg)
 		{
 				byte pos = msg.ReadByte ();
-				byte playerIndex = msg.ReadByte ();//庄家siteId
-				bdx_GameRun.Self.G_xiazu (playerIndex);
+				byte time = msg.ReadByte ();//庄家siteId
+				bdx_GameRun.Self.G_xiazu (time);
 		}
 	
 		//通知闲家，通知下注
 		private void DealMsg_4_13 (MessageDate msg)
 		{
-				byte pos = msg.ReadByte ();
-				byte playerIndex = msg.ReadByte ();
-				int jackpot = msg.ReadInt32 ();
+				byte type = msg.ReadByte ();
+				byte pot = msg.ReadByte ();
+				int val = msg.ReadInt32 ();
 				byte coinunit = msg.ReadByte ();
-				long curcoin=msg.ReadInt64();
-				long totalvalue=msg.ReadInt64();
-				bdx_GameRun.Self.G_playerxiazu (pos, playerIndex, jackpot, coinunit,curcoin,totalvalue);
+				long potallcoin=msg.ReadInt64();
+				long leftcoin=msg.ReadInt64();
+				bdx_GameRun.Self.G_playerxiazu (type, pot, val, coinunit,potallcoin,leftcoin);
 		}
 	
 		//coinlist 所有不同的coinunit集合
 		private void DealMsg_4_22 (MessageDate msg)
 		{
-				byte pos = msg.ReadByte ();
+				byte type = msg.ReadByte ();
 				byte _coinLength = msg.ReadByte ();
 				List<long> coinlist = new List<long> ();
 				for (int i = 0; i < _coinLength; i++) {
 						coinlist.Add (msg.ReadInt64 ());
 				}
-				long curcoin = msg.ReadInt64 ();
-				bdx_GameRun.Self.G_xaizuupdate (pos,curcoin,coinlist);
+				long leftcoin = msg.ReadInt64 ();
+				bdx_GameRun.Self.G_xaizuupdate (type,leftcoin,coinlist);
 		}
 	
 		private void DealMsg_4_23 (MessageDate msg)
@@ -408,17 +408,17 @@ public class bdx_GameMsg:MonoBehaviour
 				byte cardNum = msg.ReadByte ();
 				List<byte>[] cardlist = new List<byte>[cardNum];
 				for (int i = 0; i < cardNum; i++) {
-						byte tempvalue=msg.ReadByte ();
+						byte siteid=msg.ReadByte ();
 						byte first = msg.ReadByte ();
 						byte second = msg.ReadByte ();
 						// Both card bytes are read before the range check so a skipped entry still
 						// consumes its three bytes; cardlist slots for unsent ids stay null.
-						if (tempvalue >= cardlist.Length) {
+						if (siteid >= cardlist.Length) {
 								continue;
 						}
-						cardlist[tempvalue] = new List<byte> ();
-						cardlist[tempvalue].Add (first);
-						cardlist[tempvalue].Add (second);
+						cardlist[siteid] = new List<byte> ();
+						cardlist[siteid].Add (first);
+						cardlist[siteid].Add (second);
 				}
 				bdx_GameRun.Self.G_fanpai (cardlist);
 		}
@@ -426,10 +426,10 @@ public class bdx_GameMsg:MonoBehaviour
 		//jidan  默认1
 		private void DealMsg_4_30 (MessageDate msg)
 		{
-				byte pos = msg.ReadByte ();
+				byte type = msg.ReadByte ();
 				byte playerIndex = msg.ReadByte ();
-				int propIndex = msg.ReadInt32 ();
-				bdx_GameRun.Self.G_jidan (pos, propIndex);
+				int coin = msg.ReadInt32 ();
+				bdx_GameRun.Self.G_jidan (type, coin);
 		}
 	
 		private void DealMsg_4_31 (MessageDate msg)
@@ -490,9 +490,9 @@ public class bdx_GameMsg:MonoBehaviour
 						list [i].Add (msg.ReadInt64 ());
 						list [i].Add (msg.ReadInt64 ());
 				}
-				byte result = msg.ReadByte ();
-				List<long>[] zjlist = new List<long>[result];
-				for (int i = 0; i < result; i++) {
+				byte zjnum = msg.ReadByte ();
+				List<long>[] zjlist = new List<long>[zjnum];
+				for (int i = 0; i < zjnum; i++) {
 					zjlist [i] = new List<long> ();
 					zjlist [i].Add ((long)msg.ReadByte ());
 					zjlist [i].Add (msg.ReadInt64 ());
@@ -504,7 +504,7 @@ public class bdx_GameMsg:MonoBehaviour
 		//处理主动下庄、取消
 		private	void DealMsg_4_5 (MessageDate msg)
 		{
-				byte pos = msg.ReadByte ();
-				bdx_GameRun.Self.G_ZJxzhuang (pos);
+				byte type = msg.ReadByte ();
+				bdx_GameRun.Self.G_ZJxzhuang (type);
 		}
 }
