@@ -202,7 +202,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
     {
         // Stays all zero when no row matches, for example a balance of 0, so all three buttons
         // hide.
-        byte[] cmindex = new byte[3];
+        byte[] cmindex = new byte[butnum];
 
         // Every row is scanned and a later match overwrites an earlier one. Because ranges are
         // (min, max], a balance matches at most one bounded row. Example: 75,000 falls in (50000,
@@ -222,7 +222,7 @@ public class bdx_UIbuttHelper : MonoBehaviour
                         cmindex[2] = (byte)value[4];
                         // Upper bound of the matched range, shown by ui_cm3click as the coin
                         // amount needed. The unbounded row leaves it unchanged.
-                        indexCm = (long)max;
+                        indexCm = max;
                     }
                 }
                 else
