@@ -56,14 +56,12 @@ public class bdx_Xiazupai : bdx_PaiArr
 		// it needs Start to have run first.
 		for (int ilay = 0; ilay < 4; ilay++)
 		{
-			bdx_PlayerOper operr = new bdx_PlayerOper();
-			AllOper.Add(operr);
+			AllOper.Add(new bdx_PlayerOper());
 			for (int i = 0; i < cnLayerNum; i++)
 			{
-				int pIndex = i;
 				GameObject tmpPai = Instantiate(PrefPai) as GameObject;
 				tmpPai.transform.parent = KeyPoint[ilay];
-				tmpPai.transform.localPosition = allPaiPos[pIndex];
+				tmpPai.transform.localPosition = allPaiPos[i];
 				tmpPai.transform.localScale = new Vector3(1, 1, 1);
 				tmpPai.transform.localRotation = Quaternion.identity;
 				bdx_Majiang bhmj = tmpPai.GetComponent<bdx_Majiang>();
@@ -83,11 +81,10 @@ public class bdx_Xiazupai : bdx_PaiArr
 	{
 		for (int i = 0; i < cnLayerNum; i++)
 		{
-			int j = i ;
-			allPaiPos[j] = xoffset * i;
+			allPaiPos[i] = xoffset * i;
 			// Adds a small random zoffset jitter of up to 3% so the cards do not line up exactly.
 			// It is drawn once and shared by all areas.
-			allPaiPos[j] += zoffset * Random.Range(-1f, 1f) * 0.03f;
+			allPaiPos[i] += zoffset * Random.Range(-1f, 1f) * 0.03f;
 		}
 	}
 	
@@ -213,8 +210,7 @@ public class bdx_Xiazupai : bdx_PaiArr
 				return result;
 			}
 		}
-		byte tmp = (byte)((paiA + paiB) % 10);
-        result = tmp;
+		result = (byte)((paiA + paiB) % 10);
         return result;
 	}
 
