@@ -48,7 +48,7 @@ public class bdx_CMhelper : MonoBehaviour {
 	private static bdx_CMhelper self=null;
 	public static bdx_CMhelper Self{get{return self;}}
 	
-	private long[] Shanbacoin=new long[3];
+	private long[] Shanbacoin=new long[potnum];
 	
 	/// <summary>
 	/// Chip values in ascending order. suancm scans this array from the end, so the order must stay
@@ -56,10 +56,10 @@ public class bdx_CMhelper : MonoBehaviour {
 	/// </summary>
 	private int[] Allcm=new int[]{10,20,50,100,200,500,1000,2000,5000,10000,20000,50000,
 		200000};
-	private Vector3[] allpotPos=new Vector3[3];
-	private List<bdx_Couma>[] Allpotcm=new List<bdx_Couma>[3];
+	private Vector3[] allpotPos=new Vector3[potnum];
+	private List<bdx_Couma>[] Allpotcm=new List<bdx_Couma>[potnum];
 	 
-	private int[] cen=new int[3];
+	private int[] cen=new int[potnum];
 	
 	#region 初始化
 	/// <summary>
@@ -70,7 +70,7 @@ public class bdx_CMhelper : MonoBehaviour {
 			self=this;
 		}
 		string tmp="pot";
-		for(byte i=0;i<3;i++){
+		for(byte i=0;i<potnum;i++){
 			cen[i]=0;
 			bdx_Pot pot=caici[0].FindChild(tmp+i.ToString()).GetComponent<bdx_Pot>();
 			pot.Potbianhao=(byte)(i+1);
@@ -92,7 +92,7 @@ public class bdx_CMhelper : MonoBehaviour {
 				Destroy(potcm.imt);
 			}
 		}
-		for(int i=0;i<3;i++){
+		for(int i=0;i<potnum;i++){
 			Allpotcm[i]=new List<bdx_Couma>();
 			caici[i+1].localPosition=allpotPos[i];
 			Shanbacoin[i]=0; 
@@ -140,12 +140,12 @@ public class bdx_CMhelper : MonoBehaviour {
 		// Greedy split, largest value first. Any remainder below 10 is dropped.
 		while(tmpcoin>9){
 			Vector2 indexgeng=suancm(tmpcoin);
-			byte indexdeTmp=(byte)indexgeng.x;
-			int index=(int)indexgeng.y;
-			for(int i=0;i<index;i++){
-				ChuanjianCm.Add(indexdeTmp);
+			byte cmbianhao=(byte)indexgeng.x;
+			int count=(int)indexgeng.y;
+			for(int i=0;i<count;i++){
+				ChuanjianCm.Add(cmbianhao);
 			}
-			long gengcm=index*(bdx_UIbuttHelper.Self.cmval(indexdeTmp));
+			long gengcm=count*(bdx_UIbuttHelper.Self.cmval(cmbianhao));
 			tmpcoin-=gengcm;
 		}
 		int num=ChuanjianCm.Count;
@@ -250,8 +250,7 @@ public class bdx_CMhelper : MonoBehaviour {
 		float x=Random.Range(-1300f,1300f)/1000f;
 		float z=Random.Range(-500f,500f)/1000f;
 		float y=0;
-		Vector3 pos=new Vector3(x,y,z);
-		return pos;
+		return new Vector3(x,y,z);
 	}
 	#region 算赢了筹码 进入玩家
 	/// <summary>
@@ -288,7 +287,7 @@ public class bdx_CMhelper : MonoBehaviour {
 		float val=0;
 		float smoothval=0;
 		float bTime = Time.time;
-		while(val<time&&bdx_GameRun.Self.CurrGameState==2){
+		while(val<time&&bdx_GameRun.Self.CurrGameState==bdx_GameState.G_XIAZU){
 			val=Time.time-bTime;
 			smoothval=val/time;
 			int num=0; 
@@ -304,7 +303,7 @@ public class bdx_CMhelper : MonoBehaviour {
 			yield return 10;
 		}
 		// Depth counters restart for every pot, not just the one paid out.
-		for(byte i=0;i<3;i++){
+		for(byte i=0;i<potnum;i++){
 			cen[i]=0;
 		}
 		yield return 2;
