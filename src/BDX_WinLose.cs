@@ -749,10 +749,10 @@ public class bdx_TeachAni : MonoBehaviour
         // placement.
         bdx_GameRun.Self.G_Init();
         bdx_UIbuttHelper.Self.Hide();
-        bdx_Prop.Solf.Hidedaoju();
+        bdx_Prop.Self.Hidedaoju();
         bdx_GameRun.Self.CM = null;
         bdx_CMhelper.Self.Hide();
-        bdx_Zjliebiao.Solf.Hide();
+        bdx_Zjliebiao.Self.Hide();
         bdx_JiQrenfahua.Self.QiDong = false;
         bdx_GameRun.Self.G_ZJxzhuang(0);
         yield return null;

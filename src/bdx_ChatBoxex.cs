@@ -83,13 +83,13 @@ public class bdx_ChatBoxex : MonoBehaviour {
 				if(PlayerName.Equals(nick)){
 				    staticChatBox[0].ShowTip(mesg, ShowTime);
 				}else{
-					bdx_PlayerLiaoT.Solf.PlayPTPXX(msg);
+					bdx_PlayerLiaoT.Self.PlayPTPXX(msg);
 				}
 			}else{
 				if(PlayerName.Equals(nick)){
 				    staticChatBox[1].ShowTip(mesg, ShowTime);
 				}else{
-					bdx_PlayerLiaoT.Solf.PlayPTPXX(msg);
+					bdx_PlayerLiaoT.Self.PlayPTPXX(msg);
 				}
 			}
 		}

@@ -437,7 +437,7 @@ public class bdx_GameMsg:MonoBehaviour
 				// A byte cannot hold -1, so that marker arrives as 255.
 				byte playerIndex = msg.ReadByte ();//玩家位置 -1表示没有玩家用到道具
 				string useresName = msg.ReadUTf8String (32);
-				bdx_Prop.Solf.showprop (playerIndex, useresName);
+				bdx_Prop.Self.showprop (playerIndex, useresName);
 		}
 	
 		private void DealMsg_4_32 (MessageDate msg)
@@ -453,7 +453,7 @@ public class bdx_GameMsg:MonoBehaviour
 								proplist [pos] = propId;
 						}
 				}
-				bdx_Prop.Solf.Xuanwendanji (proplist);
+				bdx_Prop.Self.Xuanwendanji (proplist);
 		}
 	
 		//道具配置信息

@@ -195,13 +195,13 @@ public class bdx_GameRun : MonoBehaviour
                 G_Init();
                 bdx_UIbuttHelper.Self.Hide();
 
-                bdx_Prop.Solf.Hidedaoju();
+                bdx_Prop.Self.Hidedaoju();
 
                 cm = null;
 
                 bdx_CMhelper.Self.Hide();
 
-                bdx_Zjliebiao.Solf.Hide();
+                bdx_Zjliebiao.Self.Hide();
 
                 bdx_JiQrenfahua.Self.QiDong = false;
 
@@ -343,11 +343,11 @@ public class bdx_GameRun : MonoBehaviour
 
             bdx_ShowXiazu.Self.Zhuangindex = value;
 
-            bdx_Prop.Solf.Zhuangindex = value;
+            bdx_Prop.Self.Zhuangindex = value;
 
             bdx_UIUserInfo.Self.Zhuangindex = value;
 
-            bdx_Zjliebiao.Solf.Zhuangindex = value;
+            bdx_Zjliebiao.Self.Zhuangindex = value;
 
             bdx_UIplayBQ.Self.Zhuangjia = value;
             // The banker places no bets, so any chip that was selected is dropped.
@@ -418,15 +418,15 @@ public class bdx_GameRun : MonoBehaviour
         bdx_GameMsg.Self.SendMsg_4_32();
 
         bdx_CMhelper.Self.showpot();
-        bdx_Zjliebiao.Solf.showliebiao();
-        bdx_Prop.Solf.showdaoju();
+        bdx_Zjliebiao.Self.showliebiao();
+        bdx_Prop.Self.showdaoju();
         bdx_GameMsg.Self.SendMsg_4_4(0, 0);
 
         //记录局数
         Zbureau = junum;
 
         //坐下设置庄家免佣金
-        bdx_Zjliebiao.Solf.zjmenkan = zjmenkan;
+        bdx_Zjliebiao.Self.zjmenkan = zjmenkan;
 
         bdx_JiQrenfahua.Self.QiDong = true ;
 
@@ -541,13 +541,13 @@ public class bdx_GameRun : MonoBehaviour
         {
             if (type == bdx_LbType.SUANYUANSHA)
             {
-                bdx_Zjliebiao.Solf.ZjShuang();
+                bdx_Zjliebiao.Self.ZjShuang();
 
-                bdx_Zjliebiao.Solf.Showbutt = false;
+                bdx_Zjliebiao.Self.Showbutt = false;
             }
             else if (type == bdx_LbType.YUANSHA)
             {
-                bdx_Zjliebiao.Solf.Showbutt = true;
+                bdx_Zjliebiao.Self.Showbutt = true;
             }
         }
         else
@@ -555,11 +555,11 @@ public class bdx_GameRun : MonoBehaviour
 
             if (type == bdx_LbType.SUANYUANSHA)
             {
-                bdx_Zjliebiao.Solf.playtianim();
+                bdx_Zjliebiao.Self.playtianim();
             }
         }
 
-        bdx_Zjliebiao.Solf.Genxin(zjliebiao);
+        bdx_Zjliebiao.Self.Genxin(zjliebiao);
     }
 
 
@@ -752,7 +752,7 @@ public class bdx_GameRun : MonoBehaviour
 
         bdx_UIUserInfo.Self.HideZj();
 
-        bdx_Prop.Solf.showanniu(false);
+        bdx_Prop.Self.showanniu(false);
 
         bdx_UIUserInfo.Self.showtesubiaozi(type);
     }

@@ -109,7 +109,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
     {
 
         //获得赢的玩家昵称
-        string name = bdx_Zjliebiao.Solf.ReadGetjiqiren();
+        string name = bdx_Zjliebiao.Self.ReadGetjiqiren();
 
         // "0" means there is no bot nickname to use.
         if (name != "0")
@@ -118,7 +118,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
 
             byte daojid = (byte)(Random.Range(0, 100) % 3);
 
-            bdx_Prop.Solf.showprop(daojid, name);
+            bdx_Prop.Self.showprop(daojid, name);
 
         }
     }
@@ -129,7 +129,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
         int l = ConstString.DuanYuList.duanyu.Count;
 
         //获得赢的玩家昵称
-        string nick = bdx_Zjliebiao.Solf.ReadGetjiqiren();
+        string nick = bdx_Zjliebiao.Self.ReadGetjiqiren();
 
         if (nick != "0")
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class bdx_PlayerLiaoT : MonoBehaviour {
     private static bdx_PlayerLiaoT Liaot = null;
-    public static bdx_PlayerLiaoT Solf
+    public static bdx_PlayerLiaoT Self
     {
         get
         {

@@ -53,7 +53,7 @@ public class bdx_Prop : MonoBehaviour {
     }
 
     private int[] danjia = new int[3];  
-    public static bdx_Prop Solf
+    public static bdx_Prop Self
     {
         get { return daoju; }
     }
@@ -193,7 +193,7 @@ public class bdx_Prop : MonoBehaviour {
         // Flight takes 1 s and the fade-in 0.3 s.
         float time1 = 1;
         float time2 = 0.3f;
-        bdx_PlayerLiaoT.Solf.ShowplayPorp(type, name);
+        bdx_PlayerLiaoT.Self.ShowplayPorp(type, name);
 
         StartCoroutine(propAnim(tmp, type, time1));
         StartCoroutine(xuliezhen(type, time1));

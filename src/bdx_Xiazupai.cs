@@ -244,7 +244,7 @@ public class bdx_Xiazupai : bdx_PaiArr
         bdx_UIUserInfo.Self.HideZj();
 
         bdx_CameraAni.Self.Playanim();
-        bdx_Prop.Solf.Hidedaoju();
+        bdx_Prop.Self.Hidedaoju();
         yield return new WaitForSeconds(0.5f);
 
 		// Seat codes 1, 2 and 3 are revealed in order and 0 last. xiazupai is indexed by seat
@@ -304,7 +304,7 @@ public class bdx_Xiazupai : bdx_PaiArr
         yield return new WaitForSeconds(0.5f);
 
         bdx_UIUserInfo.Self.Showzj();
-        bdx_Prop.Solf.showdaoju();
+        bdx_Prop.Self.showdaoju();
 	}
 
 	/// <summary>

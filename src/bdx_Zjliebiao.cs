@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 
 /// <summary>
-/// Banker-queue panel. Solf returns the first instance whose Start ran; later instances never
+/// Banker-queue panel. Self returns the first instance whose Start ran; later instances never
 /// replace it.
 /// </summary>
 public class bdx_Zjliebiao : MonoBehaviour {
@@ -58,7 +58,7 @@ public class bdx_Zjliebiao : MonoBehaviour {
 	
 	
 	
-	public static bdx_Zjliebiao Solf{
+	public static bdx_Zjliebiao Self{
 		get{return zjliebiao;}
 	}
 	
