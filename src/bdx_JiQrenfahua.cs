@@ -78,7 +78,7 @@ public class bdx_JiQrenfahua : MonoBehaviour {
                 if (zhuangjiaindex == 1)
                 {
                     //当庄为机器人
-                    if ((int)Random.Range(0,100)>80)
+                    if (Random.Range(0,100)>80)
                     {
 
                     }

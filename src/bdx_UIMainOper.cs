@@ -109,7 +109,7 @@ public class bdx_UIMainOper : MonoBehaviour
             // sends nothing.
             if (Desk.Players[0].State == GameState.GameState_Desk)
             {//上桌
-                MessageLogic.SendMsg_3_1(1, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)CeMessage.Ready, 0, 0);
             }
             else if (Desk.Players[0].State != GameState.GameState_Prepare)
             {//没准备
@@ -124,7 +124,7 @@ public class bdx_UIMainOper : MonoBehaviour
         {
             if (Desk.Players[0].State == GameState.GameState_Desk)
             {//上桌
-                MessageLogic.SendMsg_3_1(1, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)CeMessage.Ready, 0, 0);
             }
             else if (Desk.Players[0].State != GameState.GameState_Prepare)
             {//没准备
@@ -141,12 +141,12 @@ public class bdx_UIMainOper : MonoBehaviour
             // order.
             if (Desk.Players[0].State != GameState.GameState_Desk)
             {//下桌
-                MessageLogic.SendMsg_3_1(2, 0, 0);
-                MessageLogic.SendMsg_3_1(1, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)CeMessage.NotReady, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)CeMessage.Ready, 0, 0);
             }
             else if (Desk.Players[0].State == GameState.GameState_Desk)
             {//上桌
-                MessageLogic.SendMsg_3_1(1, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)CeMessage.Ready, 0, 0);
             }
         }
         Hide();

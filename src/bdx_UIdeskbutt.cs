@@ -45,8 +45,8 @@ public class bdx_UIdeskbutt : MonoBehaviour {
 	void butt_click()
 	{
         // Sends the leave-desk and room messages first, then hides the buttons.
-        MessageLogic.SendMsg_3_1((byte)2, Desk.Deskid, 0);
-        MessageLogic.SendMsg_2_11((byte)2, Room.currRoomInfo.roomIndex, 0, (byte)0, (byte)0, 0);
+        MessageLogic.SendMsg_3_1((byte)CeMessage.NotReady, Desk.Deskid, 0);
+        MessageLogic.SendMsg_2_11(bdx_CoinInout.Coin_Out, Room.currRoomInfo.roomIndex, 0, 0, 0, 0);
 		Hide();
 	}
 
