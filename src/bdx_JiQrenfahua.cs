@@ -116,9 +116,9 @@ public class bdx_JiQrenfahua : MonoBehaviour {
         {
           
 
-            byte daojid = (byte)(Random.Range(0, 100) % 3);
+            byte propType = (byte)(Random.Range(0, 100) % 3);
 
-            bdx_Prop.Self.showprop(daojid, name);
+            bdx_Prop.Self.showprop(propType, name);
 
         }
     }
@@ -159,11 +159,9 @@ public class bdx_JiQrenfahua : MonoBehaviour {
         // Only a banker whose uid is above 2000000000 gets an expression here.
         if (zhuangjiaindex == 1 && Desk.Players[1].m_Uid>2000000000)
         {
-            byte bbb = (byte)(Random.Range(0, 100) % 4 + 1);
+            byte bqNum = (byte)(Random.Range(0, 100) % 4 + 1);
 
-            string j = bbb.ToString();
-
-            bdx_UIplayBQ.Self.PlayBq(j);
+            bdx_UIplayBQ.Self.PlayBq(bqNum.ToString());
         }
 
 
