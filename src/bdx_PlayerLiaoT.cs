@@ -63,8 +63,8 @@ public class bdx_PlayerLiaoT : MonoBehaviour {
         pltCacheGo.transform.localPosition = new Vector3(0,0,0);
         pltCacheGo.transform.localScale = new Vector3(1,1,1);
         pltCacheGo.transform.localRotation = Quaternion.identity;
-        UILabel uilna = pltCacheGo.transform.FindChild("label").GetComponent<UILabel>();
-        uilna.text = nengnr;
+        UILabel label = pltCacheGo.transform.FindChild("label").GetComponent<UILabel>();
+        label.text = nengnr;
         // The 5-second lifetime is the only cleanup; notices pile up if thrown faster than that.
         Destroy(pltCacheGo, 5.0f);
     }

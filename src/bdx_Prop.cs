@@ -17,7 +17,7 @@ public class bdx_Prop : MonoBehaviour {
 
     public Transform[] buttporp;
 
-    private Transform formpos;
+    private Transform frompos;
     private Transform topos;
 
     private byte Zhuang;
@@ -31,13 +31,13 @@ public class bdx_Prop : MonoBehaviour {
             if (value == 0)
             {
                 showanniu(false);
-                formpos = proppos[2];
+                frompos = proppos[2];
                 topos = proppos[3];
             }
             else
             {
                 showanniu(true);
-                formpos = proppos[0];
+                frompos = proppos[0];
                 topos = proppos[1];
             }
         }
@@ -45,9 +45,9 @@ public class bdx_Prop : MonoBehaviour {
 
     public void showanniu(bool isshow)
     {
-        foreach (Transform obj  in buttporp)
+        foreach (Transform button  in buttporp)
         {
-            obj.gameObject.SetActive(isshow);
+            button.gameObject.SetActive(isshow);
         }
         Danjia.text = string.Empty;
     }
@@ -92,9 +92,9 @@ public class bdx_Prop : MonoBehaviour {
 
     private void isshowdaoju(bool isshow)
     {
-        foreach (Transform obj  in buttporp)
+        foreach (Transform button  in buttporp)
         {
-            obj.gameObject.SetActive(isshow);
+            button.gameObject.SetActive(isshow);
         }
     }
     private void showdanjia(byte propindex)
@@ -172,22 +172,22 @@ public class bdx_Prop : MonoBehaviour {
 
     public void showprop(byte type, string name)
     {
-        // formpos and topos are set only by Zhuangindex, so it must be assigned before a prop is
+        // frompos and topos are set only by Zhuangindex, so it must be assigned before a prop is
         // shown.
-        GameObject tmp =  Instantiate(eggprof, formpos.position, formpos.rotation)as GameObject;       
+        GameObject tmp =  Instantiate(eggprof, frompos.position, frompos.rotation)as GameObject;       
         tmp.transform.parent = tmpprop;
-        UISlicedSprite uisse = tmp.GetComponent<UISlicedSprite>();
+        UISlicedSprite sprite = tmp.GetComponent<UISlicedSprite>();
         if (type == 0)
         {
-            uisse.spriteName = "flower";
+            sprite.spriteName = "flower";
         }
         else if (type == 1)
         {
-            uisse.spriteName = "egg";
+            sprite.spriteName = "egg";
         }
         if (type == 2)
         {
-            uisse.spriteName = "tomato";
+            sprite.spriteName = "tomato";
         }
 
         // Flight takes 1 s and the fade-in 0.3 s.
@@ -197,10 +197,10 @@ public class bdx_Prop : MonoBehaviour {
 
         StartCoroutine(propAnim(tmp, type, time1));
         StartCoroutine(xuliezhen(type, time1));
-        StartCoroutine(aphaanim(uisse,time2));
+        StartCoroutine(alphaanim(sprite,time2));
     }
 
-    private IEnumerator aphaanim(UISlicedSprite obj, float time)
+    private IEnumerator alphaanim(UISlicedSprite sprite, float time)
     {
         float val = 0;
         float smoothval = 0;
@@ -209,7 +209,7 @@ public class bdx_Prop : MonoBehaviour {
         {
             val = Time.time - bTime;
             smoothval = val / time;
-            obj.color = new Color(obj.color.r, obj.color.g, obj.color.b, Mathf.Lerp(0.0f, 1.0f, smoothval));
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Lerp(0.0f, 1.0f, smoothval));
             yield return 2;
         }
     }
@@ -220,9 +220,9 @@ public class bdx_Prop : MonoBehaviour {
         float bTime = Time.time;
         float rSpeed = 1000;
 
-        Vector3 fpos = formpos.position;
+        Vector3 fpos = frompos.position;
         Vector3 tpos = topos.position;
-        Vector3 fscale = formpos.localScale;
+        Vector3 fscale = frompos.localScale;
         Vector3 tscale = topos.localScale;
 
         bdx_SoundHelper.Self.PlaySound("daoju", bdx_SoundType.chatSound);
@@ -247,8 +247,7 @@ public class bdx_Prop : MonoBehaviour {
     {
         // With time1 = 1 this waits 0 s, so the landing effect spawns at the same moment the
         // flight starts.
-        float Time = time - 1.0f;
-        yield return new WaitForSeconds(Time);
+        yield return new WaitForSeconds(time - 1.0f);
         GameObject tmp = Instantiate(propefit[type], topos.position, topos.rotation) as GameObject;
         Destroy(tmp, 2.0f);
     }
