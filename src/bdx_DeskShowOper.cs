@@ -39,8 +39,7 @@ public class bdx_DeskShowOper : MonoBehaviour {
 	/// </summary>
 	public void ShowSeat(byte zhuangindex){
 
-		byte i = Desk.Players[0].Siteid;
-		switch(i) 
+		switch(Desk.Players[0].Siteid) 
 		{
 		case 1:
 			base.transform.rotation = Quaternion.Euler(new Vector3(270f,180,0));

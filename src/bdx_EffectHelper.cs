@@ -43,8 +43,8 @@ public class bdx_EffectHelper : MonoBehaviour {
 		// Spawns a copy at the position and destroys it after time seconds. With time of 0 or less
 		// nothing is shown.
 		if(time>0){
-			GameObject geng=(GameObject)Instantiate(prfEffect[i],trans.position,Quaternion.identity);
-			Destroy(geng,time);
+			GameObject effect=(GameObject)Instantiate(prfEffect[i],trans.position,Quaternion.identity);
+			Destroy(effect,time);
 		}
 	}
 	
@@ -60,8 +60,8 @@ public class bdx_EffectHelper : MonoBehaviour {
 		prfEffect[index].SetActive(true);
 		// Entry 9 must have a "jiabei/shuzi" label for the multiplier count.
 		if(index==9){
-			Transform geng=prfEffect[9].transform.FindChild("jiabei").GetComponent<Transform>();
-			UILabel shuzi=geng.FindChild("shuzi").GetComponent<UILabel>();
+			Transform jiabei=prfEffect[9].transform.FindChild("jiabei").GetComponent<Transform>();
+			UILabel shuzi=jiabei.FindChild("shuzi").GetComponent<UILabel>();
 			shuzi.text=jbcshu.ToString();
 		}
 		bdx_SoundHelper.Self.PlaySound("gangpai",bdx_SoundType.effectSound);

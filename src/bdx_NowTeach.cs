@@ -116,16 +116,16 @@ public class bdx_NowTeach : MonoBehaviour
         float bTime = Time.time;
         Vector3 begPos = panel.localPosition;
 
-        Vector3 minsacle = new Vector3(10,10,10);
-        Vector3 maxsacle = new Vector3(17,17,17);
+        Vector3 minscale = new Vector3(10,10,10);
+        Vector3 maxscale = new Vector3(17,17,17);
         while (val < time)
         {
             val = Time.time - bTime;
             smoothval = val / time;
             // The outgoing page shrinks from scale 17 to 10 while the incoming one grows from 10
             // to 17.
-            page[lastindex].localScale = Vector3.Lerp(maxsacle, minsacle, smoothval);
-            page[index].localScale = Vector3.Lerp(minsacle, maxsacle, smoothval);
+            page[lastindex].localScale = Vector3.Lerp(maxscale, minscale, smoothval);
+            page[index].localScale = Vector3.Lerp(minscale, maxscale, smoothval);
             panel.localPosition = Vector3.Lerp(begPos, endPos, smoothval);
             yield return 2;
         }

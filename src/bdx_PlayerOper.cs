@@ -67,14 +67,13 @@ public class bdx_PlayerOper
     /// <param name="pos"></param>
 	public void mjmoveto(List<Transform> pos)
 	{
-		int indix = 0;
+		int index = 0;
 		foreach (var itm in paiArr)
 		{
 			itm.Visible = true;
-			Transform tmpparent = itm.transform;
 			// Card i moves to pos[i], so pos needs at least two entries.
-			itm.MoveTo(pos[indix], tmpparent, 0.3f);
-			indix++;
+			itm.MoveTo(pos[index], itm.transform, 0.3f);
+			index++;
 		}
 	}
     /// <summary>

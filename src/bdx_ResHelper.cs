@@ -84,11 +84,11 @@ public class bdx_ResHelper : MonoBehaviour {
 
     public static TextAsset ChinestString()
     {
-        TextAsset resCacheGo = Resources.Load("Chinese/chineseString") as TextAsset;
-        if (resCacheGo == null)
+        TextAsset textAsset = Resources.Load("Chinese/chineseString") as TextAsset;
+        if (textAsset == null)
         {
             Debug.LogError(" load Chinese/chineseString  false");
         }
-        return resCacheGo;
+        return textAsset;
     }
 }

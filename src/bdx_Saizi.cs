@@ -35,10 +35,10 @@ public class bdx_Saizi : MonoBehaviour
         float rSpeed = 3000;
         Saizi1.gameObject.SetActive(true);
         Saizi2.gameObject.SetActive(true);
-        Vector3 ptionSaizi1 = new Vector3(0.0f, 0.0f, -0.13f);
-        Vector3 ptionSaizi2 = new Vector3(0.0f, 0.0f, 0.13f);
-        Vector3 lptoinSaizi1 = new Vector3(0.0f, 0.0f, -0.25f);
-        Vector3 lptoinSaizi2 = new Vector3(0.0f, 0.0f, 0.25f);
+        Vector3 startPosSaizi1 = new Vector3(0.0f, 0.0f, -0.13f);
+        Vector3 startPosSaizi2 = new Vector3(0.0f, 0.0f, 0.13f);
+        Vector3 outPosSaizi1 = new Vector3(0.0f, 0.0f, -0.25f);
+        Vector3 outPosSaizi2 = new Vector3(0.0f, 0.0f, 0.25f);
 
         Quaternion quatSaizi1 = GetSaiziQuaternion(val1);
         Quaternion quatSaizi2 = GetSaiziQuaternion(val2);
@@ -50,16 +50,16 @@ public class bdx_Saizi : MonoBehaviour
             if (passTime < midTime)
             {
                 tmpval = passTime / midTime;
-                Saizi1.localPosition = Vector3.Lerp(ptionSaizi1, lptoinSaizi1, tmpval);
-                Saizi2.localPosition = Vector3.Lerp(ptionSaizi2, lptoinSaizi2, tmpval);
+                Saizi1.localPosition = Vector3.Lerp(startPosSaizi1, outPosSaizi1, tmpval);
+                Saizi2.localPosition = Vector3.Lerp(startPosSaizi2, outPosSaizi2, tmpval);
                 Saizi1.rotation = UnityEngine.Random.rotation;
                 Saizi2.rotation = UnityEngine.Random.rotation;
             }
             else
             {
                 tmpval = (passTime - midTime) / (AllTime - midTime);
-                Saizi1.localPosition = Vector3.Lerp(lptoinSaizi1, ptionSaizi1, tmpval);
-                Saizi2.localPosition = Vector3.Lerp(lptoinSaizi2, ptionSaizi2, tmpval);
+                Saizi1.localPosition = Vector3.Lerp(outPosSaizi1, startPosSaizi1, tmpval);
+                Saizi2.localPosition = Vector3.Lerp(outPosSaizi2, startPosSaizi2, tmpval);
                 // Slerp starts from this frame's rotation, so each step closes on the target
                 // faster than linear progress.
                 Saizi1.rotation = Quaternion.Slerp(Saizi1.rotation, quatSaizi1, tmpval);
