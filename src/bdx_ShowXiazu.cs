@@ -168,14 +168,14 @@ public class bdx_ShowXiazu : MonoBehaviour {
     /// Odometer effect: digits roll from the lowest place upward, each spending time divided by the
     /// digit count.
     /// </summary>
-    private IEnumerator numberAni(UILabel lable, long num1, long num2, string Bstr, float time)
+    private IEnumerator numberAni(UILabel label, long num1, long num2, string Bstr, float time)
     {
         long beginNum = num1;
         long endNum = num2;
-        string lable_bstr = Bstr;
+        string labelPrefix = Bstr;
 
         float maxNumTime = 0.4f;
-        bool bPlayer = false;
+        bool bPlaying = false;
 
         string str1 = num1.ToString();
         string str2 = num2.ToString();
@@ -226,7 +226,7 @@ public class bdx_ShowXiazu : MonoBehaviour {
 
         if (beginNum != endNum)
         {
-            bPlayer = true;
+            bPlaying = true;
         }
         float passTime = 0;
         float smoothval = 0;
@@ -234,7 +234,7 @@ public class bdx_ShowXiazu : MonoBehaviour {
         while (passTime < time)
         {
             passTime = Time.time - midTime;
-            if (bPlayer)
+            if (bPlaying)
             {
                 string numStr = string.Empty;
                 smoothval = passTime / time;
@@ -265,7 +265,7 @@ public class bdx_ShowXiazu : MonoBehaviour {
                     if (currlen <= -1)
                     {
                         numStr = endNum.ToString();
-                        bPlayer = false;
+                        bPlaying = false;
                     }
                     else
                     {
@@ -284,7 +284,7 @@ public class bdx_ShowXiazu : MonoBehaviour {
                 }
                 // Leading zeros fall away in the parse, so "0095" displays as 95.
                 long showNum = long.Parse(numStr);
-                lable.text = lable_bstr + showNum;
+                label.text = labelPrefix + showNum;
             }
             yield return 2;
         }

@@ -19,7 +19,7 @@ public class bdx_UISuanfen : MonoBehaviour
     private Color32 blosedefen = new Color32(0, 202, 255, 255);
     private Color32 elosedefen = new Color32(114, 202, 255, 255);
     private Transform zjmianban;
-    private int FormZj = 0;
+    private int FromZj = 0;
     private int ToZj = 0;
     private int Zhanjileng = 20;
 
@@ -72,16 +72,16 @@ public class bdx_UISuanfen : MonoBehaviour
     private void GetHide()
     {
         // Keeps at most Zhanjileng + 1 rows in the grid. With Zhanjileng 20, adding row 21 gives
-        // ToZj 22 and FormZj 0, so row "0" is destroyed and FormZj becomes 1. Only one row is
+        // ToZj 22 and FromZj 0, so row "0" is destroyed and FromZj becomes 1. Only one row is
         // removed per call.
-        if ((ToZj - FormZj) > Zhanjileng)
+        if ((ToZj - FromZj) > Zhanjileng)
         {
             // Rows are found by name, so each row's name has to stay equal to its ToZj index.
-            GameObject gjcube = grid.transform.FindChild(FormZj.ToString()).gameObject;
+            GameObject gjcube = grid.transform.FindChild(FromZj.ToString()).gameObject;
             // Taken out of the grid at once, as its destruction waits for the frame's end.
             gjcube.transform.parent = null;
             Destroy(gjcube);
-            FormZj++;
+            FromZj++;
         }
     }
 
@@ -133,7 +133,7 @@ public class bdx_UISuanfen : MonoBehaviour
         }
 
         GameObject wz = Instantiate(zhuanjiTmp) as GameObject;
-        // The name is set before ToZj is incremented, so the first row is "0", matching FormZj in
+        // The name is set before ToZj is incremented, so the first row is "0", matching FromZj in
         // GetHide.
         wz.name = ToZj.ToString();
         wz.transform.parent = grid.transform;

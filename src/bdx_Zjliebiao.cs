@@ -90,7 +90,7 @@ public class bdx_Zjliebiao : MonoBehaviour {
 			if(leng >= 0){
 				if(Zjlbiao != null){
 					foreach(bdx_Zjmember kh in Zjlbiao){					
-						Destroy(kh.imte);
+						Destroy(kh.item);
 					}
 					Zjlbiao.Clear();
 				}
@@ -103,16 +103,16 @@ public class bdx_Zjliebiao : MonoBehaviour {
 	
 	IEnumerator genxinanim(int leng){
 		for(int i = 0; i < leng; i++){
-			GameObject itme = Instantiate(PrefPai) as GameObject;
-			itme.transform.parent = grid.transform;
+			GameObject item = Instantiate(PrefPai) as GameObject;
+			item.transform.parent = grid.transform;
 			// Rows are spaced 20 apart starting at 50: 50, 30, 10, -10, and so on. The grid
 			// repositions them afterwards.
-			itme.transform.localPosition = new Vector3(0, 50 - 20 * i, 0);
-			itme.transform.localScale = new Vector3(1, 1, 1);
-			Zjlbiao[i].imte = itme;
-			Zjlbiao[i].Bianh = itme.transform.FindChild("biaohao").GetComponent<UILabel>();
-			Zjlbiao[i].nick = itme.transform.FindChild("name").GetComponent<UILabel>();
-			Zjlbiao[i].Coin = itme.transform.FindChild("coin").GetComponent<UILabel>();
+			item.transform.localPosition = new Vector3(0, 50 - 20 * i, 0);
+			item.transform.localScale = new Vector3(1, 1, 1);
+			Zjlbiao[i].item = item;
+			Zjlbiao[i].Bianh = item.transform.FindChild("biaohao").GetComponent<UILabel>();
+			Zjlbiao[i].nick = item.transform.FindChild("name").GetComponent<UILabel>();
+			Zjlbiao[i].Coin = item.transform.FindChild("coin").GetComponent<UILabel>();
 			Zjlbiao[i].Show();
 		}
 		// Waiting one frame lets the new children settle under the grid before it repositions.
@@ -263,7 +263,7 @@ public class bdx_Zjliebiao : MonoBehaviour {
 }
 
 public class bdx_Zjmember{
-	public GameObject imte;
+	public GameObject item;
 	public UILabel Bianh;
 	public UILabel nick;
 	public UILabel Coin;
@@ -278,7 +278,7 @@ public class bdx_Zjmember{
 	}
 	
 	public void Show(){
-		if(imte != null){
+		if(item != null){
 			Bianh.text = bianhao.ToString();
 			nick.text = name;
 			Coin.text = coin.ToString();
