@@ -9,8 +9,6 @@ public class bdx_cameraYingzi : MonoBehaviour {
 	void OnPreRender(){
 		currC.clearFlags = CameraClearFlags.SolidColor;
 		
-		currC.clearFlags = CameraClearFlags.SolidColor;
-		
 		// An empty tag draws every object with the replacement shader.
 		currC.SetReplacementShader(shader, string.Empty);
 		
