@@ -265,12 +265,12 @@ public class bdx_GameMsg:MonoBehaviour
 				}
 
 				//下注设置   根据不同的情况设置界面
-				byte alltime = msg.ReadByte ();//倍数
-				byte lefttime = msg.ReadByte ();//1竞庄	0 上庄
-				long zjallcoin = msg.ReadInt64 ();//上庄等级 竞庄底价
-				long leftjzcoin = msg.ReadInt64 ();//上庄金额 竞庄最低竞价	
-				byte poolnum = msg.ReadByte ();//队列人数
-				// Each queue entry is two consecutive Int64 values, stored in that order.
+				byte alltime = msg.ReadByte ();
+				byte lefttime = msg.ReadByte ();
+				long zjallcoin = msg.ReadInt64 ();
+				long leftjzcoin = msg.ReadInt64 ();
+				byte poolnum = msg.ReadByte ();
+				// Each pot row is two consecutive Int64 values, the pot's total and the own stake, stored in that order.
 				List<long>[] pool = new List<long>[poolnum];
 				for (int i = 0; i < poolnum; i++) {
 						pool [i] = new List<long> ();
@@ -316,7 +316,7 @@ public class bdx_GameMsg:MonoBehaviour
 	
 		private void DealMsg_4_4 (MessageDate msg)
 		{
-				byte ret = msg.ReadByte ();//庄家编号
+				byte ret = msg.ReadByte ();
 				byte type = msg.ReadByte ();
 				byte myset = msg.ReadByte ();
 				byte eleNum = msg.ReadByte ();//数量
@@ -374,7 +374,7 @@ public class bdx_GameMsg:MonoBehaviour
 		private void DealMsg_4_12 (MessageDate msg)
 		{
 				byte pos = msg.ReadByte ();
-				byte time = msg.ReadByte ();//庄家siteId
+				byte time = msg.ReadByte ();
 				bdx_GameRun.Self.G_xiazu (time);
 		}
 	

@@ -5,7 +5,7 @@ public static class cg
 {
     public static class loginState
     {
-        /// <summary>Logged in and able to play; UIFrmAward's literal 3 means the same.</summary>
+        /// <summary>Logged in and able to play (UIFrmAward checks it before asking for the user info).</summary>
         public const int PLAYING = 3;
     }
 }
