@@ -69,7 +69,7 @@ public class bdx_DeskPai : bdx_PaiArr {
 		}
 	}
 	
-	public void ReConncet(byte zhuangIdx, int num)
+	public void ReConnect(byte zhuangIdx, int num)
 	{
 		Zhuang = zhuangIdx;
 		Show();

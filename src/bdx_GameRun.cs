@@ -450,8 +450,8 @@ public class bdx_GameRun : MonoBehaviour
             int showpaiNum = (40 - (junum * 8 +
                 (ziSize * 2)));
 
-            playerDeskPai.ReConncet(Zhuang, showpaiNum);
-            playerXiazuPai.ReConncet(xzpai);
+            playerDeskPai.ReConnect(Zhuang, showpaiNum);
+            playerXiazuPai.ReConnect(xzpai);
             
             if(lefttime>0)
             {

@@ -47,7 +47,7 @@ public class bdx_PlayerOper
     /// 断线重连后数据处理！检查庄家下注区是否存在牌，有的话打开！
     /// </summary>
     /// <param name="val"></param>
-	public void ReConncet(List<byte> val)
+	public void ReConnect(List<byte> val)
 	{
 		for (int i = 0; i < cnOpersiteNum; i++)
 		{

@@ -133,7 +133,7 @@ public class bdx_Saizi : MonoBehaviour
     {
         StartCoroutine(SaiziParty(val1, val2, AllTime));
     }
-    public void ReConncet(byte val1, byte val2)
+    public void ReConnect(byte val1, byte val2)
     {
         Saizi1.gameObject.SetActive(false);
         Saizi2.gameObject.SetActive(false);

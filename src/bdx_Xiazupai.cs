@@ -120,10 +120,10 @@ public class bdx_Xiazupai : bdx_PaiArr
 	/// 断线重连后，牌处理.
 	/// </summary>
 	/// <param name="xzpai">Xzpai.</param>
-	public void ReConncet(List<byte>[] xzpai)
+	public void ReConnect(List<byte>[] xzpai)
 	{
 		// Each row is seat code, card 1, card 2. Points are shown only when both cards are
-		// nonzero; item.ReConncet still shows whatever cards are present.
+		// nonzero; item.ReConnect still shows whatever cards are present.
 		int lengpai = xzpai.Length;
 		for (int i = 0; i < lengpai; i++)
 		{
@@ -140,7 +140,7 @@ public class bdx_Xiazupai : bdx_PaiArr
 						item.Diannum = Suandiannum(tmp);
 						bdx_ShowXiazu.Self.ShowDiannum(item.Oper, item.Diannum);
 					}
-					item.ReConncet(xzpai[i]);
+					item.ReConnect(xzpai[i]);
 				}
 			}
 		}
